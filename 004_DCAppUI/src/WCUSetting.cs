@@ -1,0 +1,4 @@
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+using GarlaDor;
