@@ -6,5 +6,8 @@ cd "$root"
 make -s -C stubs
 dotnet build WCU.slnx -nologo -v q
 if [ "$1" = test ]; then
-  xvfb-run -a dotnet test WCU.slnx --no-build -nologo
+  # One test project at a time: they share the stand-in host.
+  for p in $(dotnet sln WCU.slnx list | grep Tests.csproj); do
+    xvfb-run -a dotnet test "$p" --no-build -nologo
+  done
 fi

@@ -355,18 +355,18 @@ namespace DCAppUI
         /// </summary>
         private void UpdateCommandStatus(CommandState state)
         {
-            if (state == CommandState.StateInit)
+            if (state == CommandState.StatePending)
             {   
                 return;
             }
 
-            if (_pendingCmd._state == CommandState.StateInit && (state == CommandState.StateDone || state == CommandState.StateFailed))
+            if (_pendingCmd._state == CommandState.StatePending && (state == CommandState.StateDone || state == CommandState.StateFailed))
             {
                 GarlaDor.DCTrace.TRACE(GarlaDor.TR_LVL.ERR, "Command done before it stated");
                 return;
             }
 
-            if (_pendingCmd._state == CommandState.StateInit && state == CommandState.StateStarted)
+            if (_pendingCmd._state == CommandState.StatePending && state == CommandState.StateStarted)
             {
                 _pendingCmd._state = state;
                 return;

@@ -9,7 +9,6 @@ using GarlaDor;
 using DCAppUI.AAPCUVista;
 using DCAppUI.DalriRo;
 using DCAppUI.Wizard;
-using DCAppUI.Common;
 using System.ServiceProcess;
 using System.Management;
 using System.Diagnostics;

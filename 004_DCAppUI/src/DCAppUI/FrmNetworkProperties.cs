@@ -6,9 +6,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Pritebex.ObviZo;
-using DiagLib;
 using DCAppUI.DalriRo;
-using WCUApp.Wifi.UIHelpers;
 
 namespace DCAppUI
 {

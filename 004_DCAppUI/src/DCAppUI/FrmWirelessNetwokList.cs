@@ -8,7 +8,6 @@ using Pritebex.ObviZo;
 using Message = System.Windows.Forms.Message;
 using System.ServiceProcess;
 using System.Threading;
-using WCUCust;
 using System.Text.RegularExpressions;
 using DCAppUI.DalriRo;
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Threading;
 using GarlaDor;
 using Pritebex.ObviZo;
-using Pritebex.RaltaRel;
+using RaltaRel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.IO;
@@ -536,7 +536,7 @@ namespace DCAppUI
             String strtype = DcMainRes._strlProfileType;
             String[] stringArray = strtype.Split('/');
 
-            if (ind < 0 || ind > stringArray.Length)
+            if (ind < 0 || ind >= stringArray.Length)
                 return ("");
 
             return stringArray[ind];
@@ -621,7 +621,7 @@ namespace DCAppUI
             String[] stringArray = strtype.Split('/');
 
             if ((DCNetworkType.DCNetworkType_Infra != type && DCNetworkType.DCNetworkType_AdHoc != type)
-                || (int)type > stringArray.Length)
+                || (int)type >= stringArray.Length)
                 return ("");
 
             return stringArray[(int)type];
@@ -634,7 +634,7 @@ namespace DCAppUI
             String[] stringArray = strtype.Split('/');
 
             if (((int)type < 0 || (int)type > 2)
-                || (int)type > stringArray.Length)
+                || (int)type >= stringArray.Length)
                 return ("");
 
             return stringArray[(int)type];

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Pritebex.ObviZo;
 
 using DCAppUI.Properties;
-using WCU.Properties;
+using DCAppUI.Properties;
 
 namespace DCAppUI.AAPCUVista
 {
