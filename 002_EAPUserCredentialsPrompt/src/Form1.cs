@@ -36,6 +36,20 @@ namespace EAP_UserCredentialsPrompt
             eapCreds_MonThr.Start();
         }
 
+        /// <summary>
+        /// Named manual-reset event that tells the EAP side a prompt is on screen: each dialog sets
+        /// it on Load/Activated and resets it on close. The monitor shows no dialog before this
+        /// form's handle exists, so the event is there before any dialog uses it.
+        /// </summary>
+        private void CreateCredentialsEvent()
+        {
+            Module1.hCredentialsEvent = Module1.CreateEvent(IntPtr.Zero, 1, 0, Module1.EAP_CREDENTIALS_EVENT);
+            if (Module1.hCredentialsEvent == IntPtr.Zero)
+            {
+                System.Diagnostics.Debug.WriteLine(String.Format("CreateEvent failed for Credentials Event!! Error: {0}\n", System.Runtime.InteropServices.Marshal.GetLastWin32Error()));
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))

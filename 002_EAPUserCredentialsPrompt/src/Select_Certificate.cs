@@ -300,6 +300,27 @@ namespace EAP_UserCredentialsPrompt
         }
 
         /// <summary>
+        /// Shows the friendly name, issuer and expiry of the chosen entry from pSelCertCmd, whose
+        /// entries are in list order.
+        /// </summary>
+        private unsafe void certsList_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            int i = certsList.SelectedIndex;
+            if ((pSelCertCmd != null) && (i >= 0) && (i < pSelCertCmd->numCerts))
+            {
+                dCertFriendlyName.Text   = new String(pSelCertCmd->friendlyName + i * Module1.CERT_STR_LEN);
+                dCertIssuer.Text         = new String(pSelCertCmd->issuer + i * Module1.CERT_STR_LEN);
+                dCertExpirationDate.Text = new String(pSelCertCmd->expirationDate + i * Module1.CERT_STR_LEN);
+            }
+            else
+            {
+                dCertFriendlyName.Text   = " ";
+                dCertIssuer.Text         = " ";
+                dCertExpirationDate.Text = " ";
+            }
+        }
+
+        /// <summary>
         /// Timer handler for Selecting Certificate UI
         /// </summary>
         private void selCertTimer_Tick(object sender, System.EventArgs e)

@@ -67,12 +67,15 @@ namespace RaltaRel
 			profile.encryption = this.GetDCEncryption();
 			profile.networkType = this.GetNetworkType();
 			profile.eap = this.GetEapType();
+			profile.eapType = this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.Type;
+			profile.eapAuthorId = (int) this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.AuthorId;
 			profile.keyIndex = this.MSM.security.keyIndex;
 			if (( profile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2PSK) ||
 				( profile.encryption == Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP104 ) || 
 				( profile.encryption == Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP40) )
 			{
 				profile.WPA2PSK = MSM.security.sharedKey.keyMaterial;
+				profile.protectedVal = MSM.security.sharedKey.ProtectedField;
 			}
 
 			return profile;
@@ -97,7 +100,33 @@ namespace RaltaRel
 			this.SetNetworkType( value );
 
 			this.SetEapType( value );
+
+			this.MSM.security.authEncryption.useOneX = this.MSM.security.authEncryption.authentication == WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA2 ||
+				this.MSM.security.authEncryption.authentication == WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA ||
+				value.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_OneX;
+			this.MSM.security.sharedKey.keyMaterial = null;
+			if (( value.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2PSK) ||
+				( value.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPAPSK) ||
+				( this.MSM.security.authEncryption.encryption == WLANProfileMSMSecurityAuthEncryptionEncryption.WEP ))
+			{
+				this.MSM.security.sharedKey.keyType = this.MSM.security.authEncryption.encryption == WLANProfileMSMSecurityAuthEncryptionEncryption.WEP ?
+					WLANProfileMSMSecuritySharedKeyKeyType.networkKey : WLANProfileMSMSecuritySharedKeyKeyType.passPhrase;
+				this.MSM.security.sharedKey.ProtectedField = value.protectedVal;
+				this.MSM.security.sharedKey.keyMaterial = value.WPA2PSK;
+				if ( this.MSM.security.authEncryption.encryption == WLANProfileMSMSecurityAuthEncryptionEncryption.WEP )
+				{
+					this.MSM.security.keyIndex = value.keyIndex;
+				}
+			}
 		}
+	}
+
+	/// <summary>
+	/// The IHV element is written only when an OUI header has been set (CCKM).
+	/// </summary>
+	public bool ShouldSerializeIHV()
+	{
+		return this.IHV != null && this.IHV.OUIHeader.OUI != null;
 	}
 
 	private void SetAuthentication( Pritebex.ObviZo.DCProfile dcProfile )
@@ -119,6 +148,14 @@ namespace RaltaRel
 
 			case Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPAPSK:
 				this.MSM.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPAPSK;
+				break;
+
+			case Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2:
+				this.MSM.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA2;
+				break;
+
+			case Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA:
+				this.MSM.security.authEncryption.authentication = WLANProfileMSMSecurityAuthEncryptionAuthentication.WPA;
 				break;
 			
 			case Pritebex.ObviZo.DCAuthMethod.DC_Auth_CCKM:

@@ -149,10 +149,10 @@ namespace DCAppUI
                     ret = Api.Disconnect();
                     break;
                 case CommandDef.TurnOffRadio:
-                    ret = (Api.SetRadioState(DCRadioState.RadioOff));
+                    ret = (Api.SetRadioState(DCRadioState.DC_Radio_Off));
                     break;
                 case CommandDef.TurnOnRadio:
-                    ret = (Api.SetRadioState(DCRadioState.RadioOn));
+                    ret = (Api.SetRadioState(DCRadioState.DC_Radio_On));
                     break;
                 case CommandDef.Connect:
                     break;
@@ -239,8 +239,8 @@ namespace DCAppUI
             bool ret = true;
 
             // The chain is chosen from Api.connectionStatus at call time.
-            if (Api.connectionStatus == DCConnectionStatus.NotConnected
-                || Api.connectionStatus == DCConnectionStatus.Error)
+            if (Api.connectionStatus == DCConnectionStatus.DC_Disconnected
+                || Api.connectionStatus == DCConnectionStatus.DC_UnknownStatus)
             {
                 ret = false;
             }

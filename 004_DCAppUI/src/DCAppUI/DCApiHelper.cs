@@ -319,7 +319,7 @@ namespace DCAppUI
         {
             get
             {
-                DCConnectionStatus sta = DCConnectionStatus.UNKNOWN;
+                DCConnectionStatus sta = DCConnectionStatus.DC_UnknownStatus;
                 try
                 {
                     sta = this._wlanInterface.connectionStatus;
@@ -379,19 +379,19 @@ namespace DCAppUI
 
         public DCRadioState QuerySWRadioState()
         {
-            _swRadioState = DCRadioState.UNKNOWN;
+            _swRadioState = DCRadioState.DC_Radio_Unknown;
             try
             {
                 DCRadio[] radios = this._wlanInterface.radios;
                 foreach (DCRadio r in radios)
                 {
-                    if (r.state == DCRadioState.ON)
+                    if (r.state == DCRadioState.DC_Radio_On)
                     {
-                        _swRadioState = DCRadioState.ON;
+                        _swRadioState = DCRadioState.DC_Radio_On;
                         return _swRadioState;
                     }
                 }
-                _swRadioState = DCRadioState.OFF;
+                _swRadioState = DCRadioState.DC_Radio_Off;
             }
             catch (DCException e)
             {
@@ -406,7 +406,7 @@ namespace DCAppUI
 
         public DCRadioState QueryHWRadioState()
         {
-            _hwRadioState = DCRadioState.UNKNOWN;
+            _hwRadioState = DCRadioState.DC_Radio_Unknown;
 
             try
             {
@@ -486,7 +486,7 @@ namespace DCAppUI
         {
             get
             {
-                DCWirelessBand band = DCWirelessBand.BAND_NULL;
+                DCWirelessBand band = DCWirelessBand.DC_DOT11_Unknown;
                 try
                 {
                     band = this._wlanInterface.currentBand;
@@ -1045,7 +1045,7 @@ namespace DCAppUI
         }
         public bool isAdhocProfile(ref DCProfile profile, IntPtr hWnd)
         {
-            if (profile.networkType == DCNetworkType.INFRASTRUCTURE)
+            if (profile.networkType == DCNetworkType.DC_Infrastructure)
             {
                 return true;
             }
@@ -1065,8 +1065,8 @@ namespace DCAppUI
         {
             try
             {
-                if ((this._wlanInterface.connectionStatus != DCConnectionStatus.DISCONNECTED) &&
-                    (this._wlanInterface.connectionStatus != DCConnectionStatus.UNKNOWN))
+                if ((this._wlanInterface.connectionStatus != DCConnectionStatus.DC_Disconnected) &&
+                    (this._wlanInterface.connectionStatus != DCConnectionStatus.DC_UnknownStatus))
                 {
                     return true;
                 }
@@ -1446,7 +1446,7 @@ namespace DCAppUI
 
             try
             {
-                if ((DCRadioState.ON == GetHWRadioState()) && (DCRadioState.ON == GetSWRadioState()))
+                if ((DCRadioState.DC_Radio_On == GetHWRadioState()) && (DCRadioState.DC_Radio_On == GetSWRadioState()))
                 {
                     rtStat = this._wlanInterface.StartSoftAP();
                 }
@@ -1556,5 +1556,55 @@ namespace DCAppUI
 
             return true;
         }
+    }
+
+    /// <summary>
+    /// Called after a profile has been renamed (DCApiHelper.RenameProfile).
+    /// </summary>
+    public delegate void ProfileNameChanged(string oldName, string newName);
+
+    /// <summary>
+    /// Flags of GetAdaptersAddresses (iphlpapi.h).
+    /// </summary>
+    [Flags]
+    public enum GAA_FLAGS : uint
+    {
+        GAA_FLAG_SKIP_UNICAST = 0x0001,
+        GAA_FLAG_SKIP_ANYCAST = 0x0002,
+        GAA_FLAG_SKIP_MULTICAST = 0x0004,
+        GAA_FLAG_SKIP_DNS_SERVER = 0x0008,
+        GAA_FLAG_INCLUDE_PREFIX = 0x0010,
+        GAA_FLAG_SKIP_FRIENDLY_NAME = 0x0020
+    }
+
+    /// <summary>
+    /// IP_ADAPTER_ADDRESSES as Windows XP and Server 2003 lay it out (iptypes.h).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct IP_ADAPTER_ADDRESSES_XP2K3
+    {
+        public uint Length;
+        public uint IfIndex;
+        public IntPtr Next;
+        [MarshalAs(UnmanagedType.LPStr)]
+        public string AdapterName;
+        public IntPtr FirstUnicastAddress;
+        public IntPtr FirstAnycastAddress;
+        public IntPtr FirstMulticastAddress;
+        public IntPtr FirstDnsServerAddress;
+        public string DnsSuffix;
+        public string Description;
+        public string FriendlyName;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = DCApiHelper.MAX_ADAPTER_ADDRESS_LENGTH)]
+        public byte[] PhysicalAddress;
+        public uint PhysicalAddressLength;
+        public uint Flags;
+        public uint Mtu;
+        public uint IfType;
+        public uint OperStatus;
+        public uint Ipv6IfIndex;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
+        public uint[] ZoneIndices;
+        public IntPtr FirstPrefix;
     }
 }

@@ -75,11 +75,11 @@ namespace DCAppUI
 
         public void UpdatePage()
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.UpdatePage();
             }
-            else if (_currentMode == DCMode.HostAP)
+            else if (_currentMode == DCMode.DC_Host)
             {
                 _aapcuMain.UpdatePage();
             }
@@ -87,7 +87,7 @@ namespace DCAppUI
 
         public void UpdateConnectionStatus(DCConnectionStatus status)
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.UpdateConnectionStatus(status);
             }
@@ -95,7 +95,7 @@ namespace DCAppUI
 
         public bool CheckProfileName(string name, string oldname)
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 return _acuMain.NameCheck(name, oldname);
             }
@@ -106,7 +106,7 @@ namespace DCAppUI
         public void ActivateProfile(DCProfile profile)
         {
 
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.ActivateProfile(profile);
             }
@@ -114,7 +114,7 @@ namespace DCAppUI
 
         public void setManualDisconnectFlag(bool val)
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.setManualDisconnectFlag(val);
             }
@@ -122,7 +122,7 @@ namespace DCAppUI
 
         public void updateLastActivateProfile(string actProfile,bool isManual)
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.updateLastActivateProfile(actProfile, isManual);
             }
@@ -130,14 +130,14 @@ namespace DCAppUI
 
         public void DeactivateNewProfile()
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.DeactivateNewProfile();
             }
         }
         public void ActivateNewProfile(DCProfile profile)
         {
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 _acuMain.ActivateNewProfile(profile);
             }
@@ -163,11 +163,11 @@ namespace DCAppUI
 
             // The event goes only to the control for the current mode. It is dropped when that
             // control does not exist.
-            if (_currentMode == DCMode.Station && _acuMain != null)
+            if (_currentMode == DCMode.DC_Client && _acuMain != null)
             {
                 BeginInvoke(new APIEvent(_acuMain.APIEventHandler), args);
             }
-            else if (_currentMode == DCMode.HostAP && _aapcuMain != null)
+            else if (_currentMode == DCMode.DC_Host && _aapcuMain != null)
             {
                 BeginInvoke(new APIEvent(_aapcuMain.APIEventHandler), args);
             }
@@ -239,7 +239,7 @@ namespace DCAppUI
             }
 
             // go straight to UI vista depending on current mode
-            if (_currentMode == DCMode.Station)
+            if (_currentMode == DCMode.DC_Client)
             {
                 // Passing false skips the confirmation and the ICS and soft AP teardown, because
                 // this is the initial load and not a user switch.
@@ -277,7 +277,7 @@ namespace DCAppUI
             }
             _currentMode = Api.mode;//getting the mode
             _acuMain.Visible = true;
-            _currentMode = DCMode.Station;
+            _currentMode = DCMode.DC_Client;
 
             // show/hide correct control
             if (_aapcuMain != null)
@@ -310,7 +310,7 @@ namespace DCAppUI
             // The adapter is switched unless it is already hosting with a host profile. In that
             // case the soft AP is restarted only when the active profile is not the first host
             // profile, or when none is active.
-            if (!(Api.mode == DCMode.HostAP && Api.GetFirstHostProfile() != null))
+            if (!(Api.mode == DCMode.DC_Host && Api.GetFirstHostProfile() != null))
             {
                 if (!_aapcuMain.TrySwitchToApMode())
                     return;
@@ -347,7 +347,7 @@ namespace DCAppUI
             }
             Api.GetCurrentActiveProfile();
             _aapcuMain.Visible = true;
-            _currentMode = DCMode.HostAP;
+            _currentMode = DCMode.DC_Host;
             _aapcuMain.StartTimer();
 
             _aapcuMain.UpdatePage();
@@ -425,11 +425,11 @@ namespace DCAppUI
             // The software radio state is refreshed first, so a command is sent only when the
             // radio is not already in the requested state.
             Api.QuerySWRadioState();
-            if (radioOn && Api.GetSWRadioState() == DCRadioState.RadioOff)
+            if (radioOn && Api.GetSWRadioState() == DCRadioState.DC_Radio_Off)
             {
                 Api.CommandController.StartRadioOnCommand(new ComandCallback(RadioStateChangeCommandCallBack));
             }
-            else if (!radioOn && Api.GetSWRadioState() == DCRadioState.RadioOn)
+            else if (!radioOn && Api.GetSWRadioState() == DCRadioState.DC_Radio_On)
             {
 
                 Api.CommandController.StartRadioOffCommand(new ComandCallback(RadioStateChangeCommandCallBack));

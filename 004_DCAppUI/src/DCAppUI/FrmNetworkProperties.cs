@@ -560,30 +560,30 @@ namespace DCAppUI
             // EapType values without a case keep method 0 and author id 0.
             switch (eaptype)
             {
-                case DCEapType.CISCO_EAP_FAST:
+                case DCEapType.DC_TLS:
                     method = 13; break;
-                case DCEapType.CISCO_FAST_ROAMING:
+                case DCEapType.DC_TTLS:
                     method = 21; break;
-                case DCEapType.CISCO_PEAP:
+                case DCEapType.DC_EapSim:
                     method = 18; break;
-                case DCEapType.EAP_TLS:
+                case DCEapType.DC_PeapMSChap:
                     method = 25; break;
-                case DCEapType.HONEYWELL_EAP_FAST:
+                case DCEapType.DC_CiscoLeap:
                     method = 17;
                     authorid = 9; ; break;
-                case DCEapType.HONEYWELL_EAP_GC:
+                case DCEapType.DC_CiscoPeapGTC:
                     method = 25;
                     authorid = 9; break;
-                case DCEapType.HONEYWELL_EAP_TLS:
+                case DCEapType.DC_CiscoFast:
                     method = 43;
                     authorid = 9; break;
-                case DCEapType.MSCHAPV2_FAST:
+                case DCEapType.DC_IgxTLS:
                     method = 13;
                     authorid = 32; break;
-                case DCEapType.MSCHAPV2_FAST_ROAMING:
+                case DCEapType.DC_IgxTTLS:
                     method = 21;
                     authorid = 32; break;
-                case DCEapType.MSCHAPV2_PEAP:
+                case DCEapType.DC_IgxPeap:
                     method = 25;
                     authorid = 32; break;
             }
@@ -632,21 +632,21 @@ namespace DCAppUI
 
             switch (profile.authentication)
             {
-                case DCAuthMethod.OPEN:
+                case DCAuthMethod.DC_Auth_Open:
                     OpenProfile();
                     break;
-                case DCAuthMethod.WPA2PSK:
+                case DCAuthMethod.DC_Auth_WPA2PSK:
                     WPA2PSKProfile();
                     break;
-                case DCAuthMethod.WPA2:
-                case DCAuthMethod.CCKM:
+                case DCAuthMethod.DC_Auth_WPA2:
+                case DCAuthMethod.DC_Auth_CCKM:
                     WPA2Profile();
                     break;
-                case DCAuthMethod.INVALID:
+                case DCAuthMethod.DC_Auth_Unknown:
                     OpenProfile();
                     break;
-                case DCAuthMethod.WPA:
-                case DCAuthMethod.WPAPSK:
+                case DCAuthMethod.DC_Auth_WPA:
+                case DCAuthMethod.DC_Auth_WPAPSK:
                 case DCAuthMethod.WPANONE:
                 case DCAuthMethod.OPENSYSTEM:
                     break;
@@ -659,7 +659,7 @@ namespace DCAppUI
         /// </summary>
         private void OpenProfile()
         {
-            if (globalprofile.networkType == Pritebex.ObviZo.DCNetworkType.ADHOC)
+            if (globalprofile.networkType == Pritebex.ObviZo.DCNetworkType.DC_AdHoc)
             {
                 autoCB.Visible = false;
                 preferredCB.Visible = false;
@@ -729,7 +729,7 @@ namespace DCAppUI
         /// </summary>
         private void WPA2PSKProfile()
         {
-            if (globalprofile.networkType == DCNetworkType.ADHOC)
+            if (globalprofile.networkType == DCNetworkType.DC_AdHoc)
             {
                 autoCB.Visible = false;
                 preferredCB.Visible = false;
@@ -785,7 +785,7 @@ namespace DCAppUI
         {
             int index = 0;
             int found = 0;
-            if (globalprofile.networkType == Pritebex.ObviZo.DCNetworkType.ADHOC)
+            if (globalprofile.networkType == Pritebex.ObviZo.DCNetworkType.DC_AdHoc)
             {
                 autoCB.Visible = false;
                 preferredCB.Visible = false;
@@ -889,7 +889,7 @@ namespace DCAppUI
                     passwordLbl.Visible = false;
 
                     //To enable/disable pmkcaching for wpa2 and CCKM security types
-                    if (globalprofile.authentication != DCAuthMethod.WPA2)
+                    if (globalprofile.authentication != DCAuthMethod.DC_Auth_WPA2)
                     {
                         globalprofile.fastRoaming.PMKCacheMode = true;
                         globalprofile.fastRoaming.PMKCacheSize = "1";
@@ -1043,48 +1043,48 @@ namespace DCAppUI
 
             switch (eap)
             {
-                case DCEapType.HONEYWELL_EAP_FAST:
+                case DCEapType.DC_CiscoLeap:
                     method = 17;
                     authorid = 9; ; break;
-                case DCEapType.HONEYWELL_EAP_GC:
+                case DCEapType.DC_CiscoPeapGTC:
                     method = 25;
                     authorid = 9; break;
-                case DCEapType.HONEYWELL_EAP_TLS:
+                case DCEapType.DC_CiscoFast:
                     method = 43;
                     authorid = 9; break;
-                case DCEapType.MSCHAPV2_FAST:
+                case DCEapType.DC_IgxTLS:
                     method = 13;
                     authorid = 32; break;
-                case DCEapType.MSCHAPV2_FAST_ROAMING:
+                case DCEapType.DC_IgxTTLS:
                     method = 21;
                     authorid = 32; break;
-                case DCEapType.MSCHAPV2_PEAP:
+                case DCEapType.DC_IgxPeap:
                     method = 25;
                     authorid = 32; break;
             }
             string peaptype = "eapPeap";
-            if (eap == DCEapType.HONEYWELL_EAP_TLS)
+            if (eap == DCEapType.DC_CiscoFast)
             {
                 peaptype = "eapFast";
             }
-            else if (eap == DCEapType.HONEYWELL_EAP_FAST)
+            else if (eap == DCEapType.DC_CiscoLeap)
             {
                 peaptype = "eapLeap";
             }
             tempEap = String.Format("<EapHostConfig xmlns=\"http://www.microsoft.com/provisioning/EapHostConfig\"><EapMethod><Type xmlns=\"http://www.microsoft.com/provisioning/EapCommon\">{0}</Type><VendorId xmlns=\"http://www.microsoft.com/provisioning/EapCommon\">0</VendorId><VendorType xmlns=\"http://www.microsoft.com/provisioning/EapCommon\">0</VendorType><AuthorId xmlns=\"http://www.microsoft.com/provisioning/EapCommon\">{1}</AuthorId></EapMethod><Config xmlns=\"http://www.microsoft.com/provisioning/EapHostConfig\"><{2} xmlns=\"http://www.cisco.com/CCX\">",
                 method,authorid,peaptype);
 
-            // HONEYWELL_EAP_FAST gets only a password source. Every other type gets server
+            // DC_CiscoLeap gets only a password source. Every other type gets server
             // certificate settings, an identity pattern, fast reconnect and an inner method list.
-            if (eap == DCEapType.HONEYWELL_EAP_FAST)
+            if (eap == DCEapType.DC_CiscoLeap)
             {
                 tempEap += String.Format("<passwordSource><passwordFromLogon/></passwordSource></{0}></Config></EapHostConfig>",peaptype);
             }
             else
             {
 
-            // Only HONEYWELL_EAP_TLS adds the PAC and posture block.
-            if (eap == DCEapType.HONEYWELL_EAP_TLS)
+            // Only DC_CiscoFast adds the PAC and posture block.
+            if (eap == DCEapType.DC_CiscoFast)
             {
 
                  tempEap += "<validateServerCertificate><anyServerName/><validateChainWithSpecificCa/><userValidatesUntrustedServerCertificate>true</userValidatesUntrustedServerCertificate></validateServerCertificate><usePac><allowUnauthPacProvisioning>true</allowUnauthPacProvisioning><autoGrouping>true</autoGrouping><userValidatesServerIdFromUnauthProv>true</userValidatesServerIdFromUnauthProv><unauthProvAllowedTilPacReceived>false</unauthProvAllowedTilPacReceived><validateWithSpecificPacs/></usePac><enablePosture>false</enablePosture>";
@@ -1097,11 +1097,11 @@ namespace DCAppUI
              }
             // Both inner methods are listed unless the type narrows the list to one.
             string methods = "<eapGtc/><eapMschapv2/>";
-            if (eap == DCEapType.HONEYWELL_EAP_GC)
+            if (eap == DCEapType.DC_CiscoPeapGTC)
             {
                 methods = "<eapGtc/>";
             }
-            else if (eap == DCEapType.MSCHAPV2_FAST_ROAMING)
+            else if (eap == DCEapType.DC_IgxTTLS)
             {
                 methods = "<eapMschapv2/>";
             }
@@ -1130,36 +1130,36 @@ namespace DCAppUI
             switch (securityCB.SelectedIndex)
             {
                 case 0:
-                    prof.authentication = DCAuthMethod.OPEN;
+                    prof.authentication = DCAuthMethod.DC_Auth_Open;
                     break;
                 case 2:
-                    prof.authentication = DCAuthMethod.WPA2;
+                    prof.authentication = DCAuthMethod.DC_Auth_WPA2;
                     break;
                 case 1:
-                    prof.authentication = DCAuthMethod.WPA2PSK;
+                    prof.authentication = DCAuthMethod.DC_Auth_WPA2PSK;
                     break;
             }
             // Encryption is chosen by the text of the selected item. This matches the lowercase
             // "none" that OpenProfile and securityCB_SelectedIndexChanged add.
             if (encryptionCB.Items[encryptionCB.SelectedIndex].ToString() == "AES")
             {
-                prof.encryption = DCEncryptionMethod.CCMP;
+                prof.encryption = DCEncryptionMethod.DC_Encrypt_AES;
             }
             else if (encryptionCB.Items[encryptionCB.SelectedIndex].ToString() == "none")
             {
-                prof.encryption = DCEncryptionMethod.NOENC;
+                prof.encryption = DCEncryptionMethod.DC_Encrypt_None;
             }
             else
             {
-                prof.encryption = DCEncryptionMethod.WEP;
+                prof.encryption = DCEncryptionMethod.DC_Encrypt_WEP104;
             }
             // The mask text is a sentinel. If it is still there, the user did not retype the key,
             // and the stored key is reused below instead of being checked as new input.
             if (passwordValTB.Text != "•••••••••••")
             {
-                if (prof.encryption == DCEncryptionMethod.WEP || prof.authentication == DCAuthMethod.WPA2PSK)
+                if (prof.encryption == DCEncryptionMethod.DC_Encrypt_WEP104 || prof.authentication == DCAuthMethod.DC_Auth_WPA2PSK)
                 {
-                    if (prof.encryption == DCEncryptionMethod.WEP)
+                    if (prof.encryption == DCEncryptionMethod.DC_Encrypt_WEP104)
                     {
                         // WEP accepts 5 or 13 characters as typed, or 10 or 26 characters when all
                         // of them are hex digits. For example, "abcde" and "0123456789" both pass,
@@ -1170,7 +1170,7 @@ namespace DCAppUI
                             prof.protectedVal = false;
                             // Ad hoc profiles always save key index "0" because the index box is
                             // hidden for them.
-                            if (prof.networkType != Pritebex.ObviZo.DCNetworkType.ADHOC)
+                            if (prof.networkType != Pritebex.ObviZo.DCNetworkType.DC_AdHoc)
                             {
                                 // The zero-based combo position is saved, the same form that
                                 // OpenProfile parses back into SelectedIndex.
@@ -1185,7 +1185,7 @@ namespace DCAppUI
                             {
                                 prof.WPA2PSK = passwordValTB.Text;
                                 prof.protectedVal = false;
-                                if (prof.networkType != Pritebex.ObviZo.DCNetworkType.ADHOC)
+                                if (prof.networkType != Pritebex.ObviZo.DCNetworkType.DC_AdHoc)
                                 {
                                     prof.keyIndex = keyindexCB.SelectedIndex.ToString();
                                 }
@@ -1264,7 +1264,7 @@ namespace DCAppUI
             }
             // Enterprise extras come from the profile edited in the advanced dialog when there is
             // one. Otherwise they come from the profile loaded at open.
-            if (prof.authentication == DCAuthMethod.WPA2 || securityCB.SelectedIndex == 3)
+            if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
             {
                 if (Eprofile != null)
                 {
@@ -1285,14 +1285,14 @@ namespace DCAppUI
             // to select the CCKM entry again.
             if (securityCB.SelectedIndex == 3)
             {
-                prof.authentication = DCAuthMethod.WPA2;
+                prof.authentication = DCAuthMethod.DC_Auth_WPA2;
                 prof.athConnParamsCCKM = true;
             }
             else
                 prof.athConnParamsCCKM = false;
             // A default EAP XML is built only when neither the service nor the settings dialog
             // supplied one. This runs after the CCKM mapping, so it covers CCKM too.
-            if (Eapxml == "" && prof.authentication == DCAuthMethod.WPA2)
+            if (Eapxml == "" && prof.authentication == DCAuthMethod.DC_Auth_WPA2)
             {
                 int index = enterpriseCB.SelectedIndex;
 
@@ -1308,31 +1308,31 @@ namespace DCAppUI
                     int tmp2 = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
                     if (tmp1 == 17 && tmp2 == 9)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.HONEYWELL_EAP_FAST);
+                        Eapxml = ConstructEapXml(DCEapType.DC_CiscoLeap);
                     }
                     else if (tmp1 == 25 && tmp2 == 9)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.HONEYWELL_EAP_GC);
+                        Eapxml = ConstructEapXml(DCEapType.DC_CiscoPeapGTC);
                     }
                     else if (tmp1 == 43 && tmp2 == 9)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.HONEYWELL_EAP_TLS);
+                        Eapxml = ConstructEapXml(DCEapType.DC_CiscoFast);
                     }
                     else if (tmp1 == 13 && tmp2 == 32)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.MSCHAPV2_FAST);
+                        Eapxml = ConstructEapXml(DCEapType.DC_IgxTLS);
                     }
                     else if (tmp1 == 21 && tmp2 == 32)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.MSCHAPV2_FAST_ROAMING);
+                        Eapxml = ConstructEapXml(DCEapType.DC_IgxTTLS);
                     }
                     else if (tmp1 == 25 && tmp2 == 32)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.MSCHAPV2_PEAP);
+                        Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
                     else if (tmp1 == 26 && tmp2 == 32)
                     {
-                        Eapxml = ConstructEapXml(DCEapType.MSCHAPV2_PEAP);
+                        Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
                 }
             }
@@ -1345,11 +1345,11 @@ namespace DCAppUI
                 {
                     // Credentials typed in the advanced dialog are stored only after a successful
                     // save (retcode 0). The return skips the clearing block below.
-                    if (prof.authentication == DCAuthMethod.WPA2 || securityCB.SelectedIndex == 3)
+                    if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.EAP_TLS))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
                             {
                                 _topParent.Api.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
@@ -1362,7 +1362,7 @@ namespace DCAppUI
                 // the new settings no longer use them, or when the user asked for them to be
                 // deleted.
                 if ((globalprofile.saveEapUserCred && prof.authMode != "user") ||
-                    (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.EAP_TLS && enterpriseCB.SelectedIndex != 1) ||
+                    (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.DC_PeapMSChap && enterpriseCB.SelectedIndex != 1) ||
                     (globalprofile.saveEapUserCred && delEapData))
                 {
                     _topParent.Api.saveeapuserdata(prof.profileName, "", "");
@@ -1373,11 +1373,11 @@ namespace DCAppUI
                 retcode = _topParent1.Api.SaveProfile(prof, Eapxml);
                 if (retcode == 0)
                 {
-                    if (prof.authentication == DCAuthMethod.WPA2 || securityCB.SelectedIndex == 3)
+                    if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.EAP_TLS))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
                             {
                                 _topParent1.Api.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
@@ -1386,7 +1386,7 @@ namespace DCAppUI
                     }
                 }
                 if ((globalprofile.saveEapUserCred && prof.authMode != "user") ||
-                   (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.EAP_TLS && enterpriseCB.SelectedIndex != 1) ||
+                   (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.DC_PeapMSChap && enterpriseCB.SelectedIndex != 1) ||
                    (globalprofile.saveEapUserCred && delEapData))
                 {
                     _topParent1.Api.saveeapuserdata(prof.profileName, "", "");
@@ -1397,11 +1397,11 @@ namespace DCAppUI
                 retcode = _topparent2.SaveProfile(prof, Eapxml);
                 if (retcode == 0)
                 {
-                    if (prof.authentication == DCAuthMethod.WPA2 || securityCB.SelectedIndex == 3)
+                    if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.EAP_TLS))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
                             {
                                 _topparent2.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
@@ -1410,7 +1410,7 @@ namespace DCAppUI
                     }
                 }
                 if ((globalprofile.saveEapUserCred && prof.authMode != "user") ||
-                    (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.EAP_TLS && enterpriseCB.SelectedIndex != 1) ||
+                    (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.DC_PeapMSChap && enterpriseCB.SelectedIndex != 1) ||
                     (globalprofile.saveEapUserCred && delEapData))
                 {
                     _topparent2.saveeapuserdata(prof.profileName, "", "");

@@ -44,6 +44,7 @@ namespace DCAppUI
         private System.Windows.Forms.ToolStrip toolStrip1;
         private System.Windows.Forms.ToolStripButton toolStripBtnDisconnect;
         private System.Windows.Forms.ToolStripButton toolStripBtnConnect;
+        private System.Windows.Forms.ToolStripButton toolStripBtnProperty;
 
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Panel panel2;
@@ -398,6 +399,9 @@ namespace DCAppUI
 
             if( ind == IND_DISCONNECT )
                 return toolStripBtnDisconnect.Text;
+
+            if( ind == IND_PROPERTY )
+                return toolStripBtnProperty.Text;
             return "";
         }
 
@@ -582,7 +586,10 @@ namespace DCAppUI
             ListViewItem itemSelected = GetCurrentSelectedItem();
 
             if (itemSelected == null || itemSelected.Tag == null)
+            {
+                MessageBox.Show(DcError._strWarnMsg1, DcError._strWarnTitle);
                 return;
+            }
             
 
             DCNetwork network = (DCNetwork)itemSelected.Tag;
@@ -760,6 +767,9 @@ namespace DCAppUI
                             }
                         }
                     }
+                    // Properties follows the two actions, for every user.
+                    listNetworksAvailable.ContextMenuStrip.Items.Add(
+                        GetStringActionMenuName(IND_PROPERTY), null, new EventHandler(popup));
                 }
                 if (sender.Equals(pictureBoxMap))
                     pictureBoxMap.SetUpdatedMenu();
@@ -775,6 +785,9 @@ namespace DCAppUI
             if (e.Button == MouseButtons.Right)
             {
                 listNetworksAvailable.BuildViewManageMenu();
+                // The View items also switch between the list and the map panel.
+                foreach (ToolStripItem viewItem in ((ToolStripMenuItem)listNetworksAvailable.ContextMenuStrip.Items[0]).DropDownItems)
+                    viewItem.Click += new EventHandler(toolStripMenuItem_Click);
                 listNetworksAvailable.ShowMenu(1, false, false);
                 
                 if (sender.Equals(pictureBoxMap))
@@ -935,6 +948,7 @@ namespace DCAppUI
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.toolStripBtnDisconnect = new System.Windows.Forms.ToolStripButton();
             this.toolStripBtnConnect = new System.Windows.Forms.ToolStripButton();
+            this.toolStripBtnProperty = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonRefresh = new System.Windows.Forms.ToolStripButton();
             this.imageListMainLarge = new System.Windows.Forms.ImageList(this.components);
             this.imageListSignal = new System.Windows.Forms.ImageList(this.components);
@@ -1082,6 +1096,7 @@ namespace DCAppUI
             this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripBtnDisconnect,
             this.toolStripBtnConnect,
+            this.toolStripBtnProperty,
             this.toolStripButtonRefresh});
             this.toolStrip1.Name = "toolStrip1";
             this.toolStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
@@ -1103,6 +1118,15 @@ namespace DCAppUI
             this.toolStripBtnConnect.Margin = new System.Windows.Forms.Padding(2, 2, 0, 2);
             this.toolStripBtnConnect.Name = "toolStripBtnConnect";
             this.toolStripBtnConnect.Click += new System.EventHandler(this.toolStripBtnConnect_Click);
+            // 
+            // toolStripBtnProperty
+            // 
+            resources.ApplyResources(this.toolStripBtnProperty, "toolStripBtnProperty");
+            this.toolStripBtnProperty.ForeColor = System.Drawing.SystemColors.Window;
+            this.toolStripBtnProperty.Image = global::DCAppUI.Properties.Resources.property_32x32;
+            this.toolStripBtnProperty.Margin = new System.Windows.Forms.Padding(2, 2, 0, 2);
+            this.toolStripBtnProperty.Name = "toolStripBtnProperty";
+            this.toolStripBtnProperty.Click += new System.EventHandler(this.toolStripBtnProperty_Click);
             // 
             // toolStripButtonRefresh
             // 

@@ -530,7 +530,7 @@ namespace DCAppUI
             if (false == profile.autoConnect)
             {
                 ind = 1;
-                if (profile.networkType == DCNetworkType.DCNetworkType_AdHoc)
+                if (profile.networkType == DCNetworkType.DC_AdHoc)
                     ind = 2;
             }
             String strtype = DcMainRes._strlProfileType;
@@ -620,7 +620,7 @@ namespace DCAppUI
             String strtype = DcMainRes._strlDcNetworkType;
             String[] stringArray = strtype.Split('/');
 
-            if ((DCNetworkType.DCNetworkType_Infra != type && DCNetworkType.DCNetworkType_AdHoc != type)
+            if ((DCNetworkType.DC_Infrastructure != type && DCNetworkType.DC_AdHoc != type)
                 || (int)type >= stringArray.Length)
                 return ("");
 

@@ -83,6 +83,14 @@ namespace Pritebex.ObviZo
             components = new System.ComponentModel.Container();
         }
 
+        /// <summary>
+        /// The wireless interfaces of the WLAN service that are ready for use.
+        /// </summary>
+        public DCAdapter[] FindAllSupportedAdapters()
+        {
+            return (Array.FindAll(WlanAdapter.EnumAdapters(), delegate (DCAdapter a) { return a.supportDC; }));
+        }
+
         private void RegisterForWlanEvents()
         {
             if (!NativeWifi.RegisterWlanEvents(this))

@@ -28,11 +28,117 @@ internal class NativeWifi: IDisposable
     [DllImport("wlanapi.dll")]
     private static extern unsafe uint WlanCloseHandle(void* hClientHandle, void* pReserved);
 
+    // Kept in a static field so the callback outlives every native call that may invoke it.
+    private static unsafe WlanApi.WLAN_NOTIFICATION_CALLBACK m_callback;
+
+    /// <summary>
+    /// Opens the process-wide client handle and registers for the service's notifications. When
+    /// the open fails the handle stays null and GetWlanHandle throws.
+    /// </summary>
     static unsafe NativeWifi()
     {
         m_hWlanClient = (void*)0;
         m_numOfAdapters = 0;
         m_mut = new System.Threading.Mutex();
+        m_adapters = new ObviZoVInterface[5];
+
+        void* hClient = (void*)0;
+        uint negotiated = 0;
+        uint prevSource = 0;
+        if (WlanApi.WlanOpenHandle(WlanApi.WLAN_CLIENT_VERSION, (void*)0, &negotiated, &hClient) == 0)
+        {
+            m_hWlanClient = hClient;
+            m_callback = new WlanApi.WLAN_NOTIFICATION_CALLBACK(OnNotification);
+            WlanApi.WlanRegisterNotification(m_hWlanClient,
+                WlanApi.WLAN_NOTIFICATION_SOURCE_ACM | WlanApi.WLAN_NOTIFICATION_SOURCE_MSM | WlanApi.WLAN_NOTIFICATION_SOURCE_HNWK,
+                1, m_callback, (void*)0, (void*)0, &prevSource);
+        }
+    }
+
+    /// <summary>
+    /// Turns a service notification into its DCEventType. Scans follow a disconnection and a radio
+    /// change, so the network list is current again.
+    /// </summary>
+    private static unsafe void OnNotification(WlanApi.WLAN_NOTIFICATION_DATA* pData, void* pContext)
+    {
+        Guid intf = pData->InterfaceGuid;
+        String desc = "";
+
+        if (pData->NotificationSource == WlanApi.WLAN_NOTIFICATION_SOURCE_ACM)
+        {
+            if ((pData->pData != (void*)0) && (pData->dwDataSize >= (uint)sizeof(WlanApi.WLAN_CONNECTION_NOTIFICATION_DATA)))
+            {
+                desc = new String(((WlanApi.WLAN_CONNECTION_NOTIFICATION_DATA*)pData->pData)->strProfileName);
+            }
+            switch (pData->NotificationCode)
+            {
+                case WlanApi.wlan_notification_acm_scan_complete:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Scan_Complete, "Scan complete");
+                    break;
+                case WlanApi.wlan_notification_acm_scan_fail:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Auto_Scan_Fail, "Scan failed");
+                    break;
+                case WlanApi.wlan_notification_acm_connection_start:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Connection_Start, desc);
+                    break;
+                case WlanApi.wlan_notification_acm_connection_complete:
+                    if (((WlanApi.WLAN_CONNECTION_NOTIFICATION_DATA*)pData->pData)->wlanReasonCode == 0)
+                    {
+                        RaiseDCEvent(intf, DCEventType.DC_Event_Connection_Complete, desc);
+                    }
+                    else
+                    {
+                        RaiseDCEvent(intf, DCEventType.DC_Event_Connection_Fail, desc);
+                    }
+                    break;
+                case WlanApi.wlan_notification_acm_connection_attempt_fail:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Connection_Fail, desc);
+                    break;
+                case WlanApi.wlan_notification_acm_disconnected:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Disconnected, desc);
+                    ReScanNetworks(intf);
+                    break;
+                case WlanApi.wlan_notification_acm_interface_removal:
+                    RaiseDCEvent(intf, DCEventType.AdapterRemoved, "Adapter removed");
+                    break;
+            }
+        }
+        else if (pData->NotificationSource == WlanApi.WLAN_NOTIFICATION_SOURCE_MSM)
+        {
+            switch (pData->NotificationCode)
+            {
+                case WlanApi.wlan_notification_msm_radio_state_change:
+                    RaiseDCEvent(intf, DCEventType.DC_Event_Radio_Change, "Radio state changed");
+                    ReScanNetworks(intf);
+                    break;
+                case WlanApi.wlan_notification_msm_adapter_removal:
+                    RaiseDCEvent(intf, DCEventType.AdapterRemoved, "Adapter removed");
+                    break;
+            }
+        }
+        else if (pData->NotificationSource == WlanApi.WLAN_NOTIFICATION_SOURCE_HNWK)
+        {
+            // Hosted network notifications name no interface: every registered adapter gets
+            // them. A peer joins or leaves, the soft AP starts or stops, or its radio changes.
+            DCEventType e = DCEventType.DC_Event_Radio_Change;
+            uint* pState = (uint*)pData->pData;
+            if ((pData->NotificationCode == WlanApi.wlan_hosted_network_peer_state_change) && (pState != (uint*)0))
+            {
+                // WLAN_HOSTED_NETWORK_DATA_PEER_STATE_CHANGE: OldState, NewState (MAC, auth state).
+                e = (pState[5] != 0) ? DCEventType.DC_Event_Device_Connected : DCEventType.DC_Event_Device_Disconnected;
+            }
+            else if ((pData->NotificationCode == WlanApi.wlan_hosted_network_state_change) && (pState != (uint*)0))
+            {
+                // WLAN_HOSTED_NETWORK_STATE_CHANGE: OldState, NewState, reason.
+                e = (pState[1] == WlanApi.wlan_hosted_network_active) ? DCEventType.DC_Event_Connection_Complete : DCEventType.DC_Event_Disconnected;
+            }
+            m_mut.WaitOne();
+            for (UInt32 i = 0; i < m_numOfAdapters; i++)
+            {
+                RaiseDCEvent(m_adapters[i].dcAdapterGuid, e, "Hosted network");
+            }
+            m_mut.ReleaseMutex();
+        }
     }
 
     /// <summary>

@@ -69,6 +69,12 @@ namespace Pritebex.ObviZo
         public uint dwWlanErrorCode;
         public string errorMsg;
 
+        public StringWlanError(uint code)
+        {
+            dwWlanErrorCode = code;
+            errorMsg = new System.ComponentModel.Win32Exception((int)code).Message;
+        }
+
 
         protected virtual void Dispose(bool disposing)
         {
@@ -150,9 +156,9 @@ namespace Pritebex.ObviZo
             strength = (DCSignalStrength)(s / 20);
             // Any value of 100 or more divides to 5 or higher, which lies beyond the top level, so
             // the result is clamped back to the excellent level.
-            if(strength > DCSignalStrength.DC_Signal_Excellant)
+            if(strength > DCSignalStrength.Excellent)
             {
-                strength = DCSignalStrength.DC_Signal_Excellant;
+                strength = DCSignalStrength.Excellent;
             }
             // The arithmetic is unsigned before the cast, so an s below 200 makes s / 2 - 100 wrap
             // around. The cast to int then brings it back to a negative number. For example, s =
@@ -183,11 +189,7 @@ namespace Pritebex.ObviZo
         public bool securityEnabled;  
         public DCAuthMethod authentication;   
         public DCEncryptionMethod encryption; 
-        /// <summary>
-        /// The value is boxed, so callers must unbox it to the concrete struct type, such as
-        /// DCSignal, before reading its fields.
-        /// </summary>
-        public ValueType signal;		// the Signal class encapsulates the signal info
+        public DCSignal signal;		// the Signal class encapsulates the signal info
         public DCWirelessBand band;	// The wireless band.
         public uint channel;		// The channel the current BSS is using
         public double[] rates_mbps;	// in mbits/sec rates that are supported

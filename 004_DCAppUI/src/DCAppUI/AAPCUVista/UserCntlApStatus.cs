@@ -294,8 +294,8 @@ namespace DCAppUI.AAPCUVista
             DCRadioState swState = Api.GetSWRadioState();
             DCRadioState hwState = Api.GetHWRadioState();
 
-            if (hwState == DCRadioState.RADIO_OFF 
-            	|| swState == DCRadioState.RADIO_OFF)
+            if (hwState == DCRadioState.DC_Radio_Off 
+            	|| swState == DCRadioState.DC_Radio_Off)
             {
             	btnRadio.Image = imageListRadio.Images[(int)WifiRadioState.Off];
             }
@@ -304,19 +304,19 @@ namespace DCAppUI.AAPCUVista
             	btnRadio.Image = imageListRadio.Images[(int)WifiRadioState.On];
             }           
             
-            if (hwState == DCRadioState.RADIO_OFF 
-            	&& swState == DCRadioState.RADIO_OFF)
+            if (hwState == DCRadioState.DC_Radio_Off 
+            	&& swState == DCRadioState.DC_Radio_Off)
                 txtRadioState.Text = DcMainRes._strRadioStatusHSWOff;
-            else if (hwState == DCRadioState.RADIO_OFF 
-            	&& swState != DCRadioState.RADIO_OFF)
+            else if (hwState == DCRadioState.DC_Radio_Off 
+            	&& swState != DCRadioState.DC_Radio_Off)
                 txtRadioState.Text = DcMainRes._strRadioStatusHWOff;
-            else if (hwState != DCRadioState.RADIO_OFF 
-            	&& swState == DCRadioState.RADIO_OFF)
+            else if (hwState != DCRadioState.DC_Radio_Off 
+            	&& swState == DCRadioState.DC_Radio_Off)
                 txtRadioState.Text = DcMainRes._strRadioStatusSWOff;
             else
                 txtRadioState.Text = "";
 
-            if (hwState == DCRadioState.RADIO_OFF)
+            if (hwState == DCRadioState.DC_Radio_Off)
             {
                 btnRadio.Enabled = false;
             }
@@ -340,8 +340,8 @@ namespace DCAppUI.AAPCUVista
 
             SetRadioButton();
             _parent.UpdatePage();
-            if (Api.GetSWRadioState() !=  DCRadioState.RADIO_OFF &&
-                Api.GetHWRadioState() !=  DCRadioState.RADIO_OFF)
+            if (Api.GetSWRadioState() !=  DCRadioState.DC_Radio_Off &&
+                Api.GetHWRadioState() !=  DCRadioState.DC_Radio_Off)
                 Api.StartSoftAp();
         }
 
@@ -352,13 +352,13 @@ namespace DCAppUI.AAPCUVista
         private void PushRadioButton()
         {
             bool ret = false;
-            if (Api.GetSWRadioState() == DCRadioState.RADIO_OFF &&
-                Api.GetHWRadioState() == DCRadioState.RADIO_ON)
+            if (Api.GetSWRadioState() == DCRadioState.DC_Radio_Off &&
+                Api.GetHWRadioState() == DCRadioState.DC_Radio_On)
             {
                 ret = Api.CommandController.StartRadioOnCommand(new ComandCallback(RadioStateChangeCommandCallBack)); 
             }
-            else if (Api.GetSWRadioState() == DCRadioState.RADIO_ON &&
-                     Api.GetHWRadioState() == DCRadioState.RADIO_ON)
+            else if (Api.GetSWRadioState() == DCRadioState.DC_Radio_On &&
+                     Api.GetHWRadioState() == DCRadioState.DC_Radio_On)
             {
                 ret = Api.CommandController.StartRadioOffCommand(new ComandCallback(RadioStateChangeCommandCallBack));
             }

@@ -684,7 +684,7 @@ namespace DCAppUI.AAPCUVista
 
             // While _radioState is not On, the list is cleared and left empty. Nothing shown here
             // assigns _radioState, so it stays at the enum's default value.
-            if (list != null && this._radioState == DCRadioState.On)
+            if (list != null && this._radioState == DCRadioState.DC_Radio_On)
             {
                 for (int x = 0; x < list.Length; x++)
                 {
@@ -697,8 +697,8 @@ namespace DCAppUI.AAPCUVista
 
         private void RefreshbtnStatus()
         {
-            if (this.Api.GetHWRadioState() == DCRadioState.Off ||
-                this.Api.GetSWRadioState() == DCRadioState.Off)
+            if (this.Api.GetHWRadioState() == DCRadioState.DC_Radio_Off ||
+                this.Api.GetSWRadioState() == DCRadioState.DC_Radio_Off)
             {
                 this.btnTask2.Enabled = false;
                 this.btnTask0.Enabled = false;
@@ -781,7 +781,7 @@ namespace DCAppUI.AAPCUVista
                 DCRadioState softwareState = this.Api.QueryHWRadioState();
                 // Off when either radio reports Off, the same rule RefreshbtnStatus uses to
                 // disable the tasks.
-                if (softwareState == DCRadioState.Off || hardwaresState == DCRadioState.Off)
+                if (softwareState == DCRadioState.DC_Radio_Off || hardwaresState == DCRadioState.DC_Radio_Off)
                 {
                     evt._state = ConnectionState.RadioOff;
                     evt._msg = DcMainRes._strRadioOnReport;

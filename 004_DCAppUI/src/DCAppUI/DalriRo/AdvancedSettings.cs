@@ -443,7 +443,7 @@ namespace DCAppUI.DalriRo
 
                 // Only PEAP and TLS restore the authentication mode and stored credentials. Other
                 // EAP types keep the mode section disabled by Assigned().
-                if (eaptype == _parent.GetEapMethodIndex(DCEapType.dceapPEAP) || eaptype == _parent.GetEapMethodIndex(DCEapType.dceapTLS))
+                if (eaptype == _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) || eaptype == _parent.GetEapMethodIndex(DCEapType.DC_TLS))
                 {
                     Specify_Auth_Mode_checkBox1.Checked = true;
                     // SelectedValue matches the keys from authmode_KeyValuePairs, so authMode must
@@ -458,9 +458,9 @@ namespace DCAppUI.DalriRo
                     }
 
                     // The stored user name and password prefill the credentials dialog opened by
-                    // the save button.
-                    userName = _parent._topParent.Api.getEapUserName(profile.profileName);
-                    password = _parent._topParent.Api.getEapUserPassword(profile.profileName);
+                    // the save button. The helper is the one every parent of _parent holds.
+                    userName = DCApiHelper.CreateObject().getEapUserName(profile.profileName);
+                    password = DCApiHelper.CreateObject().getEapUserPassword(profile.profileName);
                 }
             }
             else
@@ -551,7 +551,7 @@ namespace DCAppUI.DalriRo
             Authentication_mode_comboBox1.SelectedIndex = 0;
             // For EAP types other than PEAP and TLS, the authentication mode, save and delete
             // controls are disabled and cleared.
-            if (eaptype != _parent.GetEapMethodIndex(DCEapType.dceapPEAP) && eaptype != _parent.GetEapMethodIndex(DCEapType.dceapTLS))
+            if (eaptype != _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) && eaptype != _parent.GetEapMethodIndex(DCEapType.DC_TLS))
             {
                 Specify_Auth_Mode_checkBox1.Checked = false;
                 Specify_Auth_Mode_checkBox1.Enabled = false;
@@ -747,7 +747,7 @@ namespace DCAppUI.DalriRo
         {
             // Index 2 is "user" in the bound list. Saving credentials is offered only for that
             // mode under PEAP.
-            if (Authentication_mode_comboBox1.SelectedIndex == 2 && (eaptype == _parent.GetEapMethodIndex(DCEapType.dceapPEAP)))
+            if (Authentication_mode_comboBox1.SelectedIndex == 2 && (eaptype == _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap)))
             {
                 save_credential_Button.Enabled = true;
 

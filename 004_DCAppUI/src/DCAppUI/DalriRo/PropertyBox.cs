@@ -4,6 +4,18 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 namespace DCAppUI.DalriRo 
 {
+    /// <summary>
+    /// Gives the value text of one property row; called again on every refresh.
+    /// </summary>
+    public delegate string PropertyFunction();
+
+    public class PropertyPair
+    {
+        public string Name;
+        public PropertyFunction Function;
+        public int index;
+    }
+
     public class PropertyBox
     {
         private string _PropertyName = "";

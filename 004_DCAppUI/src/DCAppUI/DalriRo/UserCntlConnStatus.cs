@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Pritebex.ObviZo;
 using GarlaDor;
+using DCAppUI.ACUVista;
 
 namespace DCAppUI.DalriRo
 {
@@ -281,10 +282,10 @@ namespace DCAppUI.DalriRo
             DCSignalStrength s = Api.currentSignal.strength;
             // The strength is clamped to the NoSignal..Excellent range because it is used as an
             // index into the five-image signal list.
-            if (s < DCSignalStrength.DCSignalStrengthNoSignal)
-                s = DCSignalStrength.DCSignalStrengthNoSignal;
-            if (s > DCSignalStrength.DCSignalStrengthExcellent)
-                s = DCSignalStrength.DCSignalStrengthExcellent;
+            if (s < DCSignalStrength.None)
+                s = DCSignalStrength.None;
+            if (s > DCSignalStrength.Excellent)
+                s = DCSignalStrength.Excellent;
 
             Bitmap bitmap = (Bitmap)imageListSignal.Images[(int)s];
             bitmap.MakeTransparent(Color.White);
@@ -294,7 +295,7 @@ namespace DCAppUI.DalriRo
             // in case of connectiong, don't want to flucturate.
             if(_currentState == ConnectionState.Disconnected || _currentState == ConnectionState.Unknown)
             {
-                if (s == DCSignalStrength.DCSignalStrengthNoSignal)
+                if (s == DCSignalStrength.None)
                     this.pictureBoxSignal.Image = null;
             }
 
@@ -380,7 +381,7 @@ namespace DCAppUI.DalriRo
             //
             // on-> off 
             //
-            if (hwState == DCRadioState.DCRadioStateOff || swState == DCRadioState.DCRadioStateOff)
+            if (hwState == DCRadioState.DC_Radio_Off || swState == DCRadioState.DC_Radio_Off)
             {
                 btnRadio.Image = imageListRadios.Images[0];
             }
@@ -391,18 +392,18 @@ namespace DCAppUI.DalriRo
 
 
 
-            if (hwState == DCRadioState.DCRadioStateOff && 
-                swState == DCRadioState.DCRadioStateOff)
+            if (hwState == DCRadioState.DC_Radio_Off && 
+                swState == DCRadioState.DC_Radio_Off)
             {
                 this.txtRadioState.Text = DcMainRes._strRadioStatusHSWOff;
             }
-            else if (hwState == DCRadioState.DCRadioStateOff && 
-                swState != DCRadioState.DCRadioStateOff )
+            else if (hwState == DCRadioState.DC_Radio_Off && 
+                swState != DCRadioState.DC_Radio_Off )
             {
                 this.txtRadioState.Text = DcMainRes._strRadioStatusHWOff;
             }
-            else if (hwState != DCRadioState.DCRadioStateOff &&
-               swState == DCRadioState.DCRadioStateOff)
+            else if (hwState != DCRadioState.DC_Radio_Off &&
+               swState == DCRadioState.DC_Radio_Off)
             {
                 this.txtRadioState.Text = DcMainRes._strRadioStatusSWOff;
             }
@@ -414,7 +415,7 @@ namespace DCAppUI.DalriRo
             
           // The button can be used only while the hardware switch is on, because software alone
           // cannot turn the radio on past a hardware switch.
-          if (hwState == DCRadioState.DCRadioStateOff)
+          if (hwState == DCRadioState.DC_Radio_Off)
           {
               EnableRadioButton(false);
           }
@@ -494,7 +495,7 @@ namespace DCAppUI.DalriRo
 
             // The action is chosen from the software radio state only; the hardware state is not
             // checked here.
-            if (Api.GetSWRadioState() == DCRadioState.DCRadioStateOff)
+            if (Api.GetSWRadioState() == DCRadioState.DC_Radio_Off)
             {
                 bRet = Api.CommandController.StartRadioOnCommand(new ComandCallback(RadioStateChangeCommandCallBack));
             }

@@ -1,4 +1,4 @@
-using Quavatra.DCAppUI.ACUVista;
+using DCAppUI.ACUVista;
 using System.IO;
 using System;
 using System.Threading;
@@ -57,11 +57,11 @@ namespace DCAppUI.DalriRo
             string xmlStr = "";
             if (profile == null) return xmlStr;
 
-            // Placeholders {0} to {10} fill, in order: name, SSID, nonBroadcast, connectionType,
-            // connectionMode, autoSwitch, authentication, encryption, useOneX, keyType and
-            // keyMaterial. <protected> is always false, so the key material is written as plain
-            // text.
-            const String strAuto = @"<?xml version=""1.0""?><WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1""><name>{0}</name><SSIDConfig><SSID><name>{1}</name></SSID><nonBroadcast>{2}</nonBroadcast></SSIDConfig><connectionType>{3}</connectionType><connectionMode>{4}</connectionMode><autoSwitch>{5}</autoSwitch><MSM><security><authEncryption><authentication>{6}</authentication><encryption>{7}</encryption><useOneX>{8}</useOneX></authEncryption><sharedKey><keyType>{9}</keyType><protected>false</protected><keyMaterial>{10}</keyMaterial></sharedKey></security></MSM></WLANProfile>" + "\n";
+            // Placeholders {0} to {11} fill, in order: name, SSID, nonBroadcast, connectionType,
+            // connectionMode, autoSwitch, authentication, encryption, useOneX, keyType,
+            // keyMaterial and keyIndex. <protected> is always false, so the key material is
+            // written as plain text.
+            const String strAuto = @"<?xml version=""1.0""?><WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1""><name>{0}</name><SSIDConfig><SSID><name>{1}</name></SSID><nonBroadcast>{2}</nonBroadcast></SSIDConfig><connectionType>{3}</connectionType><connectionMode>{4}</connectionMode><autoSwitch>{5}</autoSwitch><MSM><security><authEncryption><authentication>{6}</authentication><encryption>{7}</encryption><useOneX>{8}</useOneX></authEncryption><sharedKey><keyType>{9}</keyType><protected>false</protected><keyMaterial>{10}</keyMaterial></sharedKey><keyIndex>{11}</keyIndex></security></MSM></WLANProfile>" + "\n";
 
             // Authentication maps OPEN to open, WPA2PSK to WPA2PSK, and every other value to WPA2.
             // Encryption maps NONE to none, WEP to WEP, and every other value to AES. useOneX is
@@ -70,13 +70,13 @@ namespace DCAppUI.DalriRo
                 profile.profileName,
                 profile.ssid,
                 (profile.enableBroadcast ? "true" : "false"),
-                (profile.networkType == DCNetworkType.IBSS ? "IBSS" : "ESS"),
+                (profile.networkType == DCNetworkType.DC_AdHoc ? "IBSS" : "ESS"),
                 (profile.autoConnect ? "auto" : "manual"),
                 (profile.autoSwitch ? "true" : "false"),
-                (profile.authentication == DCAuthMethod.OPEN ? "open" : (profile.authentication == DCAuthMethod.WPA2PSK) ? "WPA2PSK" : "WPA2"),
-                (profile.encryption == DCEncryptionMethod.NONE ? "none" : (profile.encryption == DCEncryptionMethod.WEP) ? "WEP" : "AES"),
-                ((profile.authentication == DCAuthMethod.WPA2) ? "true" : "false"),
-                ((profile.encryption == DCEncryptionMethod.WEP) ? "networkKey" : "passPhrase"),
+                (profile.authentication == DCAuthMethod.DC_Auth_Open ? "open" : (profile.authentication == DCAuthMethod.DC_Auth_WPA2PSK) ? "WPA2PSK" : "WPA2"),
+                (profile.encryption == DCEncryptionMethod.DC_Encrypt_None ? "none" : (profile.encryption == DCEncryptionMethod.DC_Encrypt_WEP104) ? "WEP" : "AES"),
+                ((profile.authentication == DCAuthMethod.DC_Auth_WPA2) ? "true" : "false"),
+                ((profile.encryption == DCEncryptionMethod.DC_Encrypt_WEP104) ? "networkKey" : "passPhrase"),
                 (profile.WPA2PSK), (profile.keyIndex)
                 );
 

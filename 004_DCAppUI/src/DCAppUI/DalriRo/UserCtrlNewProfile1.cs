@@ -61,17 +61,17 @@ namespace DCAppUI.DalriRo
             if (type == ProfileType.Auto)
             {
                 _workProfile.autoConnect = true;
-                _workProfile.networkType = DCNetworkType.NetworkType_Infrastructure;
+                _workProfile.networkType = DCNetworkType.DC_Infrastructure;
             }
             else if (type == ProfileType.Manual)
             {
                 _workProfile.autoConnect = false;
-                _workProfile.networkType = DCNetworkType.NetworkType_Infrastructure;
+                _workProfile.networkType = DCNetworkType.DC_Infrastructure;
             }
             else if (type == ProfileType.Adhoc)
             {
                 _workProfile.autoConnect = false;
-                _workProfile.networkType = DCNetworkType.NetworkType_AdHoc;
+                _workProfile.networkType = DCNetworkType.DC_AdHoc;
             }
             return true;
         }
