@@ -66,6 +66,26 @@ namespace Logging
             form.Log.Checked = flag;
         }
 
+        /// <summary>
+        /// Checked starts the logging thread (a new file) and the hourly check; unchecked stops
+        /// both. While starting, LoggingEnable_CheckedChanged has already started them.
+        /// </summary>
+        private void Log_CheckedChanged(object sender, EventArgs e)
+        {
+            if (starting)
+                return;
+            if (Log.Checked)
+            {
+                CreateLoggingThread();
+                Form1.LogTimer.Start();
+            }
+            else
+            {
+                Form1.LogTimer.Stop();
+                DestroyLoggingThread();
+            }
+        }
+
         private void DisposeComponents()
         {
             System.ComponentModel.Container container = components;

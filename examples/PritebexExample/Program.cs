@@ -14,6 +14,10 @@ namespace PritebexExample
         static int Main(string[] args)
         {
             string passphrase = (args.Length > 0) ? args[0] : "example-passphrase";
+            foreach (DCAdapter a in new DCAdaptersManager().m_adapters)
+            {
+                Console.WriteLine("Found adapter: {0} {1}", a.name, a.guid);
+            }
             ObviZoVInterface wlan = new ObviZoVInterface();
             Console.WriteLine("Adapter: {0} {1}", wlan.dcAdapterName, wlan.dcAdapterGuid);
 

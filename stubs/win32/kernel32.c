@@ -74,19 +74,24 @@ static kobj handles[MAX_HANDLES];
 static kview views[MAX_VIEWS];
 static pthread_mutex_t table_lock = PTHREAD_MUTEX_INITIALIZER;
 
+static char state_dir_path[PATH_MAX];
+static pthread_once_t state_dir_once = PTHREAD_ONCE_INIT;
+
+static void state_dir_init(void)
+{
+    const char *w = getenv("WINSTUB_DIR");
+    char tmp[PATH_MAX];
+    snprintf(state_dir_path, sizeof state_dir_path, "%s/kobj", w && *w ? w : "/tmp/winstub");
+    snprintf(tmp, sizeof tmp, "%s", state_dir_path);
+    for (char *p = tmp + 1; *p; p++)
+        if (*p == '/') { *p = 0; mkdir(tmp, 0777); *p = '/'; }
+    mkdir(tmp, 0777);
+}
+
 static const char *state_dir(void)
 {
-    static char dir[PATH_MAX];
-    if (!dir[0]) {
-        const char *w = getenv("WINSTUB_DIR");
-        snprintf(dir, sizeof dir, "%s/kobj", w && *w ? w : "/tmp/winstub");
-        char tmp[PATH_MAX];
-        snprintf(tmp, sizeof tmp, "%s", dir);
-        for (char *p = tmp + 1; *p; p++)
-            if (*p == '/') { *p = 0; mkdir(tmp, 0777); *p = '/'; }
-        mkdir(tmp, 0777);
-    }
-    return dir;
+    pthread_once(&state_dir_once, state_dir_init);
+    return state_dir_path;
 }
 
 /* Bookkeeping of every named object (create, open, close) happens under one lock file. */

@@ -21,15 +21,12 @@
 #include <stdlib.h>
 #include <string.h>
 #include <stdio.h>
+#include <pthread.h>
 
 typedef int BOOL;
 typedef uint32_t DWORD;
 typedef void *HWND;
 
-static Display *x_open(void)
-{
-    return XOpenDisplay(NULL);
-}
 
 /* X errors on windows that vanish while we look at them are expected: ignore those of our own
    connection, pass the others to whoever handled them before. */
@@ -40,6 +37,31 @@ static int on_error(Display *d, XErrorEvent *e)
     if (d == cur_dpy || prev_handler == NULL)
         return 0;
     return prev_handler(d, e);
+}
+
+/* One call at a time: each opens its connection, ignores the X errors of that connection while
+   it works, then closes it. */
+static pthread_mutex_t x_lock = PTHREAD_MUTEX_INITIALIZER;
+
+static Display *x_begin(void)
+{
+    pthread_mutex_lock(&x_lock);
+    cur_dpy = XOpenDisplay(NULL);
+    if (cur_dpy == NULL) {
+        pthread_mutex_unlock(&x_lock);
+        return NULL;
+    }
+    prev_handler = XSetErrorHandler(on_error);
+    return cur_dpy;
+}
+
+static void x_end(Display *d)
+{
+    XSync(d, False);
+    XSetErrorHandler(prev_handler);
+    XCloseDisplay(d);
+    cur_dpy = NULL;
+    pthread_mutex_unlock(&x_lock);
 }
 
 static int window_title(Display *d, Window w, char *buf, size_t len)
@@ -105,16 +127,12 @@ static Window find_in(Display *d, Window parent, const char *cls, const char *ti
 
 static HWND find_window(const char *cls, const char *title)
 {
-    Display *d = x_open();
+    Display *d = x_begin();
     Window w;
     if (d == NULL)
         return NULL;
-    cur_dpy = d;
-    prev_handler = XSetErrorHandler(on_error);
     w = find_in(d, DefaultRootWindow(d), cls, title, 1);
-    XSync(d, False);
-    XSetErrorHandler(prev_handler);
-    XCloseDisplay(d);
+    x_end(d);
     return (HWND)(uintptr_t)w;
 }
 
@@ -162,16 +180,12 @@ HWND FindWindowW(const uint16_t *cls, const uint16_t *title)
 /* Returns whether the window was visible before, as Windows does. */
 BOOL ShowWindow(HWND hwnd, int cmd)
 {
-    Display *d = x_open();
     XWindowAttributes a;
     BOOL was = 0;
     Window w = (Window)(uintptr_t)hwnd;
-    if (d == NULL || w == 0) {
-        if (d) XCloseDisplay(d);
+    Display *d = w ? x_begin() : NULL;
+    if (d == NULL)
         return 0;
-    }
-    cur_dpy = d;
-    prev_handler = XSetErrorHandler(on_error);
     if (XGetWindowAttributes(d, w, &a))
         was = a.map_state == IsViewable;
     if (cmd == SW_HIDE)
@@ -180,31 +194,24 @@ BOOL ShowWindow(HWND hwnd, int cmd)
         XIconifyWindow(d, w, DefaultScreen(d));
     else
         XMapWindow(d, w);
-    XSync(d, False);
-    XSetErrorHandler(prev_handler);
-    XCloseDisplay(d);
+    x_end(d);
     return was;
 }
 
 BOOL BringWindowToTop(HWND hwnd)
 {
-    Display *d = x_open();
     Window w = (Window)(uintptr_t)hwnd;
+    Display *d = w ? x_begin() : NULL;
     if (d == NULL)
         return 0;
-    cur_dpy = d;
-    prev_handler = XSetErrorHandler(on_error);
-    if (w)
-        XRaiseWindow(d, w);
-    XSync(d, False);
-    XSetErrorHandler(prev_handler);
-    XCloseDisplay(d);
-    return w != 0;
+    XRaiseWindow(d, w);
+    x_end(d);
+    return 1;
 }
 
 HWND GetForegroundWindow(void)
 {
-    Display *d = x_open();
+    Display *d = x_begin();
     Window w = 0;
     int revert;
     Atom type;
@@ -213,8 +220,6 @@ HWND GetForegroundWindow(void)
     unsigned char *data = NULL;
     if (d == NULL)
         return NULL;
-    cur_dpy = d;
-    prev_handler = XSetErrorHandler(on_error);
     if (XGetWindowProperty(d, DefaultRootWindow(d), XInternAtom(d, "_NET_ACTIVE_WINDOW", False), 0, 1, False,
                            XA_WINDOW, &type, &format, &n, &after, &data) == Success && data && n == 1)
         w = *(Window *)data;
@@ -224,9 +229,7 @@ HWND GetForegroundWindow(void)
         if (w == PointerRoot || w == None)
             w = 0;
     }
-    XSync(d, False);
-    XSetErrorHandler(prev_handler);
-    XCloseDisplay(d);
+    x_end(d);
     return (HWND)(uintptr_t)w;
 }
 
@@ -240,12 +243,10 @@ DWORD GetWindowThreadProcessId(HWND hwnd, DWORD *pid)
     int format, depth = 0;
     unsigned long n, after;
     unsigned char *data;
-    if (w == 0 || (d = x_open()) == NULL) {
+    if (w == 0 || (d = x_begin()) == NULL) {
         if (pid) *pid = 0;
         return 0;
     }
-    cur_dpy = d;
-    prev_handler = XSetErrorHandler(on_error);
     /* _NET_WM_PID sits on the top-level window; a focus window may be one of its children. */
     while (w && depth++ < 8) {
         data = NULL;
@@ -262,9 +263,7 @@ DWORD GetWindowThreadProcessId(HWND hwnd, DWORD *pid)
         if (kids) XFree(kids);
         w = parent == root ? 0 : parent;
     }
-    XSync(d, False);
-    XSetErrorHandler(prev_handler);
-    XCloseDisplay(d);
+    x_end(d);
     if (pid) *pid = p;
     return p;
 }

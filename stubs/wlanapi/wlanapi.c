@@ -45,7 +45,8 @@
  *   eapuserdata/<name>.xml  what WlanSetProfileEapXmlUserData stored for that profile.
  *   scan.txt            the last scan's result (networks.txt lines).
  *   events.log          the notifications raised by any process, one a line; every process's
- *                       notification thread reads it, so all registered clients see them.
+ *                       notification thread reads it, so all registered clients see them
+ *                       (emptied when it passes 4 MB).
  *
  * Notifications (Windows codes and payloads) go to the callback given to
  * WlanRegisterNotification, called from a stand-in thread (polling a few times a second):
@@ -914,6 +915,12 @@ static void raise_event(const char *dir, const event_t *e)
     int fd = open(p, O_WRONLY | O_CREAT | O_APPEND, 0666);
     if (fd < 0) return;
     flock(fd, LOCK_EX);
+    struct stat st;
+    if (fstat(fd, &st) == 0 && st.st_size > 4 * 1024 * 1024) {
+        /* start over; readers notice the shorter file and read it from the beginning */
+        int r = ftruncate(fd, 0);
+        (void)r;
+    }
     ssize_t w = write(fd, line, strlen(line));
     (void)w;
     flock(fd, LOCK_UN);
@@ -1697,7 +1704,6 @@ EXPORT DWORD WlanGetNetworkBssList(HANDLE hClientHandle, const GUID *pInterfaceG
     if_load(dir, &s);
     static net_t nets[NET_MAX];
     int nn = radio_on(&s) ? networks_scanned(dir, nets) : 0;
-    unlock_dir(fd);
     int sel[NET_MAX], ns = 0;
     for (int i = 0; i < nn; i++) {
         if (dot11BssType != BSS_ANY && dot11BssType != nets[i].bsstype) continue;
@@ -1749,6 +1755,7 @@ EXPORT DWORD WlanGetNetworkBssList(HANDLE hClientHandle, const GUID *pInterfaceG
         memcpy((UCHAR *)l + off, ies[k], iesz[k]);
         off += (iesz[k] + 7) & ~(size_t)7;
     }
+    unlock_dir(fd);
     *ppWlanBssList = l;
     dbg("WlanGetNetworkBssList: %d", ns);
     return ERROR_SUCCESS;
@@ -2025,10 +2032,10 @@ EXPORT DWORD WlanGetProfileList(HANDLE hClientHandle, const GUID *pInterfaceGuid
     int fd = lock_dir(dir);
     static char names[PROF_MAX][800];
     int np = load_order(dir, names, PROF_MAX);
-    unlock_dir(fd);
     WLAN_PROFILE_INFO_LIST *l = WlanAllocateMemory(8 + sizeof(WLAN_PROFILE_INFO) * (size_t)(np ? np : 1));
     l->dwNumberOfItems = np;
     for (int i = 0; i < np; i++) u2w(names[i], l->ProfileInfo[i].strProfileName, 256);
+    unlock_dir(fd);
     *ppProfileList = l;
     dbg("WlanGetProfileList: %d", np);
     return ERROR_SUCCESS;
@@ -2189,10 +2196,7 @@ static void hn_stop_locked(const char *dir, kv_t *hn, const ifstate_t *s, DWORD 
     int st = hn_state(dir, hn, s);
     kv_seti(hn, "started", 0);
     kv_seti(hn, "forced", 0);
-    if (kv_get(hn, "key2", NULL) && !kv_int(hn, "key2_persistent", 1)) {
-        kv_set(hn, "key2", "");
-        for (int i = 0; i < hn->n; i++) if (!strcmp(hn->k[i], "key2")) { hn->n--; memmove(&hn->k[i], &hn->k[i + 1], (hn->n - i) * sizeof hn->k[0]); memmove(&hn->v[i], &hn->v[i + 1], (hn->n - i) * sizeof hn->v[0]); break; }
-    }
+    if (*kv_get(hn, "key2", "") && !kv_int(hn, "key2_persistent", 1)) kv_set(hn, "key2", "");
     kv_save(dir, "hostednetwork", hn);
     if (st == HN_ACTIVE) hn_event(dir, HN_ACTIVE, HN_IDLE, why);
 }
@@ -2258,9 +2262,9 @@ EXPORT DWORD WlanHostedNetworkInitSettings(HANDLE hClientHandle, DWORD *pFailRea
 static char *hn_station_profile(const kv_t *hn)
 {
     const char *ssid = kv_get(hn, "ssid", "");
-    const char *key = kv_get(hn, "key2", NULL);
-    int pass = key ? (int)kv_int(hn, "key2_pass", 1) : 1;
-    if (!key) key = kv_get(hn, "key", "");
+    const char *key = kv_get(hn, "key2", "");
+    int pass = *key ? (int)kv_int(hn, "key2_pass", 1) : 1;
+    if (!*key) key = kv_get(hn, "key", "");
     char *o = malloc(2048 + 3 * strlen(ssid) + strlen(key));
     sprintf(o, "<?xml version=\"1.0\"?>\r\n<WLANProfile xmlns=\"http://www.microsoft.com/networking/WLAN/profile/v1\">"
                "<name>%s</name><SSIDConfig><SSID><name>%s</name></SSID></SSIDConfig>"

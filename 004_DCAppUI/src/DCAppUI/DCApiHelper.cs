@@ -1528,9 +1528,9 @@ namespace DCAppUI
             System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
             psi.UseShellExecute = true;
             psi.WorkingDirectory = System.Environment.CurrentDirectory;
-            // The helper's path is built from everything in the executable path before "WCUexe",
-            // plus the customised helper name and ".exe". Without that marker nothing is launched.
-            int wsofst = Application.ExecutablePath.IndexOf("WCUexe", StringComparison.OrdinalIgnoreCase);
+            // The helper sits in the folder of WCU.exe: the executable path up to "WCU.exe", plus
+            // the customised helper name and ".exe".
+            int wsofst = Application.ExecutablePath.IndexOf("WCU.exe", StringComparison.OrdinalIgnoreCase);
             if (wsofst < 0)
                 return false;
 

@@ -452,7 +452,8 @@ namespace DCAppUI
 
         private void formMain_FormClosing(object sender, FormClosingEventArgs e)
         {
-            Process[] proc = Process.GetProcesses();
+            // Listed by name, as in Program.Main.
+            Process[] proc = Process.GetProcessesByName("Honeywell_Wireless_Utility");
             foreach (Process p in proc)
             {
                 // Every running process with this exact name is killed when the form closes.

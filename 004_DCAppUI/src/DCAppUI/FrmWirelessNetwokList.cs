@@ -419,6 +419,7 @@ namespace DCAppUI
             listNetworksAvailable.ExView = GarlaDor.EXView.Details;
             listNetworksAvailable.OwnerDetail();
             Rectangle rc = listNetworksAvailable.ClientRectangle;
+            RefreshMe();
             StartTimer();
         }
 

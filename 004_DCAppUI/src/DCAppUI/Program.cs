@@ -44,7 +44,9 @@ namespace DCAppUI
             IntPtr ptrEap = default(System.IntPtr);
             ptrEap=   FindWindow(null, "Honeywell Network Authentication");
 
-            Process[] procs = Process.GetProcesses();
+            // Only the processes of that name are listed: Mono reads a listed process's name when
+            // asked, and one that has exited by then throws.
+            Process[] procs = Process.GetProcessesByName("EAP_UserCredentialsPrompt");
             foreach(Process proc in procs)
             {
                 if (proc.ProcessName.ToString() == "EAP_UserCredentialsPrompt")
@@ -67,7 +69,9 @@ namespace DCAppUI
                     ProcessStartInfo procInfo = new ProcessStartInfo();
                     procInfo.UseShellExecute = true;
                     procInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    procInfo.FileName = fullPath;
+                    // Mono finds a program's .config only through the system's own separators;
+                    // on Windows this changes nothing.
+                    procInfo.FileName = fullPath.Replace('\\', Path.DirectorySeparatorChar);
                     procInfo.Arguments = "launcher";
                     try
                     {

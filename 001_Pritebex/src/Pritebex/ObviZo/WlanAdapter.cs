@@ -563,7 +563,8 @@ namespace Pritebex.ObviZo
 
         public uint SetDebugLevel(int logLevel, int logType)
         {
-            return (IhvControl(WlanApi.IHV_SET_DEBUG_LEVEL, (uint)logLevel, (uint)logType, null, null, 0));
+            uint value = 0;
+            return (IhvControl(WlanApi.IHV_SET_DEBUG_LEVEL, (uint)logLevel, (uint)logType, null, &value, sizeof(uint)));
         }
 
         public uint getOKCEapAuth()

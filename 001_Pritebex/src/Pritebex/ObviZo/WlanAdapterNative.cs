@@ -424,6 +424,9 @@ namespace Pritebex.ObviZo
         [DllImport("eappcfg.dll")]
         public static extern void EapHostPeerFreeMemory(byte* pData);
 
+        [DllImport("eappcfg.dll")]
+        public static extern void EapHostPeerFreeErrorMemory(void* pEapError);
+
         /// <summary>
         /// The text of a DOT11_SSID; SSIDs are octet strings, read as UTF-8.
         /// </summary>

@@ -433,7 +433,7 @@ namespace Pritebex.ObviZo
             {
                 if (pError != null)
                 {
-                    WlanApi.EapHostPeerFreeMemory((byte*)pError);
+                    WlanApi.EapHostPeerFreeErrorMemory(pError);
                 }
                 throw new DCException(new StringWlanError(ret));
             }
@@ -482,7 +482,7 @@ namespace Pritebex.ObviZo
             }
             if (pError != null)
             {
-                WlanApi.EapHostPeerFreeMemory((byte*)pError);
+                WlanApi.EapHostPeerFreeErrorMemory(pError);
             }
             if (ret != 0)
             {

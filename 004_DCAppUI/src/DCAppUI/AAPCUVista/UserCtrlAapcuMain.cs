@@ -775,21 +775,19 @@ namespace DCAppUI.AAPCUVista
             else if (eg == EventGroup.Radio)
             {
                 StateEvent evt = new StateEvent();
-                // The SW query result is stored in hardwaresState and the HW query result in
-                // softwareState; the test ORs both, so either radio being off yields RadioOff.
-                DCRadioState hardwaresState = this.Api.QuerySWRadioState();
-                DCRadioState softwareState = this.Api.QueryHWRadioState();
+                DCRadioState hardwaresState = this.Api.QueryHWRadioState();
+                DCRadioState softwareState = this.Api.QuerySWRadioState();
                 // Off when either radio reports Off, the same rule RefreshbtnStatus uses to
                 // disable the tasks.
                 if (softwareState == DCRadioState.DC_Radio_Off || hardwaresState == DCRadioState.DC_Radio_Off)
                 {
                     evt._state = ConnectionState.RadioOff;
-                    evt._msg = DcMainRes._strRadioOnReport;
+                    evt._msg = DcMainRes._strRadioOffReport;
                 }
                 else
                 {
                     evt._state = ConnectionState.RadioOn;
-                    evt._msg = DcMainRes._strRadioOffReport;
+                    evt._msg = DcMainRes._strRadioOnReport;
                 }
 
                 this._ApStatus.PostConnetionStatusChangeEvent(evt);
@@ -891,6 +889,7 @@ namespace DCAppUI.AAPCUVista
 
         private void listViewDevices_SelectedIndexChanged(object sender, EventArgs e)
         {
+            this.SetControlsButton();
         }
 
         /// <summary>

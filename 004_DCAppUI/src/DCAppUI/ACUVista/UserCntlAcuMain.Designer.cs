@@ -258,6 +258,7 @@ namespace DCAppUI.ACUVista
             this.toolStripBtnNew.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnNew.Image = global::DCAppUI.Properties.Resources.add_profile_32x32;
             this.toolStripBtnNew.Name = "toolStripBtnNew";
+            this.toolStripBtnNew.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnNew, "toolStripBtnNew");
             this.toolStripBtnNew.Click += new System.EventHandler(this.toolStripBtnNew_Click);
             // 
@@ -266,6 +267,7 @@ namespace DCAppUI.ACUVista
             this.toolStripBtnRemove.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnRemove.Image = global::DCAppUI.Properties.Resources.delete_32x32;
             this.toolStripBtnRemove.Name = "toolStripBtnRemove";
+            this.toolStripBtnRemove.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnRemove, "toolStripBtnRemove");
             this.toolStripBtnRemove.Click += new System.EventHandler(this.toolStripBtnRemove_Click);
             // 
@@ -274,6 +276,7 @@ namespace DCAppUI.ACUVista
             this.toolStripBtnProperty.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnProperty.Image = global::DCAppUI.Properties.Resources.property_32x32;
             this.toolStripBtnProperty.Name = "toolStripBtnProperty";
+            this.toolStripBtnProperty.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnProperty, "toolStripBtnProperty");
             this.toolStripBtnProperty.Click += new System.EventHandler(this.toolStripBtnProperty_Click);
             // 
@@ -282,6 +285,7 @@ namespace DCAppUI.ACUVista
             this.toolStripBtnConnect.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnConnect.Image = global::DCAppUI.Properties.Resources.connect_32x32;
             this.toolStripBtnConnect.Name = "toolStripBtnConnect";
+            this.toolStripBtnConnect.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnConnect, "toolStripBtnConnect");
             this.toolStripBtnConnect.Click += new System.EventHandler(this.toolStripBtnConnect_Click);
             // 
@@ -290,22 +294,25 @@ namespace DCAppUI.ACUVista
             this.toolStripBtnDisconnect.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnDisconnect.Image = global::DCAppUI.Properties.Resources.disconnect_32x32;
             this.toolStripBtnDisconnect.Name = "toolStripBtnDisconnect";
+            this.toolStripBtnDisconnect.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnDisconnect, "toolStripBtnDisconnect");
             this.toolStripBtnDisconnect.Click += new System.EventHandler(this.toolStripBtnDisconnect_Click);
             // 
             // toolStripBtnUp
             // 
-            this.toolStripBtnUp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripBtnUp.Image = global::DCAppUI.Properties.Resources.arrow_up_32x32;
+            this.toolStripBtnUp.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnUp.Name = "toolStripBtnUp";
+            this.toolStripBtnUp.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnUp, "toolStripBtnUp");
             this.toolStripBtnUp.Click += new System.EventHandler(this.toolStripBtnUp_Click);
             // 
             // toolStripBtnDown
             // 
-            this.toolStripBtnDown.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.toolStripBtnDown.Image = global::DCAppUI.Properties.Resources.arrow_down_32x32;
+            this.toolStripBtnDown.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripBtnDown.Name = "toolStripBtnDown";
+            this.toolStripBtnDown.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripBtnDown, "toolStripBtnDown");
             this.toolStripBtnDown.Click += new System.EventHandler(this.toolStripBtnDown_Click);
             // 
@@ -319,6 +326,7 @@ namespace DCAppUI.ACUVista
             this.toolStripSplitBtnOrganize.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripSplitBtnOrganize.Image = global::DCAppUI.Properties.Resources.organize_32x32;
             this.toolStripSplitBtnOrganize.Name = "toolStripSplitBtnOrganize";
+            this.toolStripSplitBtnOrganize.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripSplitBtnOrganize, "toolStripSplitBtnOrganize");
             this.toolStripSplitBtnOrganize.ButtonClick += new System.EventHandler(this.toolStripSplitBtnOrganize_ButtonClick);
             // 
@@ -357,6 +365,7 @@ namespace DCAppUI.ACUVista
             this.toolStripSplitBtnView.ForeColor = System.Drawing.SystemColors.Window;
             this.toolStripSplitBtnView.Image = global::DCAppUI.Properties.Resources.microscope_32x32;
             this.toolStripSplitBtnView.Name = "toolStripSplitBtnView";
+            this.toolStripSplitBtnView.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             resources.ApplyResources(this.toolStripSplitBtnView, "toolStripSplitBtnView");
             this.toolStripSplitBtnView.ButtonClick += new System.EventHandler(this.toolStripSplitBtnView_ButtonClick);
             // 

@@ -1,0 +1,116 @@
+namespace DCAppUI.AAPCUVista
+{
+    partial class FrmAPStatistics
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.panelProperty = new System.Windows.Forms.Panel();
+            this.groupBoxProperty = new System.Windows.Forms.GroupBox();
+            this.listViewProperty = new System.Windows.Forms.ListView();
+            this.clmProperty = new System.Windows.Forms.ColumnHeader();
+            this.clmValue = new System.Windows.Forms.ColumnHeader();
+            this.btnOK = new System.Windows.Forms.Button();
+            this.timerRefresh = new System.Windows.Forms.Timer(this.components);
+            this.panelProperty.SuspendLayout();
+            this.groupBoxProperty.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // panelProperty
+            // 
+            this.panelProperty.Controls.Add(this.groupBoxProperty);
+            this.panelProperty.Location = new System.Drawing.Point(8, 8);
+            this.panelProperty.Name = "panelProperty";
+            this.panelProperty.Size = new System.Drawing.Size(376, 330);
+            this.panelProperty.TabIndex = 0;
+            // 
+            // groupBoxProperty
+            // 
+            this.groupBoxProperty.Controls.Add(this.listViewProperty);
+            this.groupBoxProperty.Dock = System.Windows.Forms.DockStyle.Top;
+            this.groupBoxProperty.Location = new System.Drawing.Point(0, 0);
+            this.groupBoxProperty.Name = "groupBoxProperty";
+            this.groupBoxProperty.Size = new System.Drawing.Size(376, 330);
+            this.groupBoxProperty.TabIndex = 0;
+            this.groupBoxProperty.TabStop = false;
+            // 
+            // listViewProperty
+            // 
+            this.listViewProperty.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.clmProperty,
+            this.clmValue});
+            this.listViewProperty.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listViewProperty.FullRowSelect = true;
+            this.listViewProperty.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
+            this.listViewProperty.MultiSelect = false;
+            this.listViewProperty.Name = "listViewProperty";
+            this.listViewProperty.TabIndex = 0;
+            this.listViewProperty.UseCompatibleStateImageBehavior = false;
+            this.listViewProperty.View = System.Windows.Forms.View.Details;
+            // 
+            // clmProperty
+            // 
+            this.clmProperty.Text = "Property";
+            this.clmProperty.Width = 160;
+            // 
+            // clmValue
+            // 
+            this.clmValue.Text = "Value";
+            this.clmValue.Width = 190;
+            // 
+            // btnOK
+            // 
+            this.btnOK.Location = new System.Drawing.Point(304, 346);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new System.Drawing.Size(80, 28);
+            this.btnOK.TabIndex = 1;
+            this.btnOK.Text = "OK";
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
+            // 
+            // timerRefresh
+            // 
+            this.timerRefresh.Interval = 2000;
+            this.timerRefresh.Tick += new System.EventHandler(this.timerRefresh_Tick);
+            // 
+            // FrmAPStatistics
+            // 
+            this.AcceptButton = this.btnOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(392, 382);
+            this.Controls.Add(this.panelProperty);
+            this.Controls.Add(this.btnOK);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "FrmAPStatistics";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Access Point Status";
+            this.Load += new System.EventHandler(this.FrmAPStatistics_Load);
+            this.panelProperty.ResumeLayout(false);
+            this.groupBoxProperty.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private System.Windows.Forms.Panel panelProperty;
+        private System.Windows.Forms.GroupBox groupBoxProperty;
+        private System.Windows.Forms.ListView listViewProperty;
+        private System.Windows.Forms.ColumnHeader clmProperty;
+        private System.Windows.Forms.ColumnHeader clmValue;
+        private System.Windows.Forms.Button btnOK;
+        private System.Windows.Forms.Timer timerRefresh;
+    }
+}

@@ -1,0 +1,263 @@
+/*
+ * Stand-in for eappcfg.dll, the EAPHost peer configuration API (loaded by Mono as libeappcfg.so
+ * from LD_LIBRARY_PATH). Windows SDK signatures and x64 layouts (EAP_TYPE 12 bytes,
+ * EAP_METHOD_TYPE 16, EAP_METHOD_INFO 48, EAP_METHOD_INFO_ARRAY 16; WCHAR is UTF-16).
+ *
+ *   EapHostPeerGetMethods        the installed EAP methods, read on each call from
+ *                                $WINSTUB_DIR/eapmethods.txt (default /tmp/winstub), one a line,
+ *                                '#' starts a comment:
+ *                                  type,authorId,vendorId,vendorType,friendly name,properties
+ *                                e.g.  25,0,0,0,PEAP,0x2DB1A4
+ *                                (properties: the eapProperties bit mask, decimal or 0x hex; the
+ *                                author name is the friendly name's text before ": ", or
+ *                                "Microsoft" for author 0). Without the file, the methods the
+ *                                suite offers: 13/0 EAP-TLS, 25/0 PEAP, 21/0 EAP-TTLS,
+ *                                18/0 EAP-SIM, 17/9 Cisco: LEAP, 25/9 Cisco: PEAP,
+ *                                43/9 Cisco: EAP-FAST, 13/32 Igx: EAP-TLS, 21/32 Igx: EAP-TTLS,
+ *                                25/32 Igx: PEAP-MSCHAPv2 (type/author id).
+ *   EapHostPeerInvokeConfigUI    no window: hands back the input configuration unchanged.
+ *   EapHostPeerFreeMemory        frees what the two calls above returned; the method array is
+ *                                one block, so freeing its pEapMethods frees all, and freeing an
+ *                                inner pointer of it (strings) is ignored.
+ *   EapHostPeerFreeErrorMemory   frees an EAP_ERROR.
+ * Errors: a call with a NULL out-pointer returns ERROR_INVALID_PARAMETER (87) with an EAP_ERROR.
+ */
+#define _GNU_SOURCE
+#include <ctype.h>
+#include <pthread.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+#define EXPORT __attribute__((visibility("default")))
+
+typedef uint32_t DWORD;
+typedef uint16_t WCHAR;
+typedef uint8_t BYTE;
+typedef struct { uint32_t Data1; uint16_t Data2, Data3; uint8_t Data4[8]; } GUID;
+
+typedef struct { BYTE type; DWORD dwVendorId; DWORD dwVendorType; } EAP_TYPE;
+typedef struct { EAP_TYPE eapType; DWORD dwAuthorId; } EAP_METHOD_TYPE;
+typedef struct EAP_METHOD_INFO {
+    EAP_METHOD_TYPE eaptype; WCHAR *pwszAuthorName; WCHAR *pwszFriendlyName; DWORD eapProperties;
+    struct EAP_METHOD_INFO *pInnerMethodInfo;
+} EAP_METHOD_INFO;
+typedef struct { DWORD dwNumberOfMethods; EAP_METHOD_INFO *pEapMethods; } EAP_METHOD_INFO_ARRAY;
+typedef struct {
+    DWORD dwWinError; EAP_METHOD_TYPE type; DWORD dwReasonCode; GUID rootCauseGuid; GUID repairGuid;
+    GUID helpLinkGuid; WCHAR *pRootCauseString; WCHAR *pRepairString;
+} EAP_ERROR;
+
+_Static_assert(sizeof(EAP_TYPE) == 12, "EAP_TYPE");
+_Static_assert(sizeof(EAP_METHOD_TYPE) == 16, "EAP_METHOD_TYPE");
+_Static_assert(sizeof(EAP_METHOD_INFO) == 48, "EAP_METHOD_INFO");
+_Static_assert(sizeof(EAP_METHOD_INFO_ARRAY) == 16, "EAP_METHOD_INFO_ARRAY");
+
+#define ERROR_SUCCESS 0
+#define ERROR_INVALID_PARAMETER 87
+
+/* eapProperties bits used by the default list */
+#define P_MUTUAL 0x2
+#define P_INTEGRITY 0x4
+#define P_REPLAY 0x8
+#define P_CONFIDENTIALITY 0x10
+#define P_KEYDERIVATION 0x20
+#define P_KEY128 0x80
+#define P_DICTIONARY 0x800
+#define P_FASTRECONNECT 0x1000
+#define P_FRAGMENTATION 0x8000
+#define P_STANDALONE 0x40000
+#define P_MPPE 0x80000
+#define P_TUNNEL 0x100000
+#define P_CONFIG 0x200000
+#define P_MACHINE 0x1000000
+#define P_USER 0x2000000
+
+#define TLS_PROPS (P_MUTUAL | P_INTEGRITY | P_REPLAY | P_CONFIDENTIALITY | P_KEYDERIVATION | P_KEY128 | P_FRAGMENTATION | P_STANDALONE | P_MPPE | P_CONFIG | P_MACHINE | P_USER)
+#define TUNNEL_PROPS (TLS_PROPS | P_DICTIONARY | P_FASTRECONNECT | P_TUNNEL)
+
+static const struct { int type, author, vendor, vtype; const char *name; DWORD props; } defaults[] = {
+    { 13, 0, 0, 0, "EAP-TLS", TLS_PROPS },
+    { 25, 0, 0, 0, "PEAP", TUNNEL_PROPS },
+    { 21, 0, 0, 0, "EAP-TTLS", TUNNEL_PROPS },
+    { 18, 0, 0, 0, "EAP-SIM", P_MUTUAL | P_KEYDERIVATION | P_STANDALONE | P_MPPE | P_CONFIG | P_USER },
+    { 17, 9, 0, 0, "Cisco: LEAP", P_MUTUAL | P_KEYDERIVATION | P_MPPE | P_CONFIG | P_MACHINE | P_USER },
+    { 25, 9, 0, 0, "Cisco: PEAP", TUNNEL_PROPS },
+    { 43, 9, 0, 0, "Cisco: EAP-FAST", TUNNEL_PROPS },
+    { 13, 32, 0, 0, "Igx: EAP-TLS", TLS_PROPS },
+    { 21, 32, 0, 0, "Igx: EAP-TTLS", TUNNEL_PROPS },
+    { 25, 32, 0, 0, "Igx: PEAP-MSCHAPv2", TUNNEL_PROPS },
+};
+
+/* blocks handed out; EapHostPeerFreeMemory frees only these */
+static pthread_mutex_t g_mu = PTHREAD_MUTEX_INITIALIZER;
+static void *g_blocks[256];
+
+static void *track(void *p)
+{
+    pthread_mutex_lock(&g_mu);
+    for (int i = 0; i < 256; i++) if (!g_blocks[i]) { g_blocks[i] = p; break; }
+    pthread_mutex_unlock(&g_mu);
+    return p;
+}
+
+static int untrack(void *p)
+{
+    int found = 0;
+    pthread_mutex_lock(&g_mu);
+    for (int i = 0; i < 256; i++) if (g_blocks[i] == p) { g_blocks[i] = NULL; found = 1; break; }
+    pthread_mutex_unlock(&g_mu);
+    return found;
+}
+
+static size_t u2w(const char *s, WCHAR *out, size_t max)
+{
+    size_t n = 0;
+    const unsigned char *p = (const unsigned char *)s;
+    while (*p && n + 1 < max) {
+        uint32_t c = *p++;
+        if (c >= 0xE0 && p[0] && p[1]) { c = ((c & 15) << 12) | ((p[0] & 0x3F) << 6) | (p[1] & 0x3F); p += 2; }
+        else if (c >= 0xC0 && p[0]) { c = ((c & 31) << 6) | (p[0] & 0x3F); p += 1; }
+        out[n++] = (WCHAR)c;
+    }
+    out[n] = 0;
+    return n;
+}
+
+static void trim(char *s)
+{
+    size_t n = strlen(s);
+    while (n && isspace((unsigned char)s[n - 1])) s[--n] = 0;
+    size_t i = 0;
+    while (s[i] && isspace((unsigned char)s[i])) i++;
+    if (i) memmove(s, s + i, n - i + 1);
+}
+
+typedef struct { int type, author, vendor, vtype; char name[128], authorname[128]; DWORD props; } method_t;
+
+static int load_methods(method_t *m, int max)
+{
+    char path[4200], line[512];
+    const char *d = getenv("WINSTUB_DIR");
+    snprintf(path, sizeof path, "%s/eapmethods.txt", d && *d ? d : "/tmp/winstub");
+    int n = 0;
+    FILE *f = fopen(path, "r");
+    if (!f) {
+        for (size_t i = 0; i < sizeof defaults / sizeof defaults[0] && n < max; i++, n++) {
+            m[n].type = defaults[i].type;
+            m[n].author = defaults[i].author;
+            m[n].vendor = defaults[i].vendor;
+            m[n].vtype = defaults[i].vtype;
+            snprintf(m[n].name, sizeof m[n].name, "%s", defaults[i].name);
+            m[n].props = defaults[i].props;
+        }
+    } else {
+        while (fgets(line, sizeof line, f) && n < max) {
+            line[strcspn(line, "\r\n")] = 0;
+            char *t = line;
+            while (isspace((unsigned char)*t)) t++;
+            if (!*t || *t == '#') continue;
+            /* the friendly name may hold commas: four fields from the left, one from the right */
+            char *fld[4], *c = t;
+            int ok = 1;
+            for (int k = 0; k < 4; k++) {
+                fld[k] = c;
+                c = strchr(c, ',');
+                if (!c) { ok = 0; break; }
+                *c++ = 0;
+            }
+            char *last = ok ? strrchr(c, ',') : NULL;
+            if (!last) continue;
+            *last = 0;
+            trim(c);
+            trim(last + 1);
+            m[n].type = atoi(fld[0]);
+            m[n].author = atoi(fld[1]);
+            m[n].vendor = atoi(fld[2]);
+            m[n].vtype = atoi(fld[3]);
+            snprintf(m[n].name, sizeof m[n].name, "%s", c);
+            m[n].props = (DWORD)strtoul(last + 1, NULL, 0);
+            if (m[n].type <= 0 || m[n].type > 255) continue;
+            n++;
+        }
+        fclose(f);
+    }
+    for (int i = 0; i < n; i++) {
+        const char *colon = strstr(m[i].name, ": ");
+        if (colon) snprintf(m[i].authorname, sizeof m[i].authorname, "%.*s", (int)(colon - m[i].name), m[i].name);
+        else snprintf(m[i].authorname, sizeof m[i].authorname, "%s", m[i].author == 0 ? "Microsoft" : "");
+    }
+    return n;
+}
+
+static EAP_ERROR *make_error(DWORD code, const char *text)
+{
+    EAP_ERROR *e = calloc(1, sizeof *e);
+    e->dwWinError = code;
+    e->pRootCauseString = calloc(strlen(text) + 1, sizeof(WCHAR));
+    u2w(text, e->pRootCauseString, strlen(text) + 1);
+    e->pRepairString = calloc(1, sizeof(WCHAR));
+    return e;
+}
+
+EXPORT DWORD EapHostPeerGetMethods(EAP_METHOD_INFO_ARRAY *pEapMethodInfoArray, EAP_ERROR **ppEapError)
+{
+    if (ppEapError) *ppEapError = NULL;
+    if (!pEapMethodInfoArray) {
+        if (ppEapError) *ppEapError = make_error(ERROR_INVALID_PARAMETER, "No method array was given.");
+        return ERROR_INVALID_PARAMETER;
+    }
+    method_t m[64];
+    int n = load_methods(m, 64);
+    /* one block: the infos, then the strings */
+    size_t size = sizeof(EAP_METHOD_INFO) * (size_t)(n ? n : 1);
+    for (int i = 0; i < n; i++) size += (strlen(m[i].name) + strlen(m[i].authorname) + 2) * sizeof(WCHAR);
+    EAP_METHOD_INFO *info = track(calloc(1, size));
+    WCHAR *str = (WCHAR *)(info + (n ? n : 1));
+    for (int i = 0; i < n; i++) {
+        info[i].eaptype.eapType.type = (BYTE)m[i].type;
+        info[i].eaptype.eapType.dwVendorId = m[i].vendor;
+        info[i].eaptype.eapType.dwVendorType = m[i].vtype;
+        info[i].eaptype.dwAuthorId = m[i].author;
+        info[i].pwszAuthorName = str;
+        str += u2w(m[i].authorname, str, strlen(m[i].authorname) + 1) + 1;
+        info[i].pwszFriendlyName = str;
+        str += u2w(m[i].name, str, strlen(m[i].name) + 1) + 1;
+        info[i].eapProperties = m[i].props;
+        info[i].pInnerMethodInfo = NULL;
+    }
+    pEapMethodInfoArray->dwNumberOfMethods = n;
+    pEapMethodInfoArray->pEapMethods = info;
+    return ERROR_SUCCESS;
+}
+
+EXPORT DWORD EapHostPeerInvokeConfigUI(void *hwndParent, DWORD dwFlags, EAP_METHOD_TYPE eapMethodType,
+                                       DWORD dwSizeOfConfigIn, const BYTE *pConfigIn, DWORD *pdwSizeOfConfigOut,
+                                       BYTE **ppConfigOut, EAP_ERROR **ppEapError)
+{
+    (void)hwndParent; (void)dwFlags; (void)eapMethodType;
+    if (ppEapError) *ppEapError = NULL;
+    if (!pdwSizeOfConfigOut || !ppConfigOut || (dwSizeOfConfigIn && !pConfigIn)) {
+        if (ppEapError) *ppEapError = make_error(ERROR_INVALID_PARAMETER, "Invalid configuration buffers.");
+        return ERROR_INVALID_PARAMETER;
+    }
+    BYTE *out = track(malloc(dwSizeOfConfigIn ? dwSizeOfConfigIn : 1));
+    if (dwSizeOfConfigIn) memcpy(out, pConfigIn, dwSizeOfConfigIn);
+    *pdwSizeOfConfigOut = dwSizeOfConfigIn;
+    *ppConfigOut = out;
+    return ERROR_SUCCESS;
+}
+
+EXPORT void EapHostPeerFreeMemory(BYTE *pData)
+{
+    if (pData && untrack(pData)) free(pData);
+}
+
+EXPORT void EapHostPeerFreeErrorMemory(EAP_ERROR *pEapError)
+{
+    if (!pEapError) return;
+    free(pEapError->pRootCauseString);
+    free(pEapError->pRepairString);
+    free(pEapError);
+}

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DCAppUI;
+using DCAppUI.AAPCUVista;
+using Pritebex.ObviZo;
+using Xunit;
+
+namespace WCU.Tests
+{
+    /// <summary>
+    /// J14: the AP view (UserCtrlAapcuMain with its status panel) as formMain builds it for an
+    /// adapter that supports AP mode, on the soft-AP clients written into the wlanapi stand-in's
+    /// folder (restored afterwards).
+    /// </summary>
+    public class ApViewTests : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
+        private static readonly string[] State = { "softap_clients.txt", "hostednetwork", "wlan_state", "profiles", "services" };
+        private readonly string _backup = Path.Combine(Path.GetTempPath(), "ap-tests-" + Guid.NewGuid().ToString("N"));
+        private formMain _main;
+        private Form _host;
+        private UserCtrlAapcuMain _ap;
+
+        public ApViewTests()
+        {
+            Directory.CreateDirectory(_backup);
+            foreach (string f in State)
+                Move(Path.Combine(Dir, f), Path.Combine(_backup, f));
+            File.WriteAllText(Path.Combine(Dir, "softap_clients.txt"), "00:24:D7:11:22:33\n00:24:D7:44:55:66\n");
+            Open();
+        }
+
+        public void Dispose()
+        {
+            _ap.StopTimer();
+            _main.Api.StopSoftAp();
+            _host.Dispose();
+            _main.Dispose();
+            foreach (string f in State)
+            {
+                string p = Path.Combine(Dir, f);
+                if (Directory.Exists(p))
+                    Directory.Delete(p, true);
+                File.Delete(p);
+                Move(Path.Combine(_backup, f), p);
+            }
+            Directory.Delete(_backup, true);
+        }
+
+        [Fact]
+        public void SwitchToApStartsTheSoftApAndListsItsClients()
+        {
+            // No host profile yet: the switch asks for the AP settings, and their OK starts the AP.
+            LoginTests.WithModal(() => _main.LoadAApcuControl(false), f =>
+            {
+                Assert.IsType<FrmAPConfiguration>(f);
+                f.Controls["textBoxKey"].Text = "secret123";
+                ((Button)f.Controls["btnOK"]).PerformClick();
+            });
+
+            Assert.Equal(DCMode.DC_Host, _main.Api.mode);
+            Assert.True(_ap.Visible);
+            ListView list = (ListView)_ap.Controls.Find("listViewDevices", true)[0];
+            Assert.Equal(2, list.Items.Count);
+            Assert.Equal("1", list.Items[0].Text);
+            Assert.Equal("00:24:d7:44:55:66", list.Items[1].SubItems[1].Text);
+
+            // Selecting a client enables its Properties action.
+            ToolStripButton property = (ToolStripButton)typeof(UserCtrlAapcuMain).GetField("toolStripBtnProperty", Any).GetValue(_ap);
+            Assert.False(property.Enabled);
+            list.Items[0].Selected = true;
+            Application.DoEvents();
+            Assert.True(property.Enabled);
+        }
+
+        [Fact]
+        public void ChannelsFollowTheChosenBand()
+        {
+            using (FrmAPConfiguration f = new FrmAPConfiguration(_ap, false))
+            {
+                f.Show();
+                ComboBox band = (ComboBox)f.Controls["comboBoxBand"];
+                ComboBox channel = (ComboBox)f.Controls["comboBoxChannel"];
+                Assert.Equal((int)DCAPWirelessBand.WIRELESS_BAND_G, band.SelectedIndex);
+                Assert.Equal(11, channel.Items.Count);
+                Assert.Equal("1", channel.Text);
+
+                band.SelectedIndex = (int)DCAPWirelessBand.WIRELESS_BAND_A;
+                Assert.Equal(new object[] { "36", "40", "44", "48", "149", "153", "157", "161", "165" },
+                    new System.Collections.ArrayList(channel.Items).ToArray());
+                Assert.Equal("36", channel.Text);
+            }
+        }
+
+        [Fact]
+        public void SwitchIsRefusedWhileConnectionSharingStops()
+        {
+            Directory.CreateDirectory(Path.Combine(Dir, "services"));
+            File.WriteAllText(Path.Combine(Dir, "services", "SharedAccess"), "StopPending\n");
+
+            string msg = LoginTests.WithModal(() => _main.LoadAApcuControl(false), null);
+
+            Assert.Contains("still stopping", msg);
+            Assert.Equal(DCMode.DC_Client, _main.Api.mode);
+            Assert.False(_ap.Visible);
+        }
+
+        // --- the AP view as formMain sets it up for an adapter that supports AP mode ---
+
+        private void Open()
+        {
+            _main = new formMain(new[] { "launcher" });
+            Assert.True(_main.Api.Init(""));
+            _main.Api.QueryHWRadioState();
+            _main.Api.QuerySWRadioState();
+            Assert.True(_main.Api.softAPSupport);
+            _ap = new UserCtrlAapcuMain(_main, true);
+            typeof(formMain).GetField("_aapcuMain", Any).SetValue(_main, _ap);
+            _host = new Form();
+            _host.Size = new System.Drawing.Size(800, 600);
+            _ap.Dock = DockStyle.Fill;
+            _host.Controls.Add(_ap);
+            _host.Show();
+            _ap.Visible = false;
+            Application.DoEvents();
+        }
+
+        private static void Move(string from, string to)
+        {
+            if (Directory.Exists(from))
+                Directory.Move(from, to);
+            else if (File.Exists(from))
+                File.Move(from, to);
+        }
+    }
+}
