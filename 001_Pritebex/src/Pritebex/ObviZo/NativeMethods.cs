@@ -56,10 +56,26 @@ internal class NativeWifi: IDisposable
     }
 
     /// <summary>
+    /// The callback the service calls on its own thread.
+    /// </summary>
+    private static unsafe void OnNotification(WlanApi.WLAN_NOTIFICATION_DATA* pData, void* pContext)
+    {
+        try
+        {
+            DispatchNotification(pData);
+        }
+        catch (Exception e)
+        {
+            // The service's thread called in: an exception must not travel back into it.
+            System.Diagnostics.Trace.WriteLine("WLAN notification: " + e.Message);
+        }
+    }
+
+    /// <summary>
     /// Turns a service notification into its DCEventType. Scans follow a disconnection and a radio
     /// change, so the network list is current again.
     /// </summary>
-    private static unsafe void OnNotification(WlanApi.WLAN_NOTIFICATION_DATA* pData, void* pContext)
+    private static unsafe void DispatchNotification(WlanApi.WLAN_NOTIFICATION_DATA* pData)
     {
         Guid intf = pData->InterfaceGuid;
         String desc = "";

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Pritebex.ObviZo
@@ -252,8 +251,7 @@ namespace Pritebex.ObviZo
         #region Current connection
 
         /// <summary>
-        /// Runs action on the current connection attributes; false when the interface is not
-        /// connected.
+        /// Reads the current connection attributes; false when the interface is not connected.
         /// </summary>
         private bool QueryConnection(out WlanApi.WLAN_CONNECTION_ATTRIBUTES attributes)
         {

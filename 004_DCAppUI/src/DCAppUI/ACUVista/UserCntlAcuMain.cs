@@ -458,6 +458,13 @@ namespace DCAppUI.ACUVista
                 // both are current for the buttons.
                 StateEvent evt = ApiEventHandle.ConnectionStateFromEvent(e);
                 this.Api.QueryHWRadioState();
+                // The radio coming back on starts over: the auto-connect is allowed again, even
+                // after a disconnect the user asked for.
+                if (evt._state == ConnectionState.RadioOn)
+                {
+                    this._manualDisconnect = false;
+                }
+
                 this._connStatus.PostConnetionStatusChangeEvent(evt);
                 this.RefreshbtnStatus();
             }
