@@ -33,9 +33,10 @@
  *                       wlan_notification_acm_interface_removal; interface_arrival when it goes).
  *   wlan_state          key=value lines, the interface: radio_sw / radio_hw (on|off), state
  *                       (WLAN_INTERFACE_STATE number), profile, ssid (hex), bssid, bss_type,
- *                       channel, quality, phy, auth, cipher, onex, mode (connection mode),
- *                       autoconf, background_scan, media_streaming, op_mode, debug_level,
- *                       debug_type (the IHV opcode 2 record). radio_hw may be edited by hand.
+ *                       channel, quality, phy, auth, cipher, onex, pmkcache, mode (connection
+ *                       mode), autoconf, background_scan, media_streaming, desired_bss_type,
+ *                       op_mode, debug_level, debug_type (the IHV opcode 2 record). radio_hw
+ *                       may be edited by hand (the hardware switch).
  *   hostednetwork       key=value lines, the soft AP: enable (1 unless disallowed), ssid,
  *                       max_peers, key (primary key, generated), key2 / key2_pass /
  *                       key2_persistent (secondary key), started, forced, channel (default 11).
@@ -49,7 +50,9 @@
  *                       (emptied when it passes 4 MB).
  *
  * Notifications (Windows codes and payloads) go to the callback given to
- * WlanRegisterNotification, called from a stand-in thread (polling a few times a second):
+ * WlanRegisterNotification, from stand-in threads as on Windows (one thread polls a few times a
+ * second and hands each batch to a short-lived thread that calls the callback, so a runtime
+ * that attaches the calling thread never waits for it at exit):
  *   scan:        ACM scan_complete (7); radio off: ACM scan_fail (8, reason SCAN_CALL_FAIL).
  *   connect:     ACM connection_start (9), MSM associating (1), associated (2),
  *                authenticating (3, secured networks), connected (4), ACM connection_complete
@@ -66,6 +69,17 @@
  *                (0x1001, one per client line appearing/going while active), radio_state_change
  *                (0x1002). Radio off makes the hosted network unavailable; radio on brings a
  *                started one back (reason interface_available).
+ *
+ * WlanQueryInterface answers autoconf_enabled, background_scan_enabled, media_streaming_mode,
+ * radio_state (4 PHYs, one software and one hardware state), bss_type, interface_state,
+ * current_connection, channel_number, supported infrastructure/ad hoc auth-cipher pairs,
+ * current_operation_mode, hosted_network_capable and rssi; current_connection, channel_number
+ * and rssi return ERROR_INVALID_STATE while not connected, as on Windows. WlanSetInterface sets
+ * autoconf_enabled, background_scan_enabled, media_streaming_mode, radio_state (the software
+ * state of every PHY), bss_type and current_operation_mode. Profiles: a new profile goes last;
+ * WlanSetProfile returns ERROR_ALREADY_EXISTS on a name clash without bOverwrite and
+ * ERROR_BAD_PROFILE (reason INVALID_PROFILE_SCHEMA) for XML without WLANProfile/name/SSID;
+ * deleting the connected profile disconnects.
  *
  * Hosted network: WlanHostedNetworkStartUsing/ForceStart need the settings (SetProperty
  * connection_settings or InitSettings, else ERROR_BAD_CONFIGURATION), the radio on and enable
@@ -1127,6 +1141,18 @@ static void deliver(client_t *c, const event_t *e)
     c->cb(&nd, c->ctx);
 }
 
+struct batch { client_t *c; const event_t *evs; int n; };
+
+static void *deliver_batch(void *arg)
+{
+    struct batch *b = arg;
+    for (int i = 0; i < b->n; i++) {
+        if (b->c->closed || !b->c->sources) break;
+        deliver(b->c, &b->evs[i]);
+    }
+    return NULL;
+}
+
 /* Work for one client in one round: adapter arrival/removal, new events from events.log, soft-AP
  * peers joining or leaving. Collected under no lock, delivered in order. */
 static void poll_client(client_t *c)
@@ -1195,9 +1221,14 @@ static void poll_client(client_t *c)
     c->npeers = nnow;
     c->hn_active = active;
 
-    for (int i = 0; i < nev; i++) {
-        if (c->closed || !c->sources) break;
-        deliver(c, &evs[i]);
+    if (nev) {
+        /* The callbacks run on a short-lived thread: a runtime that attaches the thread on its
+         * first callback (Mono) drops it again when it ends, so it never holds up the process's
+         * exit. */
+        struct batch b = { c, evs, nev };
+        pthread_t t;
+        if (pthread_create(&t, NULL, deliver_batch, &b) == 0) pthread_join(t, NULL);
+        else deliver_batch(&b);
     }
 }
 

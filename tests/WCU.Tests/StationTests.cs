@@ -48,6 +48,9 @@ namespace WCU.Tests
         {
             if (_acu != null)
             {
+                // The command controller is shared by the whole process: let a connect still
+                // under way end before the next test.
+                Until(() => _main.Api.CommandController.PendingCommand() == CommandDef.None, 15000);
                 _acu.StopTimer();
                 _acu.DiposeXmlResource();
                 _host.Dispose();
@@ -172,9 +175,11 @@ namespace WCU.Tests
             Assert.Equal("A", next("", false));
             Assert.Equal("C", next("A", false));
             Assert.Equal("A", next("C", false));
-            Assert.Equal("C", next("B", false));
+            Assert.Equal("C", next("B", true));
+            // A profile that connects by hand is tried again only when the user chose it.
+            list = new[] { P("B", "b", false) };
             Assert.Equal("B", next("B", true));
-            Assert.Null(Call(typeof(UserCntlAcuMain), "GetNextProfile", new[] { P("B", "b", false) }, "", false));
+            Assert.Null(next("B", false));
         }
 
         [Fact]

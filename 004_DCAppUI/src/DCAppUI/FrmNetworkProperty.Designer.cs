@@ -30,7 +30,7 @@ namespace DCAppUI
             this.panelProperty.Controls.Add(this.groupBoxProperty);
             this.panelProperty.Location = new System.Drawing.Point(8, 8);
             this.panelProperty.Name = "panelProperty";
-            this.panelProperty.Size = new System.Drawing.Size(376, 400);
+            this.panelProperty.Size = new System.Drawing.Size(376, 340);
             this.panelProperty.TabIndex = 0;
             // 
             // groupBoxProperty
@@ -39,7 +39,7 @@ namespace DCAppUI
             this.groupBoxProperty.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupBoxProperty.Location = new System.Drawing.Point(0, 0);
             this.groupBoxProperty.Name = "groupBoxProperty";
-            this.groupBoxProperty.Size = new System.Drawing.Size(376, 400);
+            this.groupBoxProperty.Size = new System.Drawing.Size(376, 340);
             this.groupBoxProperty.TabIndex = 0;
             this.groupBoxProperty.TabStop = false;
             // 
@@ -69,7 +69,7 @@ namespace DCAppUI
             // 
             // btnOK
             // 
-            this.btnOK.Location = new System.Drawing.Point(304, 416);
+            this.btnOK.Location = new System.Drawing.Point(304, 356);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(80, 28);
             this.btnOK.TabIndex = 1;
@@ -81,7 +81,7 @@ namespace DCAppUI
             this.AcceptButton = this.btnOK;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(392, 452);
+            this.ClientSize = new System.Drawing.Size(392, 392);
             this.Controls.Add(this.panelProperty);
             this.Controls.Add(this.btnOK);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;

@@ -85,6 +85,11 @@ namespace DCAppUI
                     MessageBox.Show("Type a profile name and the network name (SSID).", DcError._strWarnTitle);
                     return;
                 }
+                if (!_topParent.CheckProfileName(profileNameTB.Text.Trim(), ""))
+                {
+                    MessageBox.Show("A profile with this name already exists. Type another name.", DcError._strWarnTitle);
+                    return;
+                }
                 _profile.profileName = profileNameTB.Text.Trim();
                 _profile.ssid = ssidTB.Text.Trim();
             }

@@ -2597,7 +2597,8 @@ namespace DCAppUI.DalriRo
 
                 // Only a newly created config.xml is processed. loop1 is checked again because
                 // DiposeXmlResource may clear it while this thread is blocked in WaitForChanged.
-                if ((loop1 == true) && (result.Name == xmlFile) && result.ChangeType == System.IO.WatcherChangeTypes.Created)
+                // The name is compared without any folder part, which some watchers report.
+                if ((loop1 == true) && (System.IO.Path.GetFileName(result.Name) == xmlFile) && result.ChangeType == System.IO.WatcherChangeTypes.Created)
                 {
                     // The watcher is released before processing, so file operations on the folder
                     // below raise no events into it. A new watcher is built on the next pass of
