@@ -62,6 +62,7 @@ namespace WCU.Tests
             });
 
             Assert.Equal(DCMode.DC_Host, _main.Api.mode);
+            Assert.Contains("key2=secret123\n", File.ReadAllText(Path.Combine(Dir, "hostednetwork")));
             Assert.True(_ap.Visible);
             ListView list = (ListView)_ap.Controls.Find("listViewDevices", true)[0];
             Assert.Equal(2, list.Items.Count);

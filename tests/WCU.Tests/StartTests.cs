@@ -24,8 +24,9 @@ namespace WCU.Tests
     {
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
-        private static readonly string[] State = { "networks.txt", "wlan_state", "profiles", "sys", "adapter_removed", "ihvaccess" };
+        private static readonly string[] State = { "networks.txt", "scan.txt", "wlan_state", "profiles", "sys", "adapter_removed", "ihvaccess" };
         private static readonly Assembly Wcu = typeof(formMain).Assembly;
+        private static readonly string Installed = Environment.GetEnvironmentVariable("ProgramFiles");
         // The registry key of RegLib for the running program (here the test host).
         private static readonly string KeyRoot = (string)typeof(RegLib).GetField("_KeyRoot", Any).GetValue(null);
         private readonly string _tmp = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
@@ -40,12 +41,12 @@ namespace WCU.Tests
             foreach (string f in State)
                 Move(Path.Combine(Dir, f), Path.Combine(_tmp, "backup", f));
             Trace(1, 3, _tmp);
+            NoPendingCommand();
         }
 
         public void Dispose()
         {
-            // The command controller is shared by the whole process: let a command end first.
-            Until(() => DCApiHelper.CreateObject().CommandController.PendingCommand() == CommandDef.None, 12000);
+            NoPendingCommand();
             Registry.CurrentUser.CreateSubKey(KeyRoot).SetValue("MonitorLAN", 0);
             foreach (Form f in _forms)
             {
@@ -110,8 +111,7 @@ namespace WCU.Tests
             File.WriteAllText(service, "Stopped");
             using (Process wcu = StartWcu())
             {
-                bool ok = Until(() => Log().Contains("WCU: Wlansvc not started"), 20000);
-                Assert.True(ok, "LOG[" + Log() + "] FILES[" + string.Join(",", Directory.GetFileSystemEntries(_tmp, "*", SearchOption.AllDirectories)) + "] exited=" + wcu.HasExited + " code=" + wcu.ExitCode + " ERR=" + wcu.StandardError.ReadToEnd() + " OUT=" + wcu.StandardOutput.ReadToEnd() + " env=" + Environment.GetEnvironmentVariable("MONO_PATH") + " " + Environment.GetEnvironmentVariable("DISPLAY"));
+                Assert.True(Until(() => Log().Contains("WCU: Wlansvc not started"), 20000));
                 wcu.Kill();
             }
 
@@ -367,13 +367,12 @@ namespace WCU.Tests
 
         private Process StartWcu()
         {
-            // WCU.exe as the tests have it, with this test's folders as %ProgramFiles% (no EAP
-            // helper), HOME (the registry: trace on) and stand-in state.
-            string dir = Path.GetDirectoryName(Wcu.Location);
+            // The installed WCU.exe, with this test's folders as %ProgramFiles% (no EAP helper),
+            // HOME (the registry: trace on) and stand-in state.
+            string dir = Path.Combine(Installed, "Honeywell", "WCU");
             ProcessStartInfo psi = new ProcessStartInfo("mono", "WCU.exe launcher");
             psi.WorkingDirectory = dir;
             psi.UseShellExecute = false;
-            psi.RedirectStandardError = true; psi.RedirectStandardOutput = true;
             psi.EnvironmentVariables["ProgramFiles"] = _tmp;
             psi.EnvironmentVariables["HOME"] = _tmp;
             psi.EnvironmentVariables["WINSTUB_DIR"] = Path.Combine(_tmp, "ws");
@@ -433,6 +432,12 @@ namespace WCU.Tests
                 Directory.Move(from, to);
             else if (File.Exists(from))
                 File.Move(from, to);
+        }
+
+        /// <summary>The command controller is shared by the whole process: lets a command end.</summary>
+        private static void NoPendingCommand()
+        {
+            Until(() => DCApiHelper.CreateObject().CommandController.PendingCommand() == CommandDef.None, 12000);
         }
 
         private static bool Until(Func<bool> done, int ms)

@@ -186,16 +186,25 @@ namespace Pritebex.ObviZo
         }
 
         /// <summary>
-        /// The channels a soft AP may use in band: 1 to 11 in the 2.4 GHz bands and the
-        /// unrestricted 5 GHz channels (36-48, 149-165) in band A.
+        /// The channels a soft AP may use in band: 1 to 11 in the 2.4 GHz bands B and G, the
+        /// unrestricted 5 GHz channels (36-48, 149-165) in bands A and N, and the center channels
+        /// of the 40 MHz 11n bands: 3 to 9 in NG (2.4 GHz), 38, 46, 151 and 159 in GO (5 GHz).
         /// </summary>
         public DCAllowedChannels GetCurrentBandChannelList(DCAPWirelessBand band)
         {
             DCAllowedChannels channels = new DCAllowedChannels();
 
-            if (band == DCAPWirelessBand.WIRELESS_BAND_A)
+            if ((band == DCAPWirelessBand.WIRELESS_BAND_A) || (band == DCAPWirelessBand.WIRELESS_BAND_N))
             {
                 channels.channel = new byte[] { 36, 40, 44, 48, 149, 153, 157, 161, 165 };
+            }
+            else if (band == DCAPWirelessBand.WIRELESS_BAND_NG)
+            {
+                channels.channel = new byte[] { 3, 4, 5, 6, 7, 8, 9 };
+            }
+            else if (band == DCAPWirelessBand.WIRELESS_BAND_GO)
+            {
+                channels.channel = new byte[] { 38, 46, 151, 159 };
             }
             else
             {

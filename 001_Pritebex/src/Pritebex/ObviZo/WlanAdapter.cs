@@ -620,6 +620,40 @@ namespace Pritebex.ObviZo
             return (WlanApi.WlanHostedNetworkStartUsing(Handle, &reason, null));
         }
 
+        /// <summary>
+        /// Configures the hosted network from a host profile: its SSID with the service's default
+        /// limit of 100 peers, and its key as persistent secondary passphrase (no key: the
+        /// generated primary key stays in use). The hosted network's security is always
+        /// WPA2-Personal/AES and cannot be set. The service stops a running hosted network when its
+        /// settings change, so it is started again.
+        /// </summary>
+        public uint SetHostedNetworkProfile(DCHostProfile profile)
+        {
+            uint reason = 0;
+            bool active = (GetHostedNetworkState() == WlanApi.wlan_hosted_network_active);
+            WlanApi.WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS settings;
+            byte[] ssid = System.Text.Encoding.UTF8.GetBytes(profile.ssid);
+            settings.hostedNetworkSSID.uSSIDLength = (uint)Math.Min(ssid.Length, 32);
+            Marshal.Copy(ssid, 0, (IntPtr)settings.hostedNetworkSSID.ucSSID, (int)settings.hostedNetworkSSID.uSSIDLength);
+            settings.dwMaxNumberOfPeers = 100;
+            uint ret = WlanApi.WlanHostedNetworkSetProperty(Handle, WlanApi.wlan_hosted_network_opcode_connection_settings,
+                (uint)sizeof(WlanApi.WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS), &settings, &reason, null);
+            if (ret != 0)
+            {
+                return (ret);
+            }
+            byte[] key = (profile.WPA2PSK == null) ? new byte[0] : System.Text.Encoding.ASCII.GetBytes(profile.WPA2PSK + "\0");
+            fixed (byte* pKey = key)
+            {
+                ret = WlanApi.WlanHostedNetworkSetSecondaryKey(Handle, (uint)key.Length, pKey, 1, 1, &reason, null);
+            }
+            if ((ret == 0) && active)
+            {
+                ret = WlanApi.WlanHostedNetworkStartUsing(Handle, &reason, null);
+            }
+            return (ret);
+        }
+
         public uint StopHostedNetwork()
         {
             uint reason = 0;

@@ -45,6 +45,9 @@ namespace Pritebex.ObviZo
         public const uint wlan_hosted_network_idle = 1;
         public const uint wlan_hosted_network_active = 2;
 
+        // WLAN_HOSTED_NETWORK_OPCODE
+        public const uint wlan_hosted_network_opcode_connection_settings = 0;
+
         // Notification sources and codes (WLAN_NOTIFICATION_ACM, _MSM, _HOSTED_NETWORK)
         public const uint WLAN_NOTIFICATION_SOURCE_ACM = 0x08;
         public const uint WLAN_NOTIFICATION_SOURCE_MSM = 0x10;
@@ -248,6 +251,13 @@ namespace Pritebex.ObviZo
         }
 
         [StructLayout(LayoutKind.Sequential)]
+        public struct WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS
+        {
+            public DOT11_SSID hostedNetworkSSID;
+            public uint dwMaxNumberOfPeers;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
         public struct WLAN_NOTIFICATION_DATA
         {
             public uint NotificationSource;
@@ -403,6 +413,14 @@ namespace Pritebex.ObviZo
         [DllImport("wlanapi.dll")]
         public static extern uint WlanHostedNetworkQueryStatus(void* hClientHandle, WLAN_HOSTED_NETWORK_STATUS** ppWlanHostedNetworkStatus,
             void* pReserved);
+
+        [DllImport("wlanapi.dll")]
+        public static extern uint WlanHostedNetworkSetProperty(void* hClientHandle, uint OpCode, uint dwDataSize, void* pvData,
+            uint* pFailReason, void* pReserved);
+
+        [DllImport("wlanapi.dll")]
+        public static extern uint WlanHostedNetworkSetSecondaryKey(void* hClientHandle, uint dwKeyLength, byte* pucKeyData,
+            int bIsPassPhrase, int bPersistent, uint* pFailReason, void* pReserved);
 
         [DllImport("wlanapi.dll")]
         public static extern uint WlanReasonCodeToString(uint dwReasonCode, uint dwBufferSize, char* pStringBuffer, void* pReserved);

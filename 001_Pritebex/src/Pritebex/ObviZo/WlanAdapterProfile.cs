@@ -311,10 +311,15 @@ namespace Pritebex.ObviZo
         }
 
         /// <summary>
-        /// Stores profile, replacing one of the same name.
+        /// Stores profile, replacing one of the same name; a host profile configures the hosted
+        /// network instead.
         /// </summary>
         public uint CreateNewProfile(DCProfile profile)
         {
+            if (profile is DCHostProfile)
+            {
+                return (SetHostedNetworkProfile((DCHostProfile)profile));
+            }
             return (SetProfileXml(ProfileToXml(profile, null), true));
         }
 
