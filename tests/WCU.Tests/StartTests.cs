@@ -148,7 +148,11 @@ namespace WCU.Tests
 
             // The WMI watcher polls the adapters every 10 seconds.
             Link("eth0", "down");
-            Assert.True(Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000));
+            bool on = Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000);
+            Assert.True(on, "DBG pending=" + main.Api.CommandController.PendingCommand() + " disposed=" + main.IsDisposed + " LOG=" + Log());
+            // The radio-on state event from the status panel ends the command.
+            bool none = Until(() => main.Api.CommandController.PendingCommand() == CommandDef.None, 5000);
+            Assert.True(none, "DBG2 pending=" + main.Api.CommandController.PendingCommand() + " LOG=" + Log());
         }
 
         [Fact]
@@ -434,10 +438,15 @@ namespace WCU.Tests
                 File.Move(from, to);
         }
 
-        /// <summary>The command controller is shared by the whole process: lets a command end.</summary>
+        /// <summary>
+        /// The command controller is shared by the whole process: lets a command end, and ends
+        /// one whose timer cannot run (started off the UI thread, as the LAN watcher does).
+        /// </summary>
         private static void NoPendingCommand()
         {
-            Until(() => DCApiHelper.CreateObject().CommandController.PendingCommand() == CommandDef.None, 12000);
+            CommandController cc = DCApiHelper.CreateObject().CommandController;
+            if (!Until(() => cc.PendingCommand() == CommandDef.None, 11000))
+                cc.CancelCmdTimer();
         }
 
         private static bool Until(Func<bool> done, int ms)
