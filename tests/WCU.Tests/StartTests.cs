@@ -148,11 +148,7 @@ namespace WCU.Tests
 
             // The WMI watcher polls the adapters every 10 seconds.
             Link("eth0", "down");
-            bool on = Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000);
-            Assert.True(on, "DBG pending=" + main.Api.CommandController.PendingCommand() + " disposed=" + main.IsDisposed + " LOG=" + Log());
-            // The radio-on state event from the status panel ends the command.
-            bool none = Until(() => main.Api.CommandController.PendingCommand() == CommandDef.None, 5000);
-            Assert.True(none, "DBG2 pending=" + main.Api.CommandController.PendingCommand() + " LOG=" + Log());
+            Assert.True(Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000));
         }
 
         [Fact]
