@@ -40,6 +40,14 @@ namespace WCU.Tests
                 File.Delete(f);
             Registry.LocalMachine.CreateSubKey(RegPath).DeleteValue("Enable", false);
             Assert.True(_api.Init(""));
+            // The folder watch is one per process (static): stop one that a Station view of an
+            // earlier test left running.
+            Thread running = (Thread)typeof(UserConfigXmlProfile).GetField("xmlThd", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (running != null && running.IsAlive)
+            {
+                Checker().DiposeXmlResource();
+                running.Join(2000);
+            }
         }
 
         public void Dispose()
