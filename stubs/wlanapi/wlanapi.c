@@ -971,6 +971,7 @@ typedef struct client {
     int hn_active;                 /* last seen hosted network activity */
     int npeers;
     UCHAR peers[64][6];
+    pthread_mutex_t delivering;    /* held while a batch goes to the callback */
     struct client *next;
 } client_t;
 
@@ -1227,8 +1228,10 @@ static void poll_client(client_t *c)
          * exit. */
         struct batch b = { c, evs, nev };
         pthread_t t;
+        pthread_mutex_lock(&c->delivering);
         if (pthread_create(&t, NULL, deliver_batch, &b) == 0) pthread_join(t, NULL);
         else deliver_batch(&b);
+        pthread_mutex_unlock(&c->delivering);
     }
 }
 
@@ -1268,6 +1271,7 @@ EXPORT DWORD WlanOpenHandle(DWORD dwClientVersion, PVOID pReserved, DWORD *pdwNe
         return ERROR_INVALID_PARAMETER;
     client_t *c = calloc(1, sizeof *c);
     c->magic = CLIENT_MAGIC;
+    pthread_mutex_init(&c->delivering, NULL);
     pthread_mutex_lock(&g_mu);
     c->next = g_clients;
     g_clients = c;
@@ -1279,7 +1283,8 @@ EXPORT DWORD WlanOpenHandle(DWORD dwClientVersion, PVOID pReserved, DWORD *pdwNe
 }
 
 /* The client stays allocated (marked closed) so that a callback in progress never sees freed
- * memory. */
+ * memory. As on Windows, a callback in progress is waited for (so its code, e.g. a runtime domain
+ * about to be unloaded, is never entered after the close); never call this from the callback. */
 EXPORT DWORD WlanCloseHandle(HANDLE hClientHandle, PVOID pReserved)
 {
     if (pReserved) return ERROR_INVALID_PARAMETER;
@@ -1288,6 +1293,8 @@ EXPORT DWORD WlanCloseHandle(HANDLE hClientHandle, PVOID pReserved)
     ((client_t *)hClientHandle)->closed = 1;
     ((client_t *)hClientHandle)->sources = 0;
     pthread_mutex_unlock(&g_mu);
+    pthread_mutex_lock(&((client_t *)hClientHandle)->delivering);
+    pthread_mutex_unlock(&((client_t *)hClientHandle)->delivering);
     dbg("WlanCloseHandle");
     return ERROR_SUCCESS;
 }

@@ -23,6 +23,8 @@ namespace WCU.Tests
     {
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
+        // The scan's result too: the lists show the last scan, not networks.txt, once there was one.
+        private static readonly string[] State = { "networks.txt", "scan.txt", "wlan_state" };
         private readonly string _backup = Path.Combine(Path.GetTempPath(), "browse-tests-" + Guid.NewGuid().ToString("N"));
         private formMain _main;
         private Form _host;
@@ -32,14 +34,13 @@ namespace WCU.Tests
         public BrowseTests()
         {
             Directory.CreateDirectory(_backup);
-            foreach (string f in new[] { "networks.txt", "wlan_state" })
+            foreach (string f in State)
             {
                 if (File.Exists(Path.Combine(Dir, f)))
-                    File.Copy(Path.Combine(Dir, f), Path.Combine(_backup, f));
+                    File.Move(Path.Combine(Dir, f), Path.Combine(_backup, f));
             }
             if (Directory.Exists(Path.Combine(Dir, "profiles")))
                 Directory.Move(Path.Combine(Dir, "profiles"), Path.Combine(_backup, "profiles"));
-            File.Delete(Path.Combine(Dir, "wlan_state"));
             // One network per signal band (quality / 20), the weakest an ad hoc one.
             File.WriteAllText(Path.Combine(Dir, "networks.txt"),
                 "Home,00:11:22:33:44:01,6,90,WPA2PSK,AES,n,infrastructure\n" +
@@ -66,11 +67,14 @@ namespace WCU.Tests
             if (_main != null)
                 _main.Dispose();
             LoginForm.admin = false;
-            File.Delete(Path.Combine(Dir, "wlan_state"));
             if (Directory.Exists(Path.Combine(Dir, "profiles")))
                 Directory.Delete(Path.Combine(Dir, "profiles"), true);
-            foreach (string f in Directory.GetFiles(_backup))
-                File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)), true);
+            foreach (string f in State)
+            {
+                File.Delete(Path.Combine(Dir, f));
+                if (File.Exists(Path.Combine(_backup, f)))
+                    File.Move(Path.Combine(_backup, f), Path.Combine(Dir, f));
+            }
             if (Directory.Exists(Path.Combine(_backup, "profiles")))
                 Directory.Move(Path.Combine(_backup, "profiles"), Path.Combine(Dir, "profiles"));
             Directory.Delete(_backup, true);

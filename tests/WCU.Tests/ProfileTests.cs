@@ -281,7 +281,7 @@ namespace WCU.Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f.GetType().Name == "MessageBoxForm")
+                    if (f.GetType().Name == "MessageBoxForm" && !f.InvokeRequired)
                     {
                         FieldInfo text = f.GetType().GetField("msgbox_text", Any);
                         _message = text != null ? (string)text.GetValue(f) : f.Text;
@@ -295,7 +295,7 @@ namespace WCU.Tests
                 {
                     foreach (Form f in Application.OpenForms)
                     {
-                        if (f.Modal)
+                        if (f.Modal && !f.InvokeRequired)
                         {
                             f.DialogResult = DialogResult.Abort;
                             break;

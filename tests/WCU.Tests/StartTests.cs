@@ -353,6 +353,9 @@ namespace WCU.Tests
         private static void Release(formMain main)
         {
             typeof(formMain).GetField("_currentMode", Any).SetValue(main, DCMode.None);
+            // Closing the window stops the Station view's XML drop folder watch; so does this.
+            if (main._acuMain != null && !main.IsDisposed)
+                main._acuMain.DiposeXmlResource();
             if (!main.IsDisposed)
                 main.MonitorLan();
             object single = typeof(formMain).GetField("_singletonManager", Any).GetValue(main);

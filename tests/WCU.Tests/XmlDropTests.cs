@@ -68,12 +68,10 @@ namespace WCU.Tests
             UserConfigXmlProfile watcher = Start();
             try
             {
-                File.WriteAllText(Path.Combine(Drop, "config.xml"), Psk("Dropped", "secret123"));
-                Assert.True(Until(() => _api.GetProfile("Dropped") != null && !File.Exists(Path.Combine(Drop, "config.xml"))));
+                Assert.True(Put(ref watcher, Psk("Dropped", "secret123"), () => _api.GetProfile("Dropped") != null && !File.Exists(Path.Combine(Drop, "config.xml"))));
                 Assert.Equal("secret123", _api.GetProfile("Dropped").WPA2PSK);
 
-                File.WriteAllText(Path.Combine(Drop, "config.xml"), Head + "<name>Dropped</name></WLANProfile>");
-                Assert.True(Until(() => _api.GetProfile("Dropped") == null && !File.Exists(Path.Combine(Drop, "config.xml"))));
+                Assert.True(Put(ref watcher, Head + "<name>Dropped</name></WLANProfile>", () => _api.GetProfile("Dropped") == null && !File.Exists(Path.Combine(Drop, "config.xml"))));
             }
             finally
             {
@@ -88,8 +86,7 @@ namespace WCU.Tests
             UserConfigXmlProfile watcher = Start();
             try
             {
-                File.WriteAllText(Path.Combine(Drop, "config.xml"), Psk("NoType", "secret123").Replace("<connectionType>ESS</connectionType>", ""));
-                Assert.True(Until(() => File.Exists(Path.Combine(Drop, "error.txt"))));
+                Assert.True(Put(ref watcher, Psk("NoType", "secret123").Replace("<connectionType>ESS</connectionType>", ""), () => File.Exists(Path.Combine(Drop, "error.txt"))));
                 Assert.Contains("<connectionType> tag not found", File.ReadAllText(Path.Combine(Drop, "error.txt")));
                 Assert.Contains("<name>NoType</name>", File.ReadAllText(Path.Combine(Drop, "tmp-config.in")));
                 Assert.False(File.Exists(Path.Combine(Drop, "config.xml")));
@@ -280,10 +277,27 @@ namespace WCU.Tests
             return watcher;
         }
 
-        private static bool Until(Func<bool> done)
+        /// <summary>
+        /// Drops config.xml and waits for done. Mono's polling file watch now and then misses a
+        /// file when it was started just after an earlier watch stopped; the watch is then
+        /// started again and the file dropped once more.
+        /// </summary>
+        private bool Put(ref UserConfigXmlProfile watcher, string xml, Func<bool> done)
+        {
+            File.WriteAllText(Path.Combine(Drop, "config.xml"), xml);
+            if (Until(done, 8000))
+                return true;
+            watcher.DiposeXmlResource();
+            File.Delete(Path.Combine(Drop, "config.xml"));
+            watcher = Start();
+            File.WriteAllText(Path.Combine(Drop, "config.xml"), xml);
+            return Until(done, 12000);
+        }
+
+        private static bool Until(Func<bool> done, int ms = 20000)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < 20000)
+            while (sw.ElapsedMilliseconds < ms)
             {
                 if (done())
                     return true;

@@ -52,6 +52,11 @@ internal class NativeWifi: IDisposable
             WlanApi.WlanRegisterNotification(m_hWlanClient,
                 WlanApi.WLAN_NOTIFICATION_SOURCE_ACM | WlanApi.WLAN_NOTIFICATION_SOURCE_MSM | WlanApi.WLAN_NOTIFICATION_SOURCE_HNWK,
                 1, m_callback, (void*)0, (void*)0, &prevSource);
+            // The callback lives only as long as this application domain: close the handle (which
+            // waits for a callback in progress) before the domain is unloaded or the process exits.
+            EventHandler close = delegate { WlanCloseHandle(m_hWlanClient, (void*)0); };
+            AppDomain.CurrentDomain.DomainUnload += close;
+            AppDomain.CurrentDomain.ProcessExit += close;
         }
     }
 
