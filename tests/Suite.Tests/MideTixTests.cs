@@ -17,12 +17,16 @@ public class MideTixTests
         string dir = Path.Combine(root, "Honeywell", "WCU");
         string launches = Path.Combine(root, "launches.txt");
         Directory.CreateDirectory(dir);
-        string recorder = "class R { static void Main(string[] a) { System.IO.File.AppendAllText(@\"" + launches +
-            "\", System.AppDomain.CurrentDomain.FriendlyName + \" \" + string.Join(\" \", a) + \"\\n\"); } }";
+        // A call through a name that only the program's .config maps (as the suite's kernel32 calls
+        // are) proves the program found its .config.
+        string recorder = "class R { [System.Runtime.InteropServices.DllImport(\"mappedlib\")] static extern int getpid();" +
+            " static void Main(string[] a) { System.IO.File.AppendAllText(@\"" + launches + "\", System.AppDomain.CurrentDomain.FriendlyName +" +
+            " \" \" + string.Join(\" \", a) + \" config=\" + (getpid() > 0) + \"\\n\"); } }";
         foreach (string name in new[] { "WCU.exe", "Logging.exe" })
         {
             var options = new CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(dir, name) };
             Assert.False(new CSharpCodeProvider().CompileAssemblyFromSource(options, recorder).Errors.HasErrors);
+            File.WriteAllText(options.OutputAssembly + ".config", "<configuration><dllmap dll=\"mappedlib\" target=\"libc.so.6\"/></configuration>");
         }
         // Mono keeps HKCU under $HOME: the Debug key with Enable = 1 in a home of the test's own.
         string key = Path.Combine(root, "home", ".mono", "registry", "CurrentUser", "software", "pritebex", "wcu", "debug");
@@ -41,8 +45,8 @@ public class MideTixTests
                 for (int i = 0; i < 40 && !(File.Exists(launches) && File.ReadAllText(launches).Contains("WCU.exe launcher")); i++)
                     Thread.Sleep(500);
                 string seen = File.Exists(launches) ? File.ReadAllText(launches) : "";
-                Assert.Contains("Logging.exe \n", seen);
-                Assert.Contains("WCU.exe launcher\n", seen);
+                Assert.Contains("Logging.exe  config=True\n", seen);
+                Assert.Contains("WCU.exe launcher config=True\n", seen);
             }
             finally
             {

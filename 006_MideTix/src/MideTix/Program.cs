@@ -58,7 +58,9 @@ namespace MideTix
                         ProcessStartInfo startInfo = new ProcessStartInfo();
                         startInfo.UseShellExecute = true;
                         startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                        startInfo.FileName = appname;
+                        // Mono finds a program's .config only through the system's own separators;
+                        // on Windows this changes nothing.
+                        startInfo.FileName = appname.Replace('\\', Path.DirectorySeparatorChar);
                         startInfo.Arguments=Const.WCU_appArg;
 
                         Process wP=Process.Start(startInfo);
@@ -114,7 +116,7 @@ namespace MideTix
                             ProcessStartInfo startInfo = new ProcessStartInfo();
                             startInfo.UseShellExecute = true;
                             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                            startInfo.FileName = appname;
+                            startInfo.FileName = appname.Replace('\\', Path.DirectorySeparatorChar);
 
                             Process.Start(startInfo);
                         }
@@ -140,7 +142,7 @@ namespace MideTix
                     ProcessStartInfo startInfo = new ProcessStartInfo();
                     startInfo.UseShellExecute = true;
                     startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    startInfo.FileName = appname;
+                    startInfo.FileName = appname.Replace('\\', Path.DirectorySeparatorChar);
                     startInfo.Arguments = Const.WCU_appArg;
 
                     Process wP=Process.Start(startInfo);
