@@ -74,6 +74,10 @@ namespace Pritebex.Tests
             Assert.Equal("1", corp.fastRoaming.PMKCacheSize);
             Assert.Contains("<useOneX>true</useOneX>", wlan.ExportProfile("Corp"));
             Assert.Contains("<connectionType>IBSS</connectionType>", wlan.ExportProfile("Peers"));
+            // A plain profile carries no empty vendor or 802.1X parts; the key keeps its schema names.
+            Assert.DoesNotContain("<IHV", wlan.ExportProfile("Guest"));
+            Assert.DoesNotContain("<OneX", wlan.ExportProfile("Guest"));
+            Assert.Contains("<protected>false</protected>", wlan.ExportProfile("Office"));
             Assert.Equal(new[] { "Guest", "Wep", "Office", "Corp", "Peers" },
                 Array.ConvertAll(wlan.GetProfileArray(), p => p.profileName));
         }
