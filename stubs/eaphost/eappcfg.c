@@ -11,11 +11,14 @@
  *                                (properties: the eapProperties bit mask, decimal or 0x hex; the
  *                                author name is the friendly name's text before ": ", or
  *                                "Microsoft" for author 0). Without the file, the methods the
- *                                suite offers: 13/0 EAP-TLS, 25/0 PEAP, 21/0 EAP-TTLS,
+ *                                suite offers: 13/0 and 25/0 under Windows' names for them
+ *                                (the program looks them up by those names), 21/0 EAP-TTLS,
  *                                18/0 EAP-SIM, 17/9 Cisco: LEAP, 25/9 Cisco: PEAP,
  *                                43/9 Cisco: EAP-FAST, 13/32 Igx: EAP-TLS, 21/32 Igx: EAP-TTLS,
  *                                25/32 Igx: PEAP-MSCHAPv2 (type/author id).
- *   EapHostPeerInvokeConfigUI    no window: hands back the input configuration unchanged.
+ *   EapHostPeerInvokeConfigUI    no window: hands back the input configuration unchanged when it
+ *                                is one of the chosen method (its <Type> and <AuthorId>), else a
+ *                                new EapHostConfig of the chosen method, as its dialog would.
  *   EapHostPeerFreeMemory        frees what the two calls above returned; the method array is
  *                                one block, so freeing its pEapMethods frees all, and freeing an
  *                                inner pointer of it (strings) is ignored.
@@ -78,8 +81,8 @@ _Static_assert(sizeof(EAP_METHOD_INFO_ARRAY) == 16, "EAP_METHOD_INFO_ARRAY");
 #define TUNNEL_PROPS (TLS_PROPS | P_DICTIONARY | P_FASTRECONNECT | P_TUNNEL)
 
 static const struct { int type, author, vendor, vtype; const char *name; DWORD props; } defaults[] = {
-    { 13, 0, 0, 0, "EAP-TLS", TLS_PROPS },
-    { 25, 0, 0, 0, "PEAP", TUNNEL_PROPS },
+    { 13, 0, 0, 0, "Microsoft: Smart Card or other certificate", TLS_PROPS },
+    { 25, 0, 0, 0, "Microsoft: Protected EAP (PEAP)", TUNNEL_PROPS },
     { 21, 0, 0, 0, "EAP-TTLS", TUNNEL_PROPS },
     { 18, 0, 0, 0, "EAP-SIM", P_MUTUAL | P_KEYDERIVATION | P_STANDALONE | P_MPPE | P_CONFIG | P_USER },
     { 17, 9, 0, 0, "Cisco: LEAP", P_MUTUAL | P_KEYDERIVATION | P_MPPE | P_CONFIG | P_MACHINE | P_USER },
@@ -232,6 +235,23 @@ EXPORT DWORD EapHostPeerGetMethods(EAP_METHOD_INFO_ARRAY *pEapMethodInfoArray, E
     return ERROR_SUCCESS;
 }
 
+#define EAPCOMMON "http://www.microsoft.com/provisioning/EapCommon"
+
+/* The number in the first <name ...>N</name> (any namespace prefix) of xml, or -1. */
+static long xml_number(const char *xml, const char *name)
+{
+    size_t len = strlen(name);
+    for (const char *p = strchr(xml, '<'); p; p = strchr(p + 1, '<')) {
+        const char *q = p + 1, *colon = strpbrk(q, ":> ");
+        if (colon && *colon == ':') q = colon + 1;
+        if (strncmp(q, name, len) == 0 && (q[len] == '>' || q[len] == ' ')) {
+            const char *v = strchr(q, '>');
+            return v && isdigit((unsigned char)v[1]) ? strtol(v + 1, NULL, 10) : -1;
+        }
+    }
+    return -1;
+}
+
 EXPORT DWORD EapHostPeerInvokeConfigUI(void *hwndParent, DWORD dwFlags, EAP_METHOD_TYPE eapMethodType,
                                        DWORD dwSizeOfConfigIn, const BYTE *pConfigIn, DWORD *pdwSizeOfConfigOut,
                                        BYTE **ppConfigOut, EAP_ERROR **ppEapError)
@@ -242,10 +262,23 @@ EXPORT DWORD EapHostPeerInvokeConfigUI(void *hwndParent, DWORD dwFlags, EAP_METH
         if (ppEapError) *ppEapError = make_error(ERROR_INVALID_PARAMETER, "Invalid configuration buffers.");
         return ERROR_INVALID_PARAMETER;
     }
-    BYTE *out = track(malloc(dwSizeOfConfigIn ? dwSizeOfConfigIn : 1));
-    if (dwSizeOfConfigIn) memcpy(out, pConfigIn, dwSizeOfConfigIn);
-    *pdwSizeOfConfigOut = dwSizeOfConfigIn;
-    *ppConfigOut = out;
+    char *in = strndup(dwSizeOfConfigIn ? (const char *)pConfigIn : "", dwSizeOfConfigIn);
+    if (xml_number(in, "Type") == eapMethodType.eapType.type && xml_number(in, "AuthorId") == (long)eapMethodType.dwAuthorId) {
+        BYTE *out = track(malloc(dwSizeOfConfigIn ? dwSizeOfConfigIn : 1));
+        if (dwSizeOfConfigIn) memcpy(out, pConfigIn, dwSizeOfConfigIn);
+        *pdwSizeOfConfigOut = dwSizeOfConfigIn;
+        *ppConfigOut = out;
+    } else {
+        char *out = NULL;
+        int n = asprintf(&out, "<EapHostConfig xmlns=\"http://www.microsoft.com/provisioning/EapHostConfig\"><EapMethod>"
+            "<Type xmlns=\"" EAPCOMMON "\">%u</Type><VendorId xmlns=\"" EAPCOMMON "\">%u</VendorId>"
+            "<VendorType xmlns=\"" EAPCOMMON "\">%u</VendorType><AuthorId xmlns=\"" EAPCOMMON "\">%u</AuthorId>"
+            "</EapMethod></EapHostConfig>", eapMethodType.eapType.type, eapMethodType.eapType.dwVendorId,
+            eapMethodType.eapType.dwVendorType, eapMethodType.dwAuthorId);
+        *pdwSizeOfConfigOut = (DWORD)n;
+        *ppConfigOut = track((BYTE *)out);
+    }
+    free(in);
     return ERROR_SUCCESS;
 }
 

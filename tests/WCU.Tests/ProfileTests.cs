@@ -198,6 +198,21 @@ namespace WCU.Tests
             Assert.Contains("<" + element + " xmlns=\"http://www.cisco.com/CCX\">", xml);
         }
 
+        [Fact]
+        public void AWindowsMethodTakesItsConfigurationFromItsSettingsDialog()
+        {
+            // Windows' own methods have no XML of the program's: their settings dialog (EAPHost) hands it.
+            Save(Profile("Corp", DCNetworkType.DC_Infrastructure), "WPA2-Enterprise", "Microsoft: Smart Card or other certificate");
+            FrmNetworkProperties f = new FrmNetworkProperties(_api, _api.GetProfile("Corp"));
+            f.Show();
+            Ctl<ComboBox>(f, "enterpriseCB").SelectedItem = "Microsoft: Protected EAP (PEAP)";
+            typeof(FrmNetworkProperties).GetMethod("enterpriseSettingsBtn_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+            Drive(delegate { return true; }, delegate { Ctl<Button>(f, "okBtn").PerformClick(); });
+            f.Close();
+
+            Assert.Equal(DCEapType.DC_PeapMSChap, _api.GetProfile("Corp").eap);
+        }
+
         // --- helpers ---
 
         private static DCProfile Profile(string name, DCNetworkType type)
