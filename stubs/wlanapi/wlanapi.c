@@ -39,7 +39,7 @@
  *                       may be edited by hand (the hardware switch).
  *   hostednetwork       key=value lines, the soft AP: enable (1 unless disallowed), ssid,
  *                       max_peers, key (primary key, generated), key2 / key2_pass /
- *                       key2_persistent (secondary key), started, forced, channel (default 11).
+ *                       key2_persistent (secondary key), started, channel (default 11).
  *   profiles/order      profile names in priority order, one a line (UTF-8);
  *   profiles/<name>.xml one file per profile: the XML exactly as set (UTF-8); the name is the
  *                       profile's <name> element; file names percent-encode unsafe characters.
@@ -81,10 +81,10 @@
  * ERROR_BAD_PROFILE (reason INVALID_PROFILE_SCHEMA) for XML without WLANProfile/name/SSID;
  * deleting the connected profile disconnects.
  *
- * Hosted network: WlanHostedNetworkStartUsing/ForceStart need the settings (SetProperty
+ * Hosted network: WlanHostedNetworkStartUsing needs the settings (SetProperty
  * connection_settings or InitSettings, else ERROR_BAD_CONFIGURATION), the radio on and enable
  * set (else ERROR_INVALID_STATE); StopUsing on a network that is not started returns
- * ERROR_INVALID_STATE (reason stop_before_start) and leaves a force-started one running;
+ * ERROR_INVALID_STATE (reason stop_before_start);
  * changing the connection settings or disallowing stops it (reason properties_change);
  * a non-persistent secondary key is dropped when it stops. Status: ulChannelFrequency holds the
  * channel number; security is always WPA2-PSK/AES as on Windows. WlanQueryInterface
@@ -2202,7 +2202,7 @@ static void hn_init_settings(kv_t *hn)
     }
 }
 
-static DWORD hn_start(HANDLE h, DWORD *reason, int force)
+static DWORD hn_start(HANDLE h, DWORD *reason)
 {
     char dir[4096];
     DWORD r = hn_open(h, reason, dir, sizeof dir);
@@ -2219,12 +2219,11 @@ static DWORD hn_start(HANDLE h, DWORD *reason, int force)
     else {
         hn_init_settings(&hn);
         kv_seti(&hn, "started", 1);
-        if (force) kv_seti(&hn, "forced", 1);
         kv_save(dir, "hostednetwork", &hn);
         if (st != HN_ACTIVE) hn_event(dir, st, HN_ACTIVE, HNR_SUCCESS);
     }
     unlock_dir(fd);
-    dbg("WlanHostedNetwork%sStart -> %u", force ? "Force" : "", r);
+    dbg("WlanHostedNetworkStart -> %u", r);
     return r;
 }
 
@@ -2233,13 +2232,12 @@ static void hn_stop_locked(const char *dir, kv_t *hn, const ifstate_t *s, DWORD 
 {
     int st = hn_state(dir, hn, s);
     kv_seti(hn, "started", 0);
-    kv_seti(hn, "forced", 0);
     if (*kv_get(hn, "key2", "") && !kv_int(hn, "key2_persistent", 1)) kv_set(hn, "key2", "");
     kv_save(dir, "hostednetwork", hn);
     if (st == HN_ACTIVE) hn_event(dir, HN_ACTIVE, HN_IDLE, why);
 }
 
-static DWORD hn_stop(HANDLE h, DWORD *reason, int force)
+static DWORD hn_stop(HANDLE h, DWORD *reason)
 {
     char dir[4096];
     DWORD r = hn_open(h, reason, dir, sizeof dir);
@@ -2249,35 +2247,23 @@ static DWORD hn_stop(HANDLE h, DWORD *reason, int force)
     ifstate_t s;
     kv_load(dir, "hostednetwork", &hn);
     if_load(dir, &s);
-    if (!force && !kv_int(&hn, "started", 0)) { r = ERROR_INVALID_STATE; if (reason) *reason = HNR_STOP_BEFORE_START; }
-    else if (force || !kv_int(&hn, "forced", 0)) hn_stop_locked(dir, &hn, &s, force ? HNR_USER_ACTION : HNR_SUCCESS);
+    if (!kv_int(&hn, "started", 0)) { r = ERROR_INVALID_STATE; if (reason) *reason = HNR_STOP_BEFORE_START; }
+    else hn_stop_locked(dir, &hn, &s, HNR_SUCCESS);
     unlock_dir(fd);
-    dbg("WlanHostedNetwork%sStop -> %u", force ? "Force" : "", r);
+    dbg("WlanHostedNetworkStop -> %u", r);
     return r;
 }
 
 EXPORT DWORD WlanHostedNetworkStartUsing(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
 {
     if (pvReserved) return ERROR_INVALID_PARAMETER;
-    return hn_start(hClientHandle, pFailReason, 0);
-}
-
-EXPORT DWORD WlanHostedNetworkForceStart(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
-{
-    if (pvReserved) return ERROR_INVALID_PARAMETER;
-    return hn_start(hClientHandle, pFailReason, 1);
+    return hn_start(hClientHandle, pFailReason);
 }
 
 EXPORT DWORD WlanHostedNetworkStopUsing(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
 {
     if (pvReserved) return ERROR_INVALID_PARAMETER;
-    return hn_stop(hClientHandle, pFailReason, 0);
-}
-
-EXPORT DWORD WlanHostedNetworkForceStop(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
-{
-    if (pvReserved) return ERROR_INVALID_PARAMETER;
-    return hn_stop(hClientHandle, pFailReason, 1);
+    return hn_stop(hClientHandle, pFailReason);
 }
 
 EXPORT DWORD WlanHostedNetworkInitSettings(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
@@ -2294,71 +2280,6 @@ EXPORT DWORD WlanHostedNetworkInitSettings(HANDLE hClientHandle, DWORD *pFailRea
     unlock_dir(fd);
     dbg("WlanHostedNetworkInitSettings");
     return ERROR_SUCCESS;
-}
-
-/* WLAN profile of the hosted network, as a station would use it. */
-static char *hn_station_profile(const kv_t *hn)
-{
-    const char *ssid = kv_get(hn, "ssid", "");
-    const char *key = kv_get(hn, "key2", "");
-    int pass = *key ? (int)kv_int(hn, "key2_pass", 1) : 1;
-    if (!*key) key = kv_get(hn, "key", "");
-    char *o = malloc(2048 + 3 * strlen(ssid) + strlen(key));
-    sprintf(o, "<?xml version=\"1.0\"?>\r\n<WLANProfile xmlns=\"http://www.microsoft.com/networking/WLAN/profile/v1\">"
-               "<name>%s</name><SSIDConfig><SSID><name>%s</name></SSID></SSIDConfig>"
-               "<connectionType>ESS</connectionType><connectionMode>manual</connectionMode>"
-               "<MSM><security><authEncryption><authentication>WPA2PSK</authentication><encryption>AES</encryption>"
-               "<useOneX>false</useOneX></authEncryption><sharedKey><keyType>%s</keyType><protected>false</protected>"
-               "<keyMaterial>%s</keyMaterial></sharedKey></security></MSM></WLANProfile>",
-            ssid, ssid, pass ? "passPhrase" : "networkKey", key);
-    return o;
-}
-
-EXPORT DWORD WlanHostedNetworkQueryProperty(HANDLE hClientHandle, DWORD OpCode, DWORD *pdwDataSize, PVOID *ppvData,
-                                            DWORD *pWlanOpcodeValueType, PVOID pvReserved)
-{
-    char dir[4096];
-    if (pvReserved || !pdwDataSize || !ppvData || !pWlanOpcodeValueType) return ERROR_INVALID_PARAMETER;
-    DWORD r = hn_open(hClientHandle, NULL, dir, sizeof dir);
-    if (r) return r;
-    int fd = lock_dir(dir);
-    kv_t hn;
-    kv_load(dir, "hostednetwork", &hn);
-    unlock_dir(fd);
-    int configured = kv_get(&hn, "ssid", NULL) != NULL;
-    *pWlanOpcodeValueType = 2; /* set by user */
-    switch (OpCode) {
-    case 0: { /* connection_settings */
-        if (!configured) return ERROR_BAD_CONFIGURATION;
-        WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS cs;
-        memset(&cs, 0, sizeof cs);
-        const char *ssid = kv_get(&hn, "ssid", "");
-        cs.hostedNetworkSSID.uSSIDLength = (ULONG)(strlen(ssid) > 32 ? 32 : strlen(ssid));
-        memcpy(cs.hostedNetworkSSID.ucSSID, ssid, cs.hostedNetworkSSID.uSSIDLength);
-        cs.dwMaxNumberOfPeers = (DWORD)kv_int(&hn, "max_peers", 100);
-        return ret_alloc(&cs, sizeof cs, pdwDataSize, ppvData);
-    }
-    case 1: { /* security_settings */
-        WLAN_HOSTED_NETWORK_SECURITY_SETTINGS ss = { AUTH_RSNAPSK, CIPHER_CCMP };
-        *pWlanOpcodeValueType = 0;
-        return ret_alloc(&ss, sizeof ss, pdwDataSize, ppvData);
-    }
-    case 2: { /* station_profile */
-        if (!configured) return ERROR_BAD_CONFIGURATION;
-        char *x = hn_station_profile(&hn);
-        WCHAR *w = u2w_alloc(x);
-        *pdwDataSize = (DWORD)((wlen(w) + 1) * sizeof(WCHAR));
-        *ppvData = w;
-        free(x);
-        *pWlanOpcodeValueType = 0;
-        return ERROR_SUCCESS;
-    }
-    case 3: { /* enable */
-        BOOL en = (BOOL)kv_int(&hn, "enable", 1);
-        return ret_alloc(&en, sizeof en, pdwDataSize, ppvData);
-    }
-    }
-    return ERROR_INVALID_PARAMETER;
 }
 
 EXPORT DWORD WlanHostedNetworkSetProperty(HANDLE hClientHandle, DWORD OpCode, DWORD dwDataSize, PVOID pvData,
@@ -2471,59 +2392,6 @@ EXPORT DWORD WlanHostedNetworkSetSecondaryKey(HANDLE hClientHandle, DWORD dwKeyL
     kv_save(dir, "hostednetwork", &hn);
     unlock_dir(fd);
     dbg("WlanHostedNetworkSetSecondaryKey");
-    return ERROR_SUCCESS;
-}
-
-EXPORT DWORD WlanHostedNetworkQuerySecondaryKey(HANDLE hClientHandle, DWORD *pdwKeyLength, UCHAR **ppucKeyData,
-                                                BOOL *pbIsPassPhrase, BOOL *pbPersistent, DWORD *pFailReason, PVOID pvReserved)
-{
-    char dir[4096];
-    if (pvReserved || !pdwKeyLength || !ppucKeyData || !pbIsPassPhrase || !pbPersistent) return ERROR_INVALID_PARAMETER;
-    DWORD r = hn_open(hClientHandle, pFailReason, dir, sizeof dir);
-    if (r) return r;
-    int fd = lock_dir(dir);
-    kv_t hn;
-    kv_load(dir, "hostednetwork", &hn);
-    unlock_dir(fd);
-    const char *key = kv_get(&hn, "key2", "");
-    *pdwKeyLength = 0;
-    *ppucKeyData = NULL;
-    *pbIsPassPhrase = 0;
-    *pbPersistent = 0;
-    if (*key) {
-        int pass = (int)kv_int(&hn, "key2_pass", 1);
-        *pbIsPassPhrase = pass;
-        *pbPersistent = (BOOL)kv_int(&hn, "key2_persistent", 1);
-        if (pass) {
-            *pdwKeyLength = (DWORD)strlen(key) + 1;
-            *ppucKeyData = WlanAllocateMemory(*pdwKeyLength);
-            memcpy(*ppucKeyData, key, *pdwKeyLength);
-        } else {
-            *ppucKeyData = WlanAllocateMemory(32);
-            *pdwKeyLength = (DWORD)hex_decode(key, *ppucKeyData, 32);
-        }
-    }
-    dbg("WlanHostedNetworkQuerySecondaryKey: %u byte(s)", *pdwKeyLength);
-    return ERROR_SUCCESS;
-}
-
-EXPORT DWORD WlanHostedNetworkRefreshSecuritySettings(HANDLE hClientHandle, DWORD *pFailReason, PVOID pvReserved)
-{
-    char dir[4096];
-    if (pvReserved) return ERROR_INVALID_PARAMETER;
-    DWORD r = hn_open(hClientHandle, pFailReason, dir, sizeof dir);
-    if (r) return r;
-    int fd = lock_dir(dir);
-    kv_t hn;
-    kv_load(dir, "hostednetwork", &hn);
-    if (kv_get(&hn, "ssid", NULL)) {
-        char key[20];
-        random_key(key, 16);
-        kv_set(&hn, "key", key); /* the auto-generated (primary) key is regenerated */
-        kv_save(dir, "hostednetwork", &hn);
-    }
-    unlock_dir(fd);
-    dbg("WlanHostedNetworkRefreshSecuritySettings");
     return ERROR_SUCCESS;
 }
 
