@@ -18,17 +18,13 @@ namespace WCU.Tests
     {
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
-        private static readonly string[] State = { "softap_clients.txt", "hostednetwork", "wlan_state", "profiles", "services" };
-        private readonly string _backup = Path.Combine(Path.GetTempPath(), "ap-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInState _state = new StandInState("softap_clients.txt", "hostednetwork", "wlan_state", "profiles", "services");
         private formMain _main;
         private Form _host;
         private UserCtrlAapcuMain _ap;
 
         public ApViewTests()
         {
-            Directory.CreateDirectory(_backup);
-            foreach (string f in State)
-                Move(Path.Combine(Dir, f), Path.Combine(_backup, f));
             File.WriteAllText(Path.Combine(Dir, "softap_clients.txt"), "00:24:D7:11:22:33\n00:24:D7:44:55:66\n");
             Open();
         }
@@ -39,15 +35,7 @@ namespace WCU.Tests
             _main.Api.StopSoftAp();
             _host.Dispose();
             _main.Dispose();
-            foreach (string f in State)
-            {
-                string p = Path.Combine(Dir, f);
-                if (Directory.Exists(p))
-                    Directory.Delete(p, true);
-                File.Delete(p);
-                Move(Path.Combine(_backup, f), p);
-            }
-            Directory.Delete(_backup, true);
+            _state.Dispose();
         }
 
         [Fact]
@@ -127,14 +115,6 @@ namespace WCU.Tests
             _host.Show();
             _ap.Visible = false;
             Application.DoEvents();
-        }
-
-        private static void Move(string from, string to)
-        {
-            if (Directory.Exists(from))
-                Directory.Move(from, to);
-            else if (File.Exists(from))
-                File.Move(from, to);
         }
     }
 }

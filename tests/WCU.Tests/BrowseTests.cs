@@ -24,8 +24,7 @@ namespace WCU.Tests
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
         // The scan's result too: the lists show the last scan, not networks.txt, once there was one.
-        private static readonly string[] State = { "networks.txt", "scan.txt", "wlan_state" };
-        private readonly string _backup = Path.Combine(Path.GetTempPath(), "browse-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInState _state = new StandInState("networks.txt", "scan.txt", "wlan_state", "profiles");
         private formMain _main;
         private Form _host;
         private UserCntlAcuMain _acu;
@@ -33,14 +32,6 @@ namespace WCU.Tests
 
         public BrowseTests()
         {
-            Directory.CreateDirectory(_backup);
-            foreach (string f in State)
-            {
-                if (File.Exists(Path.Combine(Dir, f)))
-                    File.Move(Path.Combine(Dir, f), Path.Combine(_backup, f));
-            }
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Move(Path.Combine(Dir, "profiles"), Path.Combine(_backup, "profiles"));
             // One network per signal band (quality / 20), the weakest an ad hoc one.
             File.WriteAllText(Path.Combine(Dir, "networks.txt"),
                 "Home,00:11:22:33:44:01,6,90,WPA2PSK,AES,n,infrastructure\n" +
@@ -67,17 +58,7 @@ namespace WCU.Tests
             if (_main != null)
                 _main.Dispose();
             LoginForm.admin = false;
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Delete(Path.Combine(Dir, "profiles"), true);
-            foreach (string f in State)
-            {
-                File.Delete(Path.Combine(Dir, f));
-                if (File.Exists(Path.Combine(_backup, f)))
-                    File.Move(Path.Combine(_backup, f), Path.Combine(Dir, f));
-            }
-            if (Directory.Exists(Path.Combine(_backup, "profiles")))
-                Directory.Move(Path.Combine(_backup, "profiles"), Path.Combine(Dir, "profiles"));
-            Directory.Delete(_backup, true);
+            _state.Dispose();
         }
 
         [Fact]
@@ -98,7 +79,7 @@ namespace WCU.Tests
             cafe.Selected = true;
             Call(_list, "SetControlsButton");
             Button("toolStripBtnConnect").PerformClick();
-            Assert.True(Until(() => _main.Api.currentSSID == "Cafe", 15000));
+            Assert.True(StandInState.Until(() => _main.Api.currentSSID == "Cafe", 15000));
             Assert.Equal("Cafe", _main.Api.GetCurrentActiveProfile());
             Assert.Single(_main.Api.GetProfileArray());
 
@@ -203,7 +184,7 @@ namespace WCU.Tests
         {
             Call(_acu, "btnTask1_Click", null, EventArgs.Empty);
             _list = (FrmWirelessNetwokList)typeof(UserCntlAcuMain).GetField("_networkList", Any).GetValue(_acu);
-            Assert.True(Until(() => List().Items.Count == 5, 10000));
+            Assert.True(StandInState.Until(() => List().Items.Count == 5, 10000));
         }
 
         private DCNetwork Network(string ssid)
@@ -273,17 +254,5 @@ namespace WCU.Tests
             return m.Invoke(target, args);
         }
 
-        private static bool Until(Func<bool> done, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                if (done())
-                    return true;
-                Thread.Sleep(20);
-            }
-            return done();
-        }
     }
 }

@@ -22,25 +22,18 @@ namespace WCU.Tests
     {
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
-        private readonly string _backup = Path.Combine(Path.GetTempPath(), "profile-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInState _state = new StandInState("profiles");
         private readonly DCApiHelper _api = DCApiHelper.CreateObject();
         private string _message;
 
         public ProfileTests()
         {
-            Directory.CreateDirectory(_backup);
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Move(Path.Combine(Dir, "profiles"), Path.Combine(_backup, "profiles"));
             Assert.True(_api.Init(""));
         }
 
         public void Dispose()
         {
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Delete(Path.Combine(Dir, "profiles"), true);
-            if (Directory.Exists(Path.Combine(_backup, "profiles")))
-                Directory.Move(Path.Combine(_backup, "profiles"), Path.Combine(Dir, "profiles"));
-            Directory.Delete(_backup, true);
+            _state.Dispose();
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace WCU.Tests
     {
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
-        private static readonly string[] State = { "networks.txt", "scan.txt", "wlan_state", "profiles", "sys", "adapter_removed", "ihvaccess" };
+        private readonly StandInState _state = new StandInState("networks.txt", "scan.txt", "wlan_state", "profiles", "sys", "adapter_removed", "ihvaccess");
         private static readonly Assembly Wcu = typeof(formMain).Assembly;
         private static readonly string Installed = Environment.GetEnvironmentVariable("ProgramFiles");
         // The registry key of RegLib for the running program (here the test host).
@@ -37,9 +37,7 @@ namespace WCU.Tests
 
         public StartTests()
         {
-            Directory.CreateDirectory(Path.Combine(_tmp, "backup"));
-            foreach (string f in State)
-                Move(Path.Combine(Dir, f), Path.Combine(_tmp, "backup", f));
+            Directory.CreateDirectory(_tmp);
             Trace(1, 3, _tmp);
             NoPendingCommand();
         }
@@ -55,14 +53,7 @@ namespace WCU.Tests
                 f.Dispose();
             }
             Trace(0, 0, "");
-            foreach (string f in State)
-            {
-                string p = Path.Combine(Dir, f);
-                if (Directory.Exists(p))
-                    Directory.Delete(p, true);
-                File.Delete(p);
-                Move(Path.Combine(_tmp, "backup", f), p);
-            }
+            _state.Dispose();
             Directory.Delete(_tmp, true);
         }
 
@@ -90,7 +81,7 @@ namespace WCU.Tests
             Assert.Equal("allowed", File.ReadAllText(Path.Combine(Dir, "ihvaccess")).Trim());
             Assert.Contains("WCU: CheckAndServicAccess failed", Log());
             if (!eapShown)
-                Assert.True(Until(() => File.Exists(_tmp + "/eap.args"), 5000) && File.ReadAllText(_tmp + "/eap.args").Trim() == "launcher");
+                Assert.True(StandInState.Until(() => File.Exists(_tmp + "/eap.args"), 5000) && File.ReadAllText(_tmp + "/eap.args").Trim() == "launcher");
 
             // Any other first argument names the adapter: an unknown one cannot be opened.
             formMain unknown = new formMain(new[] { "No Such Adapter" });
@@ -111,16 +102,16 @@ namespace WCU.Tests
             File.WriteAllText(service, "Stopped");
             using (Process wcu = StartWcu())
             {
-                Assert.True(Until(() => Log().Contains("WCU: Wlansvc not started"), 20000));
+                Assert.True(StandInState.Until(() => Log().Contains("WCU: Wlansvc not started"), 20000));
                 wcu.Kill();
             }
 
             File.Delete(service);
             using (Process wcu = StartWcu())
             {
-                Assert.True(Until(() => FindWindow(null, Text("formMain", "$this.Text")) != IntPtr.Zero, 20000));
+                Assert.True(StandInState.Until(() => FindWindow(null, Text("formMain", "$this.Text")) != IntPtr.Zero, 20000));
                 File.WriteAllText(service, "Stopped");
-                Assert.True(Until(() => FindWindow(null, Text("DcError", "_strWarnTitle")) != IntPtr.Zero, 15000));
+                Assert.True(StandInState.Until(() => FindWindow(null, Text("DcError", "_strWarnTitle")) != IntPtr.Zero, 15000));
                 Assert.Contains("WLan Auto Config is Stopped", Log());
                 wcu.Kill();
             }
@@ -144,11 +135,11 @@ namespace WCU.Tests
             Link("eth0", "up");
             Registry.CurrentUser.CreateSubKey(KeyRoot).SetValue("MonitorLAN", 1);
             formMain main = Show(new formMain(new[] { "launcher" }));
-            Assert.True(Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_Off, 5000));
+            Assert.True(StandInState.Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_Off, 5000));
 
             // The WMI watcher polls the adapters every 10 seconds.
             Link("eth0", "down");
-            Assert.True(Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000));
+            Assert.True(StandInState.Until(() => main.Api.QuerySWRadioState() == DCRadioState.DC_Radio_On, 25000));
         }
 
         [Fact]
@@ -159,7 +150,7 @@ namespace WCU.Tests
             Modal(() =>
             {
                 File.WriteAllText(Path.Combine(Dir, "adapter_removed"), "");
-                Until(() => main.IsDisposed, 10000);
+                StandInState.Until(() => main.IsDisposed, 10000);
             }, m => msg = m);
 
             Assert.Equal(Text("DcError", "_strWarnAdapterRemove"), msg);
@@ -236,7 +227,7 @@ namespace WCU.Tests
             done.Clear();
             Assert.True(cc.StartRadioOnCommand(cb));
             cc.LookupCmdState(new StateEvent { _state = ConnectionState.RadioOff });
-            Assert.True(Until(() => done.Count > 0, 5000));
+            Assert.True(StandInState.Until(() => done.Count > 0, 5000));
             Assert.Equal(new[] { "TurnOnRadio:Timeout" }, done.ToArray());
             Assert.Equal(CommandDef.None, cc.PendingCommand());
         }
@@ -429,14 +420,6 @@ namespace WCU.Tests
             return s;
         }
 
-        private static void Move(string from, string to)
-        {
-            if (Directory.Exists(from))
-                Directory.Move(from, to);
-            else if (File.Exists(from))
-                File.Move(from, to);
-        }
-
         /// <summary>
         /// The command controller is shared by the whole process: lets a command end, and ends
         /// one whose timer cannot run (started off the UI thread, as the LAN watcher does).
@@ -444,21 +427,9 @@ namespace WCU.Tests
         private static void NoPendingCommand()
         {
             CommandController cc = DCApiHelper.CreateObject().CommandController;
-            if (!Until(() => cc.PendingCommand() == CommandDef.None, 11000))
+            if (!StandInState.Until(() => cc.PendingCommand() == CommandDef.None, 11000))
                 cc.CancelCmdTimer();
         }
 
-        private static bool Until(Func<bool> done, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                if (done())
-                    return true;
-                Thread.Sleep(20);
-            }
-            return done();
-        }
     }
 }

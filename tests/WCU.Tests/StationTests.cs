@@ -23,22 +23,13 @@ namespace WCU.Tests
         private const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
         private static readonly string Dir = Environment.GetEnvironmentVariable("WINSTUB_DIR") ?? "/tmp/winstub";
         // The scan's result too: the lists show the last scan, not networks.txt, once there was one.
-        private static readonly string[] State = { "networks.txt", "scan.txt", "wlan_state" };
-        private readonly string _backup = Path.Combine(Path.GetTempPath(), "station-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInState _state = new StandInState("networks.txt", "scan.txt", "wlan_state", "profiles");
         private formMain _main;
         private Form _host;
         private UserCntlAcuMain _acu;
 
         public StationTests()
         {
-            Directory.CreateDirectory(_backup);
-            foreach (string f in State)
-            {
-                if (File.Exists(Path.Combine(Dir, f)))
-                    File.Move(Path.Combine(Dir, f), Path.Combine(_backup, f));
-            }
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Move(Path.Combine(Dir, "profiles"), Path.Combine(_backup, "profiles"));
             File.WriteAllText(Path.Combine(Dir, "networks.txt"),
                 "Home,00:11:22:33:44:01,6,80,open,none,g,infrastructure\n" +
                 "Lab,00:11:22:33:44:02,11,40,open,none,g,infrastructure\n");
@@ -51,24 +42,14 @@ namespace WCU.Tests
             {
                 // The command controller is shared by the whole process: let a connect still
                 // under way end before the next test.
-                Until(() => _main.Api.CommandController.PendingCommand() == CommandDef.None, 15000);
+                StandInState.Until(() => _main.Api.CommandController.PendingCommand() == CommandDef.None, 15000);
                 _acu.StopTimer();
                 _acu.DiposeXmlResource();
                 _host.Dispose();
                 _main.Dispose();
             }
             LoginForm.admin = false;
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Delete(Path.Combine(Dir, "profiles"), true);
-            foreach (string f in State)
-            {
-                File.Delete(Path.Combine(Dir, f));
-                if (File.Exists(Path.Combine(_backup, f)))
-                    File.Move(Path.Combine(_backup, f), Path.Combine(Dir, f));
-            }
-            if (Directory.Exists(Path.Combine(_backup, "profiles")))
-                Directory.Move(Path.Combine(_backup, "profiles"), Path.Combine(Dir, "profiles"));
-            Directory.Delete(_backup, true);
+            _state.Dispose();
         }
 
         [Fact]
@@ -79,9 +60,9 @@ namespace WCU.Tests
             Open();
             _acu.intiateConnect();
 
-            Assert.True(Until(() => _main.Api.currentSSID == "Home", 30000));
+            Assert.True(StandInState.Until(() => _main.Api.currentSSID == "Home", 30000));
             Control status = _acu.Controls.Find("panel2", true)[0].Controls[0];
-            Assert.True(Until(() => Label(status, "lblApName") == "Home", 10000));
+            Assert.True(StandInState.Until(() => Label(status, "lblApName") == "Home", 10000));
             Assert.Equal(_main.Api.GetComputerName(), Label(status, "lblMachineName"));
             Assert.Equal(_main.Api.dcAdapterName, Label(status, "lblAdapterName"));
             Assert.Equal(_main.Api.GetIPAddress(), Label(status, "lblIpAddress"));
@@ -113,7 +94,7 @@ namespace WCU.Tests
             Assert.Equal(new[] { "Home", "Away", "Home-0" }, Order());
             Assert.Equal("Home", _main.Api.GetProfile("Home-0").ssid);
 
-            string file = Path.Combine(_backup, "Home.xml");
+            string file = Path.Combine(_state.Backup, "Home.xml");
             Call(_acu, "ExportProfileFile", _main.Api.GetProfile("Home"), file);
             Select("Home");
             Button("toolStripBtnRemove").PerformClick();
@@ -125,10 +106,10 @@ namespace WCU.Tests
 
             Select("Office");
             Button("toolStripBtnConnect").PerformClick();
-            Assert.True(Until(() => _main.Api.GetCurrentActiveProfile() == "Office", 15000));
-            Assert.True(Until(() => Button("toolStripBtnDisconnect").Enabled, 10000));
+            Assert.True(StandInState.Until(() => _main.Api.GetCurrentActiveProfile() == "Office", 15000));
+            Assert.True(StandInState.Until(() => Button("toolStripBtnDisconnect").Enabled, 10000));
             Button("toolStripBtnDisconnect").PerformClick();
-            Assert.True(Until(() => _main.Api.GetCurrentActiveProfile() == "", 15000));
+            Assert.True(StandInState.Until(() => _main.Api.GetCurrentActiveProfile() == "", 15000));
         }
 
         [Fact]
@@ -347,17 +328,5 @@ namespace WCU.Tests
             return m.Invoke(target is Type ? null : target, args);
         }
 
-        private static bool Until(Func<bool> done, int ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sw.ElapsedMilliseconds < ms)
-            {
-                Application.DoEvents();
-                if (done())
-                    return true;
-                Thread.Sleep(20);
-            }
-            return done();
-        }
     }
 }

@@ -25,14 +25,11 @@ namespace WCU.Tests
         // C:\SmartSystems\WIFI_config is relative under Mono: it lands in the working folder, joined
         // to the path MONO_IOMAP maps its file names to, as run.sh does for WCU.
         private static readonly string Drop = Path.Combine(Environment.CurrentDirectory, "C:", "SmartSystems", "WIFI_config");
-        private readonly string _backup = Path.Combine(Path.GetTempPath(), "xmldrop-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly StandInState _state = new StandInState("profiles");
         private readonly DCApiHelper _api = DCApiHelper.CreateObject();
 
         public XmlDropTests()
         {
-            Directory.CreateDirectory(_backup);
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Move(Path.Combine(Dir, "profiles"), Path.Combine(_backup, "profiles"));
             Directory.CreateDirectory(Drop);
             // Mono maps the literal name too, so the link is made by the shell.
             Process.Start("sh", "-c \"[ -L 'C:\\SmartSystems\\WIFI_config' ] || { rmdir 'C:\\SmartSystems\\WIFI_config'; ln -s C:/SmartSystems/WIFI_config 'C:\\SmartSystems\\WIFI_config'; } 2>/dev/null\"").WaitForExit();
@@ -55,11 +52,7 @@ namespace WCU.Tests
             Registry.LocalMachine.CreateSubKey(RegPath).DeleteValue("Enable", false);
             foreach (string f in Directory.GetFiles(Drop))
                 File.Delete(f);
-            if (Directory.Exists(Path.Combine(Dir, "profiles")))
-                Directory.Delete(Path.Combine(Dir, "profiles"), true);
-            if (Directory.Exists(Path.Combine(_backup, "profiles")))
-                Directory.Move(Path.Combine(_backup, "profiles"), Path.Combine(Dir, "profiles"));
-            Directory.Delete(_backup, true);
+            _state.Dispose();
         }
 
         [Fact]
