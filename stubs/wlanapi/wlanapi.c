@@ -86,7 +86,8 @@
  * set (else ERROR_INVALID_STATE); StopUsing on a network that is not started returns
  * ERROR_INVALID_STATE (reason stop_before_start);
  * changing the connection settings or disallowing stops it (reason properties_change);
- * a non-persistent secondary key is dropped when it stops. Status: ulChannelFrequency holds the
+ * a non-persistent secondary key is dropped when it stops; QueryProperty answers the connection
+ * settings, QuerySecondaryKey the stored key. Status: ulChannelFrequency holds the
  * channel number; security is always WPA2-PSK/AES as on Windows. WlanQueryInterface
  * current_operation_mode answers DOT11_OPERATION_MODE_EXTENSIBLE_AP (8) while the hosted network
  * is active, else the mode set (default EXTENSIBLE_STATION, 4).
@@ -2323,6 +2324,29 @@ EXPORT DWORD WlanHostedNetworkSetProperty(HANDLE hClientHandle, DWORD OpCode, DW
     return r;
 }
 
+/* Only the connection settings (opcode 0) are asked for; ERROR_BAD_CONFIGURATION until set. */
+EXPORT DWORD WlanHostedNetworkQueryProperty(HANDLE hClientHandle, DWORD OpCode, DWORD *pdwDataSize, PVOID *ppvData,
+                                            DWORD *pWlanOpcodeValueType, PVOID pvReserved)
+{
+    char dir[4096];
+    if (pvReserved || !pdwDataSize || !ppvData || !pWlanOpcodeValueType || OpCode != 0) return ERROR_INVALID_PARAMETER;
+    DWORD r = hn_open(hClientHandle, NULL, dir, sizeof dir);
+    if (r) return r;
+    int fd = lock_dir(dir);
+    kv_t hn;
+    kv_load(dir, "hostednetwork", &hn);
+    unlock_dir(fd);
+    const char *ssid = kv_get(&hn, "ssid", NULL);
+    if (!ssid) return ERROR_BAD_CONFIGURATION;
+    WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS cs;
+    memset(&cs, 0, sizeof cs);
+    cs.hostedNetworkSSID.uSSIDLength = (ULONG)(strlen(ssid) > 32 ? 32 : strlen(ssid));
+    memcpy(cs.hostedNetworkSSID.ucSSID, ssid, cs.hostedNetworkSSID.uSSIDLength);
+    cs.dwMaxNumberOfPeers = (DWORD)kv_int(&hn, "max_peers", 100);
+    *pWlanOpcodeValueType = 2; /* set by user */
+    return ret_alloc(&cs, sizeof cs, pdwDataSize, ppvData);
+}
+
 EXPORT DWORD WlanHostedNetworkQueryStatus(HANDLE hClientHandle, WLAN_HOSTED_NETWORK_STATUS **ppWlanHostedNetworkStatus,
                                           PVOID pvReserved)
 {
@@ -2392,6 +2416,33 @@ EXPORT DWORD WlanHostedNetworkSetSecondaryKey(HANDLE hClientHandle, DWORD dwKeyL
     kv_save(dir, "hostednetwork", &hn);
     unlock_dir(fd);
     dbg("WlanHostedNetworkSetSecondaryKey");
+    return ERROR_SUCCESS;
+}
+
+EXPORT DWORD WlanHostedNetworkQuerySecondaryKey(HANDLE hClientHandle, DWORD *pdwKeyLength, UCHAR **ppucKeyData,
+                                                BOOL *pbIsPassPhrase, BOOL *pbPersistent, DWORD *pFailReason, PVOID pvReserved)
+{
+    char dir[4096];
+    if (pvReserved || !pdwKeyLength || !ppucKeyData || !pbIsPassPhrase || !pbPersistent) return ERROR_INVALID_PARAMETER;
+    DWORD r = hn_open(hClientHandle, pFailReason, dir, sizeof dir);
+    if (r) return r;
+    int fd = lock_dir(dir);
+    kv_t hn;
+    kv_load(dir, "hostednetwork", &hn);
+    unlock_dir(fd);
+    const char *key = kv_get(&hn, "key2", "");
+    *pdwKeyLength = 0;
+    *ppucKeyData = NULL;
+    *pbIsPassPhrase = (BOOL)kv_int(&hn, "key2_pass", 1);
+    *pbPersistent = (BOOL)kv_int(&hn, "key2_persistent", 1);
+    if (*key && *pbIsPassPhrase) {
+        *pdwKeyLength = (DWORD)strlen(key) + 1;
+        *ppucKeyData = WlanAllocateMemory(*pdwKeyLength);
+        memcpy(*ppucKeyData, key, *pdwKeyLength);
+    } else if (*key) {
+        *ppucKeyData = WlanAllocateMemory(32);
+        *pdwKeyLength = (DWORD)hex_decode(key, *ppucKeyData, 32);
+    }
     return ERROR_SUCCESS;
 }
 

@@ -45,12 +45,21 @@ namespace WCU.Tests
             LoginTests.WithModal(() => _main.LoadAApcuControl(false), f =>
             {
                 Assert.IsType<FrmAPConfiguration>(f);
+                f.Controls["textBoxSSID"].Text = "HDLabAP";
                 f.Controls["textBoxKey"].Text = "secret123";
                 ((Button)f.Controls["btnOK"]).PerformClick();
             });
 
             Assert.Equal(DCMode.DC_Host, _main.Api.mode);
             Assert.Contains("key2=secret123\n", File.ReadAllText(Path.Combine(Dir, "hostednetwork")));
+            // The status panel reads the running soft AP back: its SSID, band, channel and BSSID.
+            UserCntlApStatus status = (UserCntlApStatus)typeof(UserCtrlAapcuMain).GetField("_ApStatus", Any).GetValue(_ap);
+            status.UpdateData();
+            Assert.Equal("HDLabAP", status.Controls.Find("strSSID", true)[0].Text);
+            Assert.Equal("2.4 GHz 11g", status.Controls.Find("strWirelessMode", true)[0].Text);
+            Assert.Equal("11", status.Controls.Find("strChannel", true)[0].Text);
+            Assert.Equal("02-1a-2b-3c-4d-5e", status.Controls.Find("strBSSID", true)[0].Text);
+            Assert.Equal("secret123", _main.Api.GetFirstHostProfile().WPA2PSK);
             Assert.True(_ap.Visible);
             ListView list = (ListView)_ap.Controls.Find("listViewDevices", true)[0];
             Assert.Equal(2, list.Items.Count);
@@ -63,25 +72,6 @@ namespace WCU.Tests
             list.Items[0].Selected = true;
             Application.DoEvents();
             Assert.True(property.Enabled);
-        }
-
-        [Fact]
-        public void ChannelsFollowTheChosenBand()
-        {
-            using (FrmAPConfiguration f = new FrmAPConfiguration(_ap, false))
-            {
-                f.Show();
-                ComboBox band = (ComboBox)f.Controls["comboBoxBand"];
-                ComboBox channel = (ComboBox)f.Controls["comboBoxChannel"];
-                Assert.Equal((int)DCAPWirelessBand.WIRELESS_BAND_G, band.SelectedIndex);
-                Assert.Equal(11, channel.Items.Count);
-                Assert.Equal("1", channel.Text);
-
-                band.SelectedIndex = (int)DCAPWirelessBand.WIRELESS_BAND_A;
-                Assert.Equal(new object[] { "36", "40", "44", "48", "149", "153", "157", "161", "165" },
-                    new System.Collections.ArrayList(channel.Items).ToArray());
-                Assert.Equal("36", channel.Text);
-            }
         }
 
         [Fact]

@@ -715,6 +715,12 @@ namespace Pritebex.ObviZo
         {
             DCHostProfile myProfile = null;
             myProfile = null;
+            if (m_pAdapter == null)
+            {
+                throw new DCException("Cannot open adapter interface");
+            }
+
+            myProfile = m_pAdapter.GetHostProfile();
             return (myProfile);
         }
 

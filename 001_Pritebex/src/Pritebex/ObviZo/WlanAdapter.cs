@@ -279,9 +279,19 @@ namespace Pritebex.ObviZo
         /// <summary>
         /// Six zero bytes when not connected.
         /// </summary>
+        /// <summary>
+        /// The soft AP's BSSID while the hosted network is active, else the connected BSS's.
+        /// </summary>
         public byte[] GetCurrentBssid()
         {
             WlanApi.WLAN_CONNECTION_ATTRIBUTES attr;
+            byte[] bssid;
+            _DOT11_PHY_TYPE phy;
+            uint channel;
+            if (QueryHostedNetworkStatus(out bssid, out phy, out channel) == WlanApi.wlan_hosted_network_active)
+            {
+                return (bssid);
+            }
             if (!QueryConnection(out attr))
             {
                 return (new byte[6]);
@@ -595,14 +605,92 @@ namespace Pritebex.ObviZo
         /// </summary>
         public uint GetHostedNetworkState()
         {
+            byte[] bssid;
+            _DOT11_PHY_TYPE phy;
+            uint channel;
+            return (QueryHostedNetworkStatus(out bssid, out phy, out channel));
+        }
+
+        /// <summary>
+        /// The hosted network state, with its BSSID, PHY type and channel (the status's channel
+        /// frequency field holds the channel number), which are set while it is active.
+        /// </summary>
+        private uint QueryHostedNetworkStatus(out byte[] bssid, out _DOT11_PHY_TYPE phy, out uint channel)
+        {
             WlanApi.WLAN_HOSTED_NETWORK_STATUS* pStatus = null;
             uint state = WlanApi.wlan_hosted_network_unavailable;
+            bssid = new byte[6];
+            phy = _DOT11_PHY_TYPE.dot11_phy_type_unknown;
+            channel = 0;
             if (WlanApi.WlanHostedNetworkQueryStatus(Handle, &pStatus, null) == 0)
             {
                 state = pStatus->HostedNetworkState;
+                bssid = WlanApi.MacToBytes(pStatus->wlanHostedNetworkBSSID);
+                phy = (_DOT11_PHY_TYPE)pStatus->dot11PhyType;
+                channel = pStatus->ulChannelFrequency;
                 WlanApi.WlanFreeMemory(pStatus);
             }
             return (state);
+        }
+
+        /// <summary>
+        /// The hosted network's settings as a host profile, or null while it has none: the SSID of
+        /// its connection settings, the secondary passphrase as key, WPA2-Personal/AES (the only
+        /// security it has), and while it runs the band and channel it runs on.
+        /// </summary>
+        public DCHostProfile GetHostProfile()
+        {
+            uint size = 0, valueType = 0, reason = 0, keyLength = 0;
+            void* pData = null;
+            if (WlanApi.WlanHostedNetworkQueryProperty(Handle, WlanApi.wlan_hosted_network_opcode_connection_settings,
+                &size, &pData, &valueType, null) != 0)
+            {
+                return (null);
+            }
+            DCHostProfile profile = new DCHostProfile();
+            profile.ssid = WlanApi.SsidToString(&((WlanApi.WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS*)pData)->hostedNetworkSSID);
+            WlanApi.WlanFreeMemory(pData);
+            profile.profileName = profile.ssid;
+            profile.networkType = DCNetworkType.DC_Infrastructure;
+            profile.authentication = DCAuthMethod.DC_Auth_WPA2PSK;
+            profile.encryption = DCEncryptionMethod.DC_Encrypt_AES;
+
+            byte* pKey = null;
+            int passPhrase = 0, persistent = 0;
+            if ((WlanApi.WlanHostedNetworkQuerySecondaryKey(Handle, &keyLength, &pKey, &passPhrase, &persistent, &reason, null) == 0)
+                && (pKey != null))
+            {
+                if (passPhrase != 0)
+                {
+                    profile.WPA2PSK = new String((sbyte*)pKey);
+                }
+                WlanApi.WlanFreeMemory(pKey);
+            }
+
+            byte[] bssid;
+            _DOT11_PHY_TYPE phy;
+            uint channel;
+            if (QueryHostedNetworkStatus(out bssid, out phy, out channel) == WlanApi.wlan_hosted_network_active)
+            {
+                profile.hostChannel = channel;
+                profile.hostapBand = ToApBand(phy, channel);
+            }
+            return (profile);
+        }
+
+        private static DCAPWirelessBand ToApBand(_DOT11_PHY_TYPE phy, uint channel)
+        {
+            switch (phy)
+            {
+                case _DOT11_PHY_TYPE.dot11_phy_type_ofdm:
+                    return (DCAPWirelessBand.WIRELESS_BAND_A);
+                case _DOT11_PHY_TYPE.dot11_phy_type_erp:
+                    return (DCAPWirelessBand.WIRELESS_BAND_G);
+                case _DOT11_PHY_TYPE.dot11_phy_type_ht:
+                    return ((channel > 14) ? DCAPWirelessBand.WIRELESS_BAND_N : DCAPWirelessBand.WIRELESS_BAND_NG);
+                default:
+                    return (DCAPWirelessBand.WIRELESS_BAND_B);
+            }
         }
 
         /// <summary>

@@ -419,6 +419,14 @@ namespace Pritebex.ObviZo
             uint* pFailReason, void* pReserved);
 
         [DllImport("wlanapi.dll")]
+        public static extern uint WlanHostedNetworkQueryProperty(void* hClientHandle, uint OpCode, uint* pdwDataSize, void** ppvData,
+            uint* pWlanOpcodeValueType, void* pReserved);
+
+        [DllImport("wlanapi.dll")]
+        public static extern uint WlanHostedNetworkQuerySecondaryKey(void* hClientHandle, uint* pdwKeyLength, byte** ppucKeyData,
+            int* pbIsPassPhrase, int* pbPersistent, uint* pFailReason, void* pReserved);
+
+        [DllImport("wlanapi.dll")]
         public static extern uint WlanHostedNetworkSetSecondaryKey(void* hClientHandle, uint dwKeyLength, byte* pucKeyData,
             int bIsPassPhrase, int bPersistent, uint* pFailReason, void* pReserved);
 
