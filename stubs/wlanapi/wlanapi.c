@@ -78,7 +78,10 @@
  * autoconf_enabled, background_scan_enabled, media_streaming_mode, radio_state (the software
  * state of every PHY), bss_type and current_operation_mode. Profiles: a new profile goes last;
  * WlanSetProfile returns ERROR_ALREADY_EXISTS on a name clash without bOverwrite and
- * ERROR_BAD_PROFILE (reason INVALID_PROFILE_SCHEMA) for XML without WLANProfile/name/SSID;
+ * ERROR_BAD_PROFILE (reason INVALID_PROFILE_SCHEMA) for XML without WLANProfile/name/SSID or
+ * with protected key material that is not the stand-in's protected form; WlanGetProfile hands
+ * the shared key out in that form unless WLAN_PROFILE_GET_PLAINTEXT_KEY is given, and
+ * WlanSetProfile stores it as the plain key;
  * deleting the connected profile disconnects.
  *
  * Hosted network: WlanHostedNetworkStartUsing needs the settings (SetProperty
@@ -1913,6 +1916,36 @@ EXPORT DWORD WlanDisconnect(HANDLE hClientHandle, const GUID *pInterfaceGuid, PV
 
 /* ---------------------------------------------------------------- profiles */
 
+/* The shared key as the service hands it out without WLAN_PROFILE_GET_PLAINTEXT_KEY: protect 1
+ * turns plain key material into a protected form of the stand-in's own (hex of the key XOR a
+ * fixed mask, <protected>true</protected>); protect 0 turns that form back into the plain key, as
+ * WlanSetProfile takes it. Returns a new string, or NULL for protected material not of that form. */
+static char *key_form(const char *xml, int protect)
+{
+    static const char mask[] = "winstub-protected-key";
+    const char *p0 = strstr(xml, "<protected>"), *p1 = p0 ? strstr(p0, "</protected>") : NULL;
+    const char *k0 = p1 ? strstr(p1, "<keyMaterial>") : NULL, *k1 = k0 ? strstr(k0, "</keyMaterial>") : NULL;
+    if (!k1 || (strncmp(p0 + 11, "true", 4) == 0) == protect) return strdup(xml);
+    k0 += 13;
+    size_t n = (size_t)(k1 - k0);
+    UCHAR *b = malloc(n + 1);
+    char *key = malloc(2 * n + 1);
+    if (protect) {
+        for (size_t i = 0; i < n; i++) b[i] = (UCHAR)k0[i] ^ (UCHAR)mask[i % (sizeof mask - 1)];
+        hex_encode(b, n, key);
+    } else {
+        size_t m = hex_decode(k0, b, n);
+        if (m * 2 != n) { free(b); free(key); return NULL; }
+        for (size_t i = 0; i < m; i++) key[i] = (char)(b[i] ^ (UCHAR)mask[i % (sizeof mask - 1)]);
+        key[m] = 0;
+    }
+    char *o = malloc(strlen(xml) + strlen(key) + 32);
+    sprintf(o, "%.*s<protected>%s%.*s%s%s", (int)(p0 - xml), xml, protect ? "true" : "false", (int)(k0 - p1), p1, key, k1);
+    free(b);
+    free(key);
+    return o;
+}
+
 EXPORT DWORD WlanGetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, const WCHAR *strProfileName, PVOID pReserved,
                             WCHAR **pstrProfileXml, DWORD *pdwFlags, DWORD *pdwGrantedAccess)
 {
@@ -1929,7 +1962,9 @@ EXPORT DWORD WlanGetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, co
     dbg("WlanGetProfile '%s': %s", name, xml ? "found" : "not found");
     free(name);
     if (!xml) return ERROR_NOT_FOUND;
-    *pstrProfileXml = u2w_alloc(xml);
+    char *out = (pdwFlags && (*pdwFlags & 4)) ? xml : key_form(xml, 1); /* 4 WLAN_PROFILE_GET_PLAINTEXT_KEY */
+    *pstrProfileXml = u2w_alloc(out);
+    if (out != xml) free(out);
     free(xml);
     if (pdwFlags) *pdwFlags = 0;                     /* all-user profile */
     if (pdwGrantedAccess) *pdwGrantedAccess = 0x70023; /* WLAN_WRITE_ACCESS */
@@ -1953,9 +1988,10 @@ EXPORT DWORD WlanSetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, DW
     if (pReserved || !strProfileXml || !pdwReasonCode) return ERROR_INVALID_PARAMETER;
     DWORD r = check_intf(hClientHandle, pInterfaceGuid, dir, sizeof dir);
     if (r) return r;
-    char *xml = w2u(strProfileXml);
+    char *given = w2u(strProfileXml), *xml = key_form(given, 0);
+    free(given);
     profinfo_t pi;
-    if (!profile_parse(xml, &pi)) {
+    if (!xml || !profile_parse(xml, &pi)) {
         free(xml);
         *pdwReasonCode = RC_INVALID_PROFILE_SCHEMA;
         dbg("WlanSetProfile: bad profile");

@@ -63,7 +63,11 @@ namespace Pritebex.Tests
                 Assert.Equal(p.encryption, back.encryption);
                 Assert.Equal(p.networkType, back.networkType);
                 Assert.Equal(p.autoConnect, back.autoConnect);
-                Assert.Equal(p.WPA2PSK, back.WPA2PSK);
+                // The key comes back protected; saved back, it stays the same key.
+                Assert.Equal(p.WPA2PSK != null, back.protectedVal);
+                wlan.CreateProfile(back);
+                if (p.WPA2PSK != null)
+                    Assert.Contains("<keyMaterial>" + p.WPA2PSK + "</keyMaterial>", wlan.ExportProfile(p.profileName));
                 Assert.Equal(p.keyIndex, back.keyIndex);
             }
             DCProfile corp = wlan.GetProfile("Corp");

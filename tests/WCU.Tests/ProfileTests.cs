@@ -58,8 +58,19 @@ namespace WCU.Tests
             }, delegate { _api.EditProfile1(ref p); });
 
             Assert.Contains("atleast 8 characters", _message);
-            Assert.Equal("office-key-2", _api.GetProfile("Office").WPA2PSK);
+            Assert.Contains("<keyMaterial>office-key-2</keyMaterial>", Exported("Office"));
             Assert.Equal(DCAuthMethod.DC_Auth_WPA2PSK, _api.GetProfile("Office").authentication);
+
+            // OK without retyping keeps the key the service read out protected; the auto-connect
+            // ticked alongside shows that the profile was saved.
+            FrmNetworkProperties kept = new FrmNetworkProperties(_api, _api.GetProfile("Office"));
+            kept.Show();
+            Ctl<CheckBox>(kept, "autoCB").Checked = true;
+            Drive(delegate { return true; }, delegate { Ctl<Button>(kept, "okBtn").PerformClick(); });
+            kept.Close();
+            string xml = Exported("Office");
+            Assert.Contains("<connectionMode>auto</connectionMode>", xml);
+            Assert.Contains("<keyMaterial>office-key-2</keyMaterial>", xml);
         }
 
         [Fact]
@@ -129,7 +140,7 @@ namespace WCU.Tests
             Assert.Equal("PeerNet", saved.ssid);
             Assert.Equal(DCNetworkType.DC_AdHoc, saved.networkType);
             Assert.False(saved.autoConnect);
-            Assert.Equal("abcde", saved.WPA2PSK);
+            Assert.Contains("<keyMaterial>abcde</keyMaterial>", Exported("Peer"));
             Assert.Equal(DCEncryptionMethod.DC_Encrypt_WEP104, saved.encryption);
         }
 
@@ -153,7 +164,7 @@ namespace WCU.Tests
             Assert.Equal(accepted ? DialogResult.OK : DialogResult.Retry, f.DialogResult);
             Assert.Equal(accepted, _message == null);
             if (accepted)
-                Assert.Equal(key, _api.GetProfile("Keys").WPA2PSK);
+                Assert.Contains("<keyMaterial>" + key + "</keyMaterial>", Exported("Keys"));
             else
                 Assert.Null(_api.GetProfile("Keys"));
         }
@@ -181,6 +192,8 @@ namespace WCU.Tests
         [InlineData("Igx: EAP-TLS", "13", "32", "eapPeap")]
         [InlineData("Igx: EAP-TTLS", "21", "32", "eapPeap")]
         [InlineData("Igx: PEAP-MSCHAPv2", "25", "32", "eapPeap")]
+        [InlineData("Microsoft: Protected EAP (PEAP)", "25", "0", null)]
+        [InlineData("Microsoft: Smart Card or other certificate", "13", "0", null)]
         public void EnterpriseWritesTheEapConfigurationOfTheChosenMethod(string method, string type, string author, string element)
         {
             Save(Profile("Corp", DCNetworkType.DC_Infrastructure), "WPA2-Enterprise", method);
@@ -188,25 +201,51 @@ namespace WCU.Tests
             string xml = _api.getEAPConfigXML("Corp");
             Assert.Contains("EapCommon\">" + type + "</Type>", xml);
             Assert.Contains("EapCommon\">" + author + "</AuthorId>", xml);
-            Assert.Contains("<" + element + " xmlns=\"http://www.cisco.com/CCX\">", xml);
+            if (element != null)
+                Assert.Contains("<" + element + " xmlns=\"http://www.cisco.com/CCX\">", xml);
+            // Reopened, the dialog shows the method saved.
+            FrmNetworkProperties f = new FrmNetworkProperties(_api, _api.GetProfile("Corp"));
+            f.Show();
+            Assert.Equal(method, Ctl<ComboBox>(f, "enterpriseCB").SelectedItem);
+            f.Close();
         }
 
         [Fact]
-        public void AWindowsMethodTakesItsConfigurationFromItsSettingsDialog()
+        public void J11_WizardEnterpriseSettingsSaveTheConfigurationTheirDialogGave()
         {
-            // Windows' own methods have no XML of the program's: their settings dialog (EAPHost) hands it.
-            Save(Profile("Corp", DCNetworkType.DC_Infrastructure), "WPA2-Enterprise", "Microsoft: Smart Card or other certificate");
-            FrmNetworkProperties f = new FrmNetworkProperties(_api, _api.GetProfile("Corp"));
-            f.Show();
-            Ctl<ComboBox>(f, "enterpriseCB").SelectedItem = "Microsoft: Protected EAP (PEAP)";
-            typeof(FrmNetworkProperties).GetMethod("enterpriseSettingsBtn_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
-            Drive(delegate { return true; }, delegate { Ctl<Button>(f, "okBtn").PerformClick(); });
-            f.Close();
+            // A network in range (Browse's Connect): the wizard skips the name page.
+            FrmNewProfile w = new FrmNewProfile(Profile("Corp", DCNetworkType.DC_Infrastructure), null, true);
+            Drive(delegate
+            {
+                FrmNetworkProperties f = Open<FrmNetworkProperties>();
+                if (f == null)
+                {
+                    if (Open<FrmNewProfile>() != null)
+                        Click((Button)w.Controls.Find("btnNewProfileAuto", true)[0]);
+                    return false;
+                }
+                Ctl<TabControl>(f, "propertiesTabControl").SelectedIndex = 1;
+                Ctl<ComboBox>(f, "securityCB").SelectedItem = "WPA2-Enterprise";
+                Ctl<ComboBox>(f, "enterpriseCB").SelectedItem = "Cisco: LEAP";
+                Ctl<Button>(f, "enterpriseSettingsBtn").PerformClick();
+                Click(Ctl<Button>(f, "okBtn"));
+                return true;
+            }, delegate { w.ShowDialog(); });
 
-            Assert.Equal(DCEapType.DC_PeapMSChap, _api.GetProfile("Corp").eap);
+            // The profile holds the Settings dialog's configuration, not the one OK builds.
+            Assert.Equal(DialogResult.OK, w.DialogResult);
+            string xml = _api.getEAPConfigXML("Corp");
+            Assert.Contains("EapCommon\">17</Type>", xml);
+            Assert.DoesNotContain("eapLeap", xml);
         }
 
         // --- helpers ---
+
+        /// <summary>The stored profile as the program exports it (its key in plain text).</summary>
+        private string Exported(string name)
+        {
+            return _api.ExportProile(_api.GetProfile(name));
+        }
 
         private static DCProfile Profile(string name, DCNetworkType type)
         {

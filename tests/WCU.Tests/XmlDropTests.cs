@@ -62,7 +62,7 @@ namespace WCU.Tests
             try
             {
                 Assert.True(Put(ref watcher, Psk("Dropped", "secret123"), () => _api.GetProfile("Dropped") != null && !File.Exists(Path.Combine(Drop, "config.xml"))));
-                Assert.Equal("secret123", _api.GetProfile("Dropped").WPA2PSK);
+                Assert.Contains("<keyMaterial>secret123</keyMaterial>", _api.ExportProile(_api.GetProfile("Dropped")));
 
                 Assert.True(Put(ref watcher, Head + "<name>Dropped</name></WLANProfile>", () => _api.GetProfile("Dropped") == null && !File.Exists(Path.Combine(Drop, "config.xml"))));
             }

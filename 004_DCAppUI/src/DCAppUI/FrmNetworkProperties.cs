@@ -1304,6 +1304,10 @@ namespace DCAppUI
                 if ((index + 2) < eapMethodCount)
                 {
                     string method = eapMethodInWcu[index];
+                    // The method chosen is the one the profile names (SetEapType writes prof.eap).
+                    foreach (DCEapType eap in Enum.GetValues(typeof(DCEapType)))
+                        if (GetEapMethodIndex(eap) == method)
+                            prof.eap = eap;
                     int tmp1 = (int)Convert.ToDecimal(eapMethodInWcu[(index + 1)]);
                     int tmp2 = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
                     if (tmp1 == 17 && tmp2 == 9)

@@ -249,13 +249,13 @@ namespace Pritebex.ObviZo
         }
 
         /// <summary>
-        /// The profile with its key in plain text, its owner, and whether EAP user credentials are
-        /// stored for it; null when it cannot be read.
+        /// The profile with its key as the service protects it (saved back, it stays the same key),
+        /// its owner, and whether EAP user credentials are stored for it; null when it cannot be read.
         /// </summary>
         public DCProfile GetProfile(string profileName)
         {
             uint flags;
-            string xml = GetProfileXml(profileName, WlanApi.WLAN_PROFILE_GET_PLAINTEXT_KEY, out flags);
+            string xml = GetProfileXml(profileName, 0, out flags);
             if (xml == null)
             {
                 return (null);
@@ -462,9 +462,15 @@ namespace Pritebex.ObviZo
         /// Shows the EAP configuration of the profile's method in the method's own dialog and
         /// returns the resulting EapHostConfig XML.
         /// </summary>
+        /// <summary>
+        /// A profile not stored yet (the new-profile wizard) has no EAP configuration: the method's
+        /// dialog then starts from a new one.
+        /// </summary>
         public string EapConfigUI(string profileName, string eapType, HWND__* hWnd)
         {
-            return (EapConfigUItemp(getEapConfigXML(profileName), eapType, hWnd));
+            uint flags;
+            string xml = GetProfileXml(profileName, 0, out flags);
+            return (EapConfigUItemp((xml == null) ? null : EapConfigOfXml(xml), eapType, hWnd));
         }
 
         /// <summary>
