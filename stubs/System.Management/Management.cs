@@ -4,7 +4,7 @@
 //     NdisPhysicalMediumType 9 = wireless LAN, 14 = 802.3) from the network interfaces in
 //     /sys/class/net, or in $WINSTUB_DIR/sys/class/net when that folder exists (one folder per
 //     interface holding "operstate", and "device" / "wireless" folders for a physical / wireless one);
-//   Win32_Service (Name, State, Started) from the service stand-in's state, $WINSTUB_DIR/services/<name>
+//   Win32_Service (Name, Started) from the service stand-in's state, $WINSTUB_DIR/services/<name>
 //     holding the state ("Stopped", ...), Running when that file is missing;
 //   SELECT * FROM __InstanceModificationEvent WITHIN n WHERE TargetInstance ISA 'class' [AND
 //     TargetInstance.property = value ...]: a watcher that polls the class every n seconds and raises
@@ -280,7 +280,6 @@ namespace System.Management
                 ManagementBaseObject ev = new ManagementBaseObject();
                 ev["__CLASS"] = "__InstanceModificationEvent";
                 ev["TargetInstance"] = cur.Value;
-                ev["PreviousInstance"] = prev;
                 EventArrivedEventHandler handler = EventArrived;
                 if (handler != null)
                 {
@@ -450,7 +449,6 @@ namespace System.Management
                 string oper = ReadText(Path.Combine(dir, "operstate"));
                 o["Caption"] = name;
                 o["Description"] = name;
-                o["NetConnectionID"] = name;
                 o["NetConnectionStatus"] = (ushort)(oper == "up" ? 2 : 7);
                 o["PhysicalAdapter"] = Directory.Exists(Path.Combine(dir, "device"));
             }
@@ -472,7 +470,6 @@ namespace System.Management
             ManagementObject o = new ManagementObject();
             o["__CLASS"] = "Win32_Service";
             o["Name"] = name;
-            o["State"] = state;
             o["Started"] = !string.Equals(state, "Stopped", StringComparison.OrdinalIgnoreCase);
             return o;
         }

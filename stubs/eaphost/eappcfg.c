@@ -6,11 +6,9 @@
  *   EapHostPeerGetMethods        the installed EAP methods, read on each call from
  *                                $WINSTUB_DIR/eapmethods.txt (default /tmp/winstub), one a line,
  *                                '#' starts a comment:
- *                                  type,authorId,vendorId,vendorType,friendly name,properties
- *                                e.g.  25,0,0,0,PEAP,0x2DB1A4
- *                                (properties: the eapProperties bit mask, decimal or 0x hex; the
- *                                author name is the friendly name's text before ": ", or
- *                                "Microsoft" for author 0). Without the file, the methods the
+ *                                  type,authorId,friendly name
+ *                                e.g.  25,0,PEAP
+ *                                (only what the library reads). Without the file, the methods the
  *                                suite offers: 13/0 and 25/0 under Windows' names for them
  *                                (the program looks them up by those names), 21/0 EAP-TTLS,
  *                                18/0 EAP-SIM, 17/9 Cisco: LEAP, 25/9 Cisco: PEAP,
@@ -60,37 +58,17 @@ _Static_assert(sizeof(EAP_METHOD_INFO_ARRAY) == 16, "EAP_METHOD_INFO_ARRAY");
 #define ERROR_SUCCESS 0
 #define ERROR_INVALID_PARAMETER 87
 
-/* eapProperties bits used by the default list */
-#define P_MUTUAL 0x2
-#define P_INTEGRITY 0x4
-#define P_REPLAY 0x8
-#define P_CONFIDENTIALITY 0x10
-#define P_KEYDERIVATION 0x20
-#define P_KEY128 0x80
-#define P_DICTIONARY 0x800
-#define P_FASTRECONNECT 0x1000
-#define P_FRAGMENTATION 0x8000
-#define P_STANDALONE 0x40000
-#define P_MPPE 0x80000
-#define P_TUNNEL 0x100000
-#define P_CONFIG 0x200000
-#define P_MACHINE 0x1000000
-#define P_USER 0x2000000
-
-#define TLS_PROPS (P_MUTUAL | P_INTEGRITY | P_REPLAY | P_CONFIDENTIALITY | P_KEYDERIVATION | P_KEY128 | P_FRAGMENTATION | P_STANDALONE | P_MPPE | P_CONFIG | P_MACHINE | P_USER)
-#define TUNNEL_PROPS (TLS_PROPS | P_DICTIONARY | P_FASTRECONNECT | P_TUNNEL)
-
-static const struct { int type, author, vendor, vtype; const char *name; DWORD props; } defaults[] = {
-    { 13, 0, 0, 0, "Microsoft: Smart Card or other certificate", TLS_PROPS },
-    { 25, 0, 0, 0, "Microsoft: Protected EAP (PEAP)", TUNNEL_PROPS },
-    { 21, 0, 0, 0, "EAP-TTLS", TUNNEL_PROPS },
-    { 18, 0, 0, 0, "EAP-SIM", P_MUTUAL | P_KEYDERIVATION | P_STANDALONE | P_MPPE | P_CONFIG | P_USER },
-    { 17, 9, 0, 0, "Cisco: LEAP", P_MUTUAL | P_KEYDERIVATION | P_MPPE | P_CONFIG | P_MACHINE | P_USER },
-    { 25, 9, 0, 0, "Cisco: PEAP", TUNNEL_PROPS },
-    { 43, 9, 0, 0, "Cisco: EAP-FAST", TUNNEL_PROPS },
-    { 13, 32, 0, 0, "Igx: EAP-TLS", TLS_PROPS },
-    { 21, 32, 0, 0, "Igx: EAP-TTLS", TUNNEL_PROPS },
-    { 25, 32, 0, 0, "Igx: PEAP-MSCHAPv2", TUNNEL_PROPS },
+static const struct { int type, author; const char *name; } defaults[] = {
+    { 13, 0, "Microsoft: Smart Card or other certificate" },
+    { 25, 0, "Microsoft: Protected EAP (PEAP)" },
+    { 21, 0, "EAP-TTLS" },
+    { 18, 0, "EAP-SIM" },
+    { 17, 9, "Cisco: LEAP" },
+    { 25, 9, "Cisco: PEAP" },
+    { 43, 9, "Cisco: EAP-FAST" },
+    { 13, 32, "Igx: EAP-TLS" },
+    { 21, 32, "Igx: EAP-TTLS" },
+    { 25, 32, "Igx: PEAP-MSCHAPv2" },
 };
 
 /* blocks handed out; EapHostPeerFreeMemory frees only these */
@@ -137,7 +115,7 @@ static void trim(char *s)
     if (i) memmove(s, s + i, n - i + 1);
 }
 
-typedef struct { int type, author, vendor, vtype; char name[128], authorname[128]; DWORD props; } method_t;
+typedef struct { int type, author; char name[128]; } method_t;
 
 static int load_methods(method_t *m, int max)
 {
@@ -150,10 +128,7 @@ static int load_methods(method_t *m, int max)
         for (size_t i = 0; i < sizeof defaults / sizeof defaults[0] && n < max; i++, n++) {
             m[n].type = defaults[i].type;
             m[n].author = defaults[i].author;
-            m[n].vendor = defaults[i].vendor;
-            m[n].vtype = defaults[i].vtype;
             snprintf(m[n].name, sizeof m[n].name, "%s", defaults[i].name);
-            m[n].props = defaults[i].props;
         }
     } else {
         while (fgets(line, sizeof line, f) && n < max) {
@@ -161,35 +136,18 @@ static int load_methods(method_t *m, int max)
             char *t = line;
             while (isspace((unsigned char)*t)) t++;
             if (!*t || *t == '#') continue;
-            /* the friendly name may hold commas: four fields from the left, one from the right */
-            char *fld[4], *c = t;
-            int ok = 1;
-            for (int k = 0; k < 4; k++) {
-                fld[k] = c;
-                c = strchr(c, ',');
-                if (!c) { ok = 0; break; }
-                *c++ = 0;
-            }
-            char *last = ok ? strrchr(c, ',') : NULL;
-            if (!last) continue;
-            *last = 0;
-            trim(c);
-            trim(last + 1);
-            m[n].type = atoi(fld[0]);
-            m[n].author = atoi(fld[1]);
-            m[n].vendor = atoi(fld[2]);
-            m[n].vtype = atoi(fld[3]);
-            snprintf(m[n].name, sizeof m[n].name, "%s", c);
-            m[n].props = (DWORD)strtoul(last + 1, NULL, 0);
+            /* the friendly name may hold commas: two fields from the left, the rest is the name */
+            char *c1 = strchr(t, ','), *c2 = c1 ? strchr(c1 + 1, ',') : NULL;
+            if (!c2) continue;
+            *c1 = *c2 = 0;
+            trim(c2 + 1);
+            m[n].type = atoi(t);
+            m[n].author = atoi(c1 + 1);
+            snprintf(m[n].name, sizeof m[n].name, "%s", c2 + 1);
             if (m[n].type <= 0 || m[n].type > 255) continue;
             n++;
         }
         fclose(f);
-    }
-    for (int i = 0; i < n; i++) {
-        const char *colon = strstr(m[i].name, ": ");
-        if (colon) snprintf(m[i].authorname, sizeof m[i].authorname, "%.*s", (int)(colon - m[i].name), m[i].name);
-        else snprintf(m[i].authorname, sizeof m[i].authorname, "%s", m[i].author == 0 ? "Microsoft" : "");
     }
     return n;
 }
@@ -213,22 +171,16 @@ EXPORT DWORD EapHostPeerGetMethods(EAP_METHOD_INFO_ARRAY *pEapMethodInfoArray, E
     }
     method_t m[64];
     int n = load_methods(m, 64);
-    /* one block: the infos, then the strings */
+    /* one block: the infos, then the names */
     size_t size = sizeof(EAP_METHOD_INFO) * (size_t)(n ? n : 1);
-    for (int i = 0; i < n; i++) size += (strlen(m[i].name) + strlen(m[i].authorname) + 2) * sizeof(WCHAR);
+    for (int i = 0; i < n; i++) size += (strlen(m[i].name) + 1) * sizeof(WCHAR);
     EAP_METHOD_INFO *info = track(calloc(1, size));
     WCHAR *str = (WCHAR *)(info + (n ? n : 1));
     for (int i = 0; i < n; i++) {
         info[i].eaptype.eapType.type = (BYTE)m[i].type;
-        info[i].eaptype.eapType.dwVendorId = m[i].vendor;
-        info[i].eaptype.eapType.dwVendorType = m[i].vtype;
         info[i].eaptype.dwAuthorId = m[i].author;
-        info[i].pwszAuthorName = str;
-        str += u2w(m[i].authorname, str, strlen(m[i].authorname) + 1) + 1;
         info[i].pwszFriendlyName = str;
         str += u2w(m[i].name, str, strlen(m[i].name) + 1) + 1;
-        info[i].eapProperties = m[i].props;
-        info[i].pInnerMethodInfo = NULL;
     }
     pEapMethodInfoArray->dwNumberOfMethods = n;
     pEapMethodInfoArray->pEapMethods = info;

@@ -6,7 +6,7 @@
  *   named events and file mappings shared between processes: CreateEvent, OpenEvent, SetEvent,
  *   ResetEvent, WaitForSingleObject, CloseHandle, CreateFileMapping, OpenFileMapping,
  *   MapViewOfFile, UnmapViewOfFile;
- *   OutputDebugString(A/W) on the DBWIN objects, as on Windows: DBWIN_BUFFER (4096 bytes: the
+ *   OutputDebugString(A) on the DBWIN objects, as on Windows: DBWIN_BUFFER (4096 bytes: the
  *   sender's process id, then the text), DBWIN_BUFFER_READY, DBWIN_DATA_READY;
  *   GetComputerName, GetTickCount, GetCurrentThreadId.
  *
@@ -276,29 +276,6 @@ static void release(const char *path, char *base, size_t len)
     munmap(base, len);
 }
 
-static char *utf16_to_utf8(const WCHAR *s)
-{
-    size_t n = 0, i, o = 0;
-    char *r;
-    if (s == NULL)
-        return NULL;
-    while (s[n]) n++;
-    r = malloc(n * 3 + 1);
-    for (i = 0; i < n; i++) {
-        uint32_t c = s[i];
-        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n) {
-            c = 0x10000 + ((c - 0xD800) << 10) + (s[i + 1] - 0xDC00);
-            i++;
-        }
-        if (c < 0x80) r[o++] = c;
-        else if (c < 0x800) { r[o++] = 0xC0 | (c >> 6); r[o++] = 0x80 | (c & 0x3F); }
-        else if (c < 0x10000) { r[o++] = 0xE0 | (c >> 12); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
-        else { r[o++] = 0xF0 | (c >> 18); r[o++] = 0x80 | ((c >> 12) & 0x3F); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
-    }
-    r[o] = 0;
-    return r;
-}
-
 /* ---- events ---- */
 
 HANDLE CreateEventA(void *sa, BOOL manualReset, BOOL initialState, const char *name)
@@ -310,16 +287,6 @@ HANDLE CreateEventA(void *sa, BOOL manualReset, BOOL initialState, const char *n
 HANDLE CreateEvent(void *sa, BOOL manualReset, BOOL initialState, const char *name)
 {
     return CreateEventA(sa, manualReset, initialState, name);
-}
-
-HANDLE CreateEventW(void *sa, BOOL manualReset, BOOL initialState, const WCHAR *name)
-{
-    char *n = utf16_to_utf8(name);
-    HANDLE h = CreateEventA(sa, manualReset, initialState, n);
-    int e = errno;
-    free(n);
-    errno = e;
-    return h;
 }
 
 HANDLE OpenEventA(DWORD access, BOOL inherit, const char *name)
@@ -334,16 +301,6 @@ HANDLE OpenEventA(DWORD access, BOOL inherit, const char *name)
 HANDLE OpenEvent(DWORD access, BOOL inherit, const char *name)
 {
     return OpenEventA(access, inherit, name);
-}
-
-HANDLE OpenEventW(DWORD access, BOOL inherit, const WCHAR *name)
-{
-    char *n = utf16_to_utf8(name);
-    HANDLE h = OpenEventA(access, inherit, n);
-    int e = errno;
-    free(n);
-    errno = e;
-    return h;
 }
 
 static long futex(volatile int32_t *addr, int op, int val, const struct timespec *ts)
@@ -423,16 +380,6 @@ HANDLE CreateFileMapping(HANDLE file, void *sa, DWORD protect, DWORD sizeHigh, D
     return CreateFileMappingA(file, sa, protect, sizeHigh, sizeLow, name);
 }
 
-HANDLE CreateFileMappingW(HANDLE file, void *sa, DWORD protect, DWORD sizeHigh, DWORD sizeLow, const WCHAR *name)
-{
-    char *n = utf16_to_utf8(name);
-    HANDLE h = CreateFileMappingA(file, sa, protect, sizeHigh, sizeLow, n);
-    int e = errno;
-    free(n);
-    errno = e;
-    return h;
-}
-
 HANDLE OpenFileMappingA(DWORD access, BOOL inherit, const char *name)
 {
     (void)access; (void)inherit;
@@ -445,16 +392,6 @@ HANDLE OpenFileMappingA(DWORD access, BOOL inherit, const char *name)
 HANDLE OpenFileMapping(DWORD access, BOOL inherit, const char *name)
 {
     return OpenFileMappingA(access, inherit, name);
-}
-
-HANDLE OpenFileMappingW(DWORD access, BOOL inherit, const WCHAR *name)
-{
-    char *n = utf16_to_utf8(name);
-    HANDLE h = OpenFileMappingA(access, inherit, n);
-    int e = errno;
-    free(n);
-    errno = e;
-    return h;
 }
 
 void *MapViewOfFile(HANDLE mapping, DWORD access, DWORD offHigh, DWORD offLow, uintptr_t bytes)
@@ -577,13 +514,6 @@ void OutputDebugStringA(const char *s)
 void OutputDebugString(const char *s)
 {
     OutputDebugStringA(s);
-}
-
-void OutputDebugStringW(const WCHAR *s)
-{
-    char *n = utf16_to_utf8(s);
-    OutputDebugStringA(n);
-    free(n);
 }
 
 /* ---- the rest ---- */

@@ -1,7 +1,7 @@
 /*
  * Stand-in for kernel32.dll: the Windows declarations of the functions libkernel32.so provides
  * (for the native stand-ins that call them, e.g. eapreq). Undecorated names take UTF-8 strings,
- * as Mono passes ANSI strings; the W forms take UTF-16.
+ * as Mono passes ANSI strings.
  */
 #ifndef WINSTUB_KERNEL32_H
 #define WINSTUB_KERNEL32_H
@@ -29,21 +29,16 @@ typedef uint16_t WCHAR;
 #define SYNCHRONIZE 0x00100000
 
 HANDLE CreateEventA(void *sa, BOOL manualReset, BOOL initialState, const char *name);
-HANDLE CreateEventW(void *sa, BOOL manualReset, BOOL initialState, const WCHAR *name);
 HANDLE OpenEventA(DWORD access, BOOL inherit, const char *name);
-HANDLE OpenEventW(DWORD access, BOOL inherit, const WCHAR *name);
 BOOL SetEvent(HANDLE h);
 BOOL ResetEvent(HANDLE h);
 DWORD WaitForSingleObject(HANDLE h, DWORD ms);
 BOOL CloseHandle(HANDLE h);
 HANDLE CreateFileMappingA(HANDLE file, void *sa, DWORD protect, DWORD sizeHigh, DWORD sizeLow, const char *name);
-HANDLE CreateFileMappingW(HANDLE file, void *sa, DWORD protect, DWORD sizeHigh, DWORD sizeLow, const WCHAR *name);
 HANDLE OpenFileMappingA(DWORD access, BOOL inherit, const char *name);
-HANDLE OpenFileMappingW(DWORD access, BOOL inherit, const WCHAR *name);
 void *MapViewOfFile(HANDLE mapping, DWORD access, DWORD offHigh, DWORD offLow, uintptr_t bytes);
 BOOL UnmapViewOfFile(const void *view);
 void OutputDebugStringA(const char *s);
-void OutputDebugStringW(const WCHAR *s);
 BOOL GetComputerNameA(char *buf, DWORD *size);
 DWORD GetTickCount(void);
 DWORD GetCurrentThreadId(void);

@@ -4,7 +4,7 @@
  * Only the window functions the suite calls, on the X server of $DISPLAY (Xvfb on these
  * machines): a window handle is the X window id (what Mono's Windows Forms hands out as
  * Control.Handle).
- *   FindWindow(A/W)          top-level window by title (WM_NAME / _NET_WM_NAME), class by WM_CLASS
+ *   FindWindow               top-level window by title (WM_NAME / _NET_WM_NAME), class by WM_CLASS
  *   ShowWindow               SW_HIDE unmaps, SW_MINIMIZE iconifies, every other command maps
  *   BringWindowToTop         raises the window
  *   GetForegroundWindow      the window that has the input focus (the active window when a
@@ -136,40 +136,7 @@ static HWND find_window(const char *cls, const char *title)
     return (HWND)(uintptr_t)w;
 }
 
-/* Mono passes ANSI strings as UTF-8 and wide strings as UTF-16. */
-static char *utf16_to_utf8(const uint16_t *s)
-{
-    size_t n = 0, i, o = 0;
-    char *r;
-    if (s == NULL)
-        return NULL;
-    while (s[n]) n++;
-    r = malloc(n * 3 + 1);
-    for (i = 0; i < n; i++) {
-        uint32_t c = s[i];
-        if (c >= 0xD800 && c < 0xDC00 && i + 1 < n) {
-            c = 0x10000 + ((c - 0xD800) << 10) + (s[i + 1] - 0xDC00);
-            i++;
-        }
-        if (c < 0x80) r[o++] = c;
-        else if (c < 0x800) { r[o++] = 0xC0 | (c >> 6); r[o++] = 0x80 | (c & 0x3F); }
-        else if (c < 0x10000) { r[o++] = 0xE0 | (c >> 12); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
-        else { r[o++] = 0xF0 | (c >> 18); r[o++] = 0x80 | ((c >> 12) & 0x3F); r[o++] = 0x80 | ((c >> 6) & 0x3F); r[o++] = 0x80 | (c & 0x3F); }
-    }
-    r[o] = 0;
-    return r;
-}
-
-HWND FindWindowA(const char *cls, const char *title) { return find_window(cls, title); }
 HWND FindWindow(const char *cls, const char *title) { return find_window(cls, title); }
-HWND FindWindowW(const uint16_t *cls, const uint16_t *title)
-{
-    char *c = utf16_to_utf8(cls), *t = utf16_to_utf8(title);
-    HWND h = find_window(c, t);
-    free(c);
-    free(t);
-    return h;
-}
 
 #define SW_HIDE 0
 #define SW_MINIMIZE 6

@@ -20,7 +20,7 @@
  *                       One BSS a line, '#' starts a comment:
  *                         SSID,BSSID,channel,quality,auth,cipher,phy,type
  *                       e.g.  Office,00:11:22:33:44:01,6,80,WPA2PSK,AES,g,infrastructure
- *                       quality 0-100 (RSSI reported = quality/2 - 100 dBm); auth in profile-XML
+ *                       quality 0-100 (the link quality reported); auth in profile-XML
  *                       terms open/shared/WPA/WPAPSK/WPA2/WPA2PSK; cipher none/WEP/TKIP/AES;
  *                       phy a/b/g/n; type infrastructure|adhoc. The SSID may hold commas (the
  *                       other seven fields are taken from the right).
@@ -30,16 +30,15 @@
  *                       the MAC and that auth state are all the Windows peer structure carries).
  *   adapter_removed     flag: while this file exists the adapter is gone (no interface listed,
  *                       interface calls fail with ERROR_NOT_FOUND, registered clients get
- *                       wlan_notification_acm_interface_removal; interface_arrival when it goes).
+ *                       wlan_notification_acm_interface_removal when it appears).
  *   wlan_state          key=value lines, the interface: radio_sw / radio_hw (on|off), state
  *                       (WLAN_INTERFACE_STATE number), profile, ssid (hex), bssid, bss_type,
- *                       channel, quality, phy, auth, cipher, onex, pmkcache, mode (connection
- *                       mode), autoconf, background_scan, media_streaming, desired_bss_type,
- *                       op_mode, debug_level, debug_type (the IHV opcode 2 record). radio_hw
- *                       may be edited by hand (the hardware switch).
- *   hostednetwork       key=value lines, the soft AP: enable (1 unless disallowed), ssid,
- *                       max_peers, key (primary key, generated), key2 / key2_pass /
- *                       key2_persistent (secondary key), started, channel (default 11).
+ *                       channel, quality, phy, auth, cipher, onex, pmkcache, debug_level,
+ *                       debug_type (the IHV opcode 2 record). radio_hw may be edited by hand (the
+ *                       hardware switch).
+ *   hostednetwork       key=value lines, the soft AP: ssid, max_peers, key (primary key,
+ *                       generated), key2 / key2_pass / key2_persistent (secondary key), started,
+ *                       channel (default 11).
  *   profiles/order      profile names in priority order, one a line (UTF-8);
  *   profiles/<name>.xml one file per profile: the XML exactly as set (UTF-8); the name is the
  *                       profile's <name> element; file names percent-encode unsafe characters.
@@ -54,29 +53,25 @@
  * second and hands each batch to a short-lived thread that calls the callback, so a runtime
  * that attaches the calling thread never waits for it at exit):
  *   scan:        ACM scan_complete (7); radio off: ACM scan_fail (8, reason SCAN_CALL_FAIL).
- *   connect:     ACM connection_start (9), MSM associating (1), associated (2),
- *                authenticating (3, secured networks), connected (4), ACM connection_complete
- *                (10, reason 0). Connect succeeds when the profile's SSID (and type) is in
+ *   connect:     ACM connection_start (9), connection_complete (10, reason 0). Connect (by
+ *                profile name only) succeeds when the profile's SSID (and type) is in
  *                networks.txt and the radio is on; otherwise ACM connection_start,
  *                connection_attempt_fail (11) and connection_complete (10), both with reason
  *                NETWORK_NOT_AVAILABLE (0x2800B). The state is final when WlanConnect returns.
- *   disconnect:  ACM disconnecting (20), MSM disassociating (9), MSM disconnected (10),
- *                ACM disconnected (21).
+ *   disconnect:  ACM disconnected (21).
  *   radio:       MSM radio_state_change (7, WLAN_PHY_RADIO_STATE); radio off disconnects first.
- *   profiles:    ACM profile_change (15) on set/delete/position, profile_name_change (16).
- *   adapter:     ACM interface_removal (14) / interface_arrival (13) (file adapter_removed).
+ *   adapter:     ACM interface_removal (14) (file adapter_removed).
  *   soft AP:     HNWK state_change (0x1000, old/new state and reason), peer_state_change
  *                (0x1001, one per client line appearing/going while active), radio_state_change
  *                (0x1002). Radio off makes the hosted network unavailable; radio on brings a
  *                started one back (reason interface_available).
  *
- * WlanQueryInterface answers autoconf_enabled, background_scan_enabled, media_streaming_mode,
- * radio_state (4 PHYs, one software and one hardware state), bss_type, interface_state,
- * current_connection, channel_number, supported infrastructure/ad hoc auth-cipher pairs,
- * current_operation_mode, hosted_network_capable and rssi; current_connection, channel_number
- * and rssi return ERROR_INVALID_STATE while not connected, as on Windows. WlanSetInterface sets
- * autoconf_enabled, background_scan_enabled, media_streaming_mode, radio_state (the software
- * state of every PHY), bss_type and current_operation_mode. Profiles: a new profile goes last;
+ * WlanQueryInterface answers radio_state (4 PHYs, one software and one hardware state),
+ * interface_state, current_connection and channel_number; current_connection and channel_number
+ * return ERROR_INVALID_STATE while not connected, as on Windows. WlanSetInterface sets
+ * radio_state (the software state of every PHY). WlanGetNetworkBssList lists every BSS of the
+ * last scan (no filter) with SSID, BSSID, type, PHY type, link quality, center frequency and
+ * rate set; no information elements. Profiles: a new profile goes last;
  * WlanSetProfile returns ERROR_ALREADY_EXISTS on a name clash without bOverwrite and
  * ERROR_BAD_PROFILE (reason INVALID_PROFILE_SCHEMA) for XML without WLANProfile/name/SSID or
  * with protected key material that is not the stand-in's protected form; WlanGetProfile hands
@@ -85,15 +80,13 @@
  * deleting the connected profile disconnects.
  *
  * Hosted network: WlanHostedNetworkStartUsing needs the settings (SetProperty
- * connection_settings or InitSettings, else ERROR_BAD_CONFIGURATION), the radio on and enable
- * set (else ERROR_INVALID_STATE); StopUsing on a network that is not started returns
- * ERROR_INVALID_STATE (reason stop_before_start);
- * changing the connection settings or disallowing stops it (reason properties_change);
+ * connection_settings or InitSettings, else ERROR_BAD_CONFIGURATION) and the radio on (else
+ * ERROR_INVALID_STATE); StopUsing on a network that is not started returns
+ * ERROR_INVALID_STATE (reason stop_before_start); SetProperty sets the connection settings only;
+ * changing them stops it (reason properties_change);
  * a non-persistent secondary key is dropped when it stops; QueryProperty answers the connection
  * settings, QuerySecondaryKey the stored key. Status: ulChannelFrequency holds the
- * channel number; security is always WPA2-PSK/AES as on Windows. WlanQueryInterface
- * current_operation_mode answers DOT11_OPERATION_MODE_EXTENSIBLE_AP (8) while the hosted network
- * is active, else the mode set (default EXTENSIBLE_STATION, 4).
+ * channel number; security is always WPA2-PSK/AES as on Windows.
  *
  * IHV control (WlanIhvControl, Type 1 = driver): in-buffer DWORD opcode, DWORD arg1, DWORD arg2,
  * WCHAR text[256]; out-buffer DWORD value or WCHAR[256] text. Opcodes: 1 ad hoc peer count (when
@@ -122,7 +115,6 @@
 #include <string.h>
 #include <sys/file.h>
 #include <sys/stat.h>
-#include <time.h>
 #include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
@@ -157,7 +149,7 @@ typedef struct { uint32_t Data1; uint16_t Data2, Data3; uint8_t Data4[8]; } GUID
 enum { IS_NOT_READY, IS_CONNECTED, IS_ADHOC_FORMED, IS_DISCONNECTING, IS_DISCONNECTED,
        IS_ASSOCIATING, IS_DISCOVERING, IS_AUTHENTICATING };
 /* DOT11_BSS_TYPE */
-enum { BSS_INFRA = 1, BSS_INDEPENDENT = 2, BSS_ANY = 3 };
+enum { BSS_INFRA = 1, BSS_INDEPENDENT = 2 };
 /* DOT11_PHY_TYPE */
 enum { PHY_UNKNOWN = 0, PHY_OFDM = 4, PHY_HRDSSS = 5, PHY_ERP = 6, PHY_HT = 7 };
 /* DOT11_RADIO_STATE */
@@ -170,36 +162,24 @@ enum { CIPHER_NONE = 0, CIPHER_TKIP = 2, CIPHER_CCMP = 4, CIPHER_WEP = 0x101 };
 #define SRC_ACM 0x08
 #define SRC_MSM 0x10
 #define SRC_HNWK 0x80
-enum { ACM_AUTOCONF_ENABLED = 1, ACM_AUTOCONF_DISABLED, ACM_BGSCAN_ENABLED, ACM_BGSCAN_DISABLED,
-       ACM_BSS_TYPE_CHANGE, ACM_POWER_SETTING_CHANGE, ACM_SCAN_COMPLETE, ACM_SCAN_FAIL,
-       ACM_CONNECTION_START, ACM_CONNECTION_COMPLETE, ACM_CONNECTION_ATTEMPT_FAIL,
-       ACM_FILTER_LIST_CHANGE, ACM_INTERFACE_ARRIVAL, ACM_INTERFACE_REMOVAL, ACM_PROFILE_CHANGE,
-       ACM_PROFILE_NAME_CHANGE, ACM_PROFILES_EXHAUSTED, ACM_NETWORK_NOT_AVAILABLE,
-       ACM_NETWORK_AVAILABLE, ACM_DISCONNECTING, ACM_DISCONNECTED };
-enum { MSM_ASSOCIATING = 1, MSM_ASSOCIATED, MSM_AUTHENTICATING, MSM_CONNECTED, MSM_ROAMING_START,
-       MSM_ROAMING_END, MSM_RADIO_STATE_CHANGE, MSM_SIGNAL_QUALITY_CHANGE, MSM_DISASSOCIATING,
-       MSM_DISCONNECTED };
+enum { ACM_SCAN_COMPLETE = 7, ACM_SCAN_FAIL, ACM_CONNECTION_START, ACM_CONNECTION_COMPLETE,
+       ACM_CONNECTION_ATTEMPT_FAIL, ACM_INTERFACE_REMOVAL = 14, ACM_DISCONNECTED = 21 };
+enum { MSM_RADIO_STATE_CHANGE = 7 };
 enum { HNWK_STATE_CHANGE = 0x1000, HNWK_PEER_STATE_CHANGE, HNWK_RADIO_STATE_CHANGE };
 
 /* WLAN_HOSTED_NETWORK_STATE / _REASON */
 enum { HN_UNAVAILABLE, HN_IDLE, HN_ACTIVE };
-enum { HNR_SUCCESS = 0, HNR_UNSPECIFIED = 1, HNR_BAD_PARAMETERS = 2, HNR_READ_ONLY = 6,
+enum { HNR_SUCCESS = 0, HNR_BAD_PARAMETERS = 2, HNR_READ_ONLY = 6,
        HNR_STOP_BEFORE_START = 10, HNR_INTERFACE_AVAILABLE = 11, HNR_INTERFACE_UNAVAILABLE = 12,
-       HNR_USER_ACTION = 17, HNR_PEER_ARRIVED = 20, HNR_PEER_DEPARTED = 21,
+       HNR_PEER_ARRIVED = 20, HNR_PEER_DEPARTED = 21,
        HNR_PROPERTIES_CHANGE = 26 };
 
 #define RC_SUCCESS 0
-#define RC_UNKNOWN 0x10001
-#define RC_NOT_VISIBLE 0x28002
 #define RC_SCAN_CALL_FAIL 0x2800A
 #define RC_NETWORK_NOT_AVAILABLE 0x2800B
 #define RC_PROFILE_CHANGED_OR_DELETED 0x2800C
 #define RC_INVALID_PROFILE_SCHEMA 0x80001
-#define RC_PROFILE_MISSING 0x80002
 #define RC_INVALID_PROFILE_NAME 0x80003
-
-#define OPMODE_EXT_STA 4
-#define OPMODE_EXT_AP 8
 
 #pragma pack(push, 8)
 typedef struct { ULONG uSSIDLength; UCHAR ucSSID[32]; } DOT11_SSID;
@@ -216,7 +196,6 @@ typedef struct {
 } WLAN_CONNECTION_ATTRIBUTES;
 typedef struct { DWORD dwPhyIndex; DWORD dot11SoftwareRadioState; DWORD dot11HardwareRadioState; } WLAN_PHY_RADIO_STATE;
 typedef struct { DWORD dwNumberOfPhys; WLAN_PHY_RADIO_STATE PhyRadioState[64]; } WLAN_RADIO_STATE;
-typedef struct { DWORD AuthAlgoId; DWORD CipherAlgoId; } DOT11_AUTH_CIPHER_PAIR;
 typedef struct {
     DWORD interfaceType; BOOL bDot11DSupported; DWORD dwMaxDesiredSsidListSize;
     DWORD dwMaxDesiredBssidListSize; DWORD dwNumberOfSupportedPhys; DWORD dot11PhyTypes[64];
@@ -248,12 +227,7 @@ typedef struct {
     DWORD wlanConnectionMode; WCHAR strProfileName[256]; DOT11_SSID dot11Ssid; DWORD dot11BssType;
     BOOL bSecurityEnabled; DWORD wlanReasonCode; DWORD dwFlags; WCHAR strProfileXml[1];
 } WLAN_CONNECTION_NOTIFICATION_DATA;
-typedef struct {
-    DWORD wlanConnectionMode; WCHAR strProfileName[256]; DOT11_SSID dot11Ssid; DWORD dot11BssType;
-    UCHAR dot11MacAddr[6]; BOOL bSecurityEnabled; BOOL bFirstPeer; BOOL bLastPeer; DWORD wlanReasonCode;
-} WLAN_MSM_NOTIFICATION_DATA;
 typedef struct { DOT11_SSID hostedNetworkSSID; DWORD dwMaxNumberOfPeers; } WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS;
-typedef struct { DWORD dot11AuthAlgo; DWORD dot11CipherAlgo; } WLAN_HOSTED_NETWORK_SECURITY_SETTINGS;
 typedef struct { UCHAR PeerMacAddress[6]; DWORD PeerAuthState; } WLAN_HOSTED_NETWORK_PEER_STATE;
 typedef struct {
     DWORD HostedNetworkState; GUID IPDeviceID; UCHAR wlanHostedNetworkBSSID[6]; DWORD dot11PhyType;
@@ -270,7 +244,6 @@ _Static_assert(sizeof(WLAN_AVAILABLE_NETWORK) == 628, "WLAN_AVAILABLE_NETWORK");
 _Static_assert(sizeof(WLAN_BSS_ENTRY) == 360, "WLAN_BSS_ENTRY");
 _Static_assert(sizeof(WLAN_CONNECTION_PARAMETERS) == 40, "WLAN_CONNECTION_PARAMETERS");
 _Static_assert(sizeof(WLAN_NOTIFICATION_DATA) == 40, "WLAN_NOTIFICATION_DATA");
-_Static_assert(sizeof(WLAN_MSM_NOTIFICATION_DATA) == 580, "WLAN_MSM_NOTIFICATION_DATA");
 _Static_assert(sizeof(WLAN_HOSTED_NETWORK_PEER_STATE) == 12, "PEER_STATE");
 _Static_assert(sizeof(WLAN_HOSTED_NETWORK_STATUS) == 52, "WLAN_HOSTED_NETWORK_STATUS");
 _Static_assert(sizeof(WLAN_RADIO_STATE) == 772, "WLAN_RADIO_STATE");
@@ -643,8 +616,6 @@ static int networks_scanned(const char *dir, net_t *nets)
     return n;
 }
 
-static LONG rssi_of(int quality) { return quality / 2 - 100; }
-
 static ULONG freq_khz(int ch)
 {
     if (ch == 14) return 2484000;
@@ -836,7 +807,7 @@ static char *profile_xml(const char *dir, const char *name)
 /* ---------------------------------------------------------------- interface state */
 
 typedef struct {
-    DWORD radio_sw, radio_hw, state, bsstype, phy, auth, cipher, mode, opmode;
+    DWORD radio_sw, radio_hw, state, bsstype, phy, auth, cipher;
     BOOL onex;
     int channel, quality;
     char profile[800];
@@ -856,8 +827,6 @@ static void if_load(const char *dir, ifstate_t *s)
     s->auth = (DWORD)kv_int(&s->kv, "auth", 0);
     s->cipher = (DWORD)kv_int(&s->kv, "cipher", 0);
     s->onex = (BOOL)kv_int(&s->kv, "onex", 0);
-    s->mode = (DWORD)kv_int(&s->kv, "mode", 0);
-    s->opmode = (DWORD)kv_int(&s->kv, "op_mode", OPMODE_EXT_STA);
     s->channel = (int)kv_int(&s->kv, "channel", 0);
     s->quality = (int)kv_int(&s->kv, "quality", 0);
     snprintf(s->profile, sizeof s->profile, "%s", kv_get(&s->kv, "profile", ""));
@@ -877,7 +846,6 @@ static void if_save(const char *dir, ifstate_t *s)
     kv_seti(&s->kv, "auth", s->auth);
     kv_seti(&s->kv, "cipher", s->cipher);
     kv_seti(&s->kv, "onex", s->onex);
-    kv_seti(&s->kv, "mode", s->mode);
     kv_seti(&s->kv, "channel", s->channel);
     kv_seti(&s->kv, "quality", s->quality);
     kv_set(&s->kv, "profile", s->profile);
@@ -896,7 +864,7 @@ static int is_connected(const ifstate_t *s) { return s->state == IS_CONNECTED ||
 typedef struct {
     DWORD src, code, reason, bsstype, sec, a, b, c;
     UCHAR mac[6];
-    char profile[800], extra[800];
+    char profile[800];
     UCHAR ssid[32]; ULONG ssidlen;
 } event_t;
 
@@ -907,28 +875,26 @@ static void ev_init(event_t *e, DWORD src, DWORD code)
     e->code = code;
 }
 
-static void ev_conn(event_t *e, DWORD src, DWORD code, const char *profile, const UCHAR *ssid, ULONG ssidlen,
-                    DWORD bsstype, BOOL sec, DWORD reason, const UCHAR *mac, DWORD mode)
+/* An ACM connection notification (connection mode profile, 0). */
+static void ev_conn(event_t *e, DWORD code, const char *profile, const UCHAR *ssid, ULONG ssidlen,
+                    DWORD bsstype, BOOL sec, DWORD reason)
 {
-    ev_init(e, src, code);
+    ev_init(e, SRC_ACM, code);
     snprintf(e->profile, sizeof e->profile, "%s", profile ? profile : "");
     if (ssid) { memcpy(e->ssid, ssid, ssidlen); e->ssidlen = ssidlen; }
     e->bsstype = bsstype;
     e->sec = sec;
     e->reason = reason;
-    e->a = mode;
-    if (mac) memcpy(e->mac, mac, 6);
 }
 
 static void raise_event(const char *dir, const event_t *e)
 {
-    char p[4200], line[5200], prof[2400], extra[2400], ssid[80], mac[16];
+    char p[4200], line[5200], prof[2400], ssid[80], mac[16];
     esc(e->profile, prof, sizeof prof);
-    esc(e->extra, extra, sizeof extra);
     hex_encode(e->ssid, e->ssidlen, ssid);
     hex_encode(e->mac, 6, mac);
-    snprintf(line, sizeof line, "E %u %u %u %u %u %u %u %u %s %s %s %s\n", e->src, e->code, e->reason,
-             e->bsstype, e->sec, e->a, e->b, e->c, mac, prof, ssid[0] ? ssid : "~", extra);
+    snprintf(line, sizeof line, "E %u %u %u %u %u %u %u %u %s %s %s\n", e->src, e->code, e->reason,
+             e->bsstype, e->sec, e->a, e->b, e->c, mac, prof, ssid[0] ? ssid : "~");
     path_of(dir, "events.log", p, sizeof p);
     int fd = open(p, O_WRONLY | O_CREAT | O_APPEND, 0666);
     if (fd < 0) return;
@@ -948,14 +914,13 @@ static void raise_event(const char *dir, const event_t *e)
 
 static int parse_event(const char *line, event_t *e)
 {
-    char mac[64], prof[2400], ssid[200], extra[2400];
+    char mac[64], prof[2400], ssid[200];
     memset(e, 0, sizeof *e);
-    if (sscanf(line, "E %u %u %u %u %u %u %u %u %63s %2399s %199s %2399s", &e->src, &e->code, &e->reason,
-               &e->bsstype, &e->sec, &e->a, &e->b, &e->c, mac, prof, ssid, extra) != 12)
+    if (sscanf(line, "E %u %u %u %u %u %u %u %u %63s %2399s %199s", &e->src, &e->code, &e->reason,
+               &e->bsstype, &e->sec, &e->a, &e->b, &e->c, mac, prof, ssid) != 11)
         return 0;
     hex_decode(mac, e->mac, 6);
     unesc(prof, e->profile, sizeof e->profile);
-    unesc(extra, e->extra, sizeof e->extra);
     e->ssidlen = strcmp(ssid, "~") ? (ULONG)hex_decode(ssid, e->ssid, 32) : 0;
     return 1;
 }
@@ -972,7 +937,6 @@ typedef struct client {
     char dir[4096];
     off_t offset;
     int removed;                   /* last seen adapter_removed */
-    int hn_active;                 /* last seen hosted network activity */
     int npeers;
     UCHAR peers[64][6];
     pthread_mutex_t delivering;    /* held while a batch goes to the callback */
@@ -1057,12 +1021,10 @@ static void deliver(client_t *c, const event_t *e)
 {
     union {
         WLAN_CONNECTION_NOTIFICATION_DATA conn;
-        WLAN_MSM_NOTIFICATION_DATA msm;
         WLAN_PHY_RADIO_STATE radio;
         WLAN_HOSTED_NETWORK_STATE_CHANGE hs;
         WLAN_HOSTED_NETWORK_DATA_PEER_STATE_CHANGE ps;
         WLAN_HOSTED_NETWORK_RADIO_STATE hr;
-        WCHAR names[2][256];
         DWORD reason;
     } d;
     WLAN_NOTIFICATION_DATA nd;
@@ -1074,8 +1036,7 @@ static void deliver(client_t *c, const event_t *e)
     if (e->src == SRC_ACM) {
         switch (e->code) {
         case ACM_CONNECTION_START: case ACM_CONNECTION_COMPLETE: case ACM_CONNECTION_ATTEMPT_FAIL:
-        case ACM_DISCONNECTING: case ACM_DISCONNECTED:
-            d.conn.wlanConnectionMode = e->a;
+        case ACM_DISCONNECTED:
             u2w(e->profile, d.conn.strProfileName, 256);
             d.conn.dot11Ssid.uSSIDLength = e->ssidlen;
             memcpy(d.conn.dot11Ssid.ucSSID, e->ssid, e->ssidlen);
@@ -1090,37 +1051,12 @@ static void deliver(client_t *c, const event_t *e)
             nd.dwDataSize = sizeof(DWORD);
             nd.pData = &d;
             break;
-        case ACM_PROFILE_NAME_CHANGE:
-            u2w(e->profile, d.names[0], 256);
-            u2w(e->extra, d.names[1], 256);
-            nd.dwDataSize = sizeof d.names;
-            nd.pData = &d;
-            break;
-        case ACM_AUTOCONF_ENABLED: case ACM_AUTOCONF_DISABLED: case ACM_BGSCAN_ENABLED: case ACM_BGSCAN_DISABLED:
-            break;
-        case ACM_BSS_TYPE_CHANGE:
-            d.reason = e->bsstype;
-            nd.dwDataSize = sizeof(DWORD);
-            nd.pData = &d;
-            break;
         }
-    } else if (e->src == SRC_MSM) {
-        if (e->code == MSM_RADIO_STATE_CHANGE) {
-            d.radio.dwPhyIndex = e->c;
-            d.radio.dot11SoftwareRadioState = e->a;
-            d.radio.dot11HardwareRadioState = e->b;
-            nd.dwDataSize = sizeof d.radio;
-        } else {
-            d.msm.wlanConnectionMode = e->a;
-            u2w(e->profile, d.msm.strProfileName, 256);
-            d.msm.dot11Ssid.uSSIDLength = e->ssidlen;
-            memcpy(d.msm.dot11Ssid.ucSSID, e->ssid, e->ssidlen);
-            d.msm.dot11BssType = e->bsstype;
-            memcpy(d.msm.dot11MacAddr, e->mac, 6);
-            d.msm.bSecurityEnabled = e->sec;
-            d.msm.wlanReasonCode = e->reason;
-            nd.dwDataSize = sizeof d.msm;
-        }
+    } else if (e->src == SRC_MSM) { /* radio_state_change */
+        d.radio.dwPhyIndex = e->c;
+        d.radio.dot11SoftwareRadioState = e->a;
+        d.radio.dot11HardwareRadioState = e->b;
+        nd.dwDataSize = sizeof d.radio;
         nd.pData = &d;
     } else if (e->src == SRC_HNWK) {
         if (e->code == HNWK_STATE_CHANGE) {
@@ -1158,7 +1094,7 @@ static void *deliver_batch(void *arg)
     return NULL;
 }
 
-/* Work for one client in one round: adapter arrival/removal, new events from events.log, soft-AP
+/* Work for one client in one round: adapter removal, new events from events.log, soft-AP
  * peers joining or leaving. Collected under no lock, delivered in order. */
 static void poll_client(client_t *c)
 {
@@ -1167,10 +1103,8 @@ static void poll_client(client_t *c)
     char p[4200];
 
     int removed = exists(c->dir, "adapter_removed");
-    if (removed != c->removed) {
-        ev_init(&evs[nev++], SRC_ACM, removed ? ACM_INTERFACE_REMOVAL : ACM_INTERFACE_ARRIVAL);
-        c->removed = removed;
-    }
+    if (removed && !c->removed) ev_init(&evs[nev++], SRC_ACM, ACM_INTERFACE_REMOVAL);
+    c->removed = removed;
 
     path_of(c->dir, "events.log", p, sizeof p);
     FILE *f = fopen(p, "r");
@@ -1224,7 +1158,6 @@ static void poll_client(client_t *c)
     }
     memcpy(c->peers, now, sizeof(UCHAR[6]) * nnow);
     c->npeers = nnow;
-    c->hn_active = active;
 
     if (nev) {
         /* The callbacks run on a short-lived thread: a runtime that attaches the thread on its
@@ -1257,7 +1190,8 @@ static void *notif_thread(void *arg)
 
 /* ---------------------------------------------------------------- memory */
 
-EXPORT PVOID WlanAllocateMemory(DWORD dwMemorySize)
+/* What the stand-in hands out; the caller frees it with WlanFreeMemory. */
+static PVOID WlanAllocateMemory(DWORD dwMemorySize)
 {
     return calloc(1, dwMemorySize ? dwMemorySize : 1);
 }
@@ -1403,23 +1337,10 @@ EXPORT DWORD WlanQueryInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid
     DWORD r = check_intf(hClientHandle, pInterfaceGuid, dir, sizeof dir);
     if (r) return r;
     ifstate_t s;
-    kv_t hn;
     if_load(dir, &s);
     if (pWlanOpcodeValueType) *pWlanOpcodeValueType = 0; /* query only */
     DWORD v;
     switch (OpCode) {
-    case 1: /* autoconf_enabled */
-        v = (DWORD)kv_int(&s.kv, "autoconf", 1);
-        if (pWlanOpcodeValueType) *pWlanOpcodeValueType = 2;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
-    case 2: /* background_scan_enabled */
-        v = (DWORD)kv_int(&s.kv, "background_scan", 1);
-        if (pWlanOpcodeValueType) *pWlanOpcodeValueType = 2;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
-    case 3: /* media_streaming_mode */
-        v = (DWORD)kv_int(&s.kv, "media_streaming", 0);
-        if (pWlanOpcodeValueType) *pWlanOpcodeValueType = 2;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
     case 4: { /* radio_state */
         WLAN_RADIO_STATE rs;
         memset(&rs, 0, sizeof rs);
@@ -1431,10 +1352,6 @@ EXPORT DWORD WlanQueryInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid
         }
         return ret_alloc(&rs, sizeof rs, pdwDataSize, ppData);
     }
-    case 5: /* bss_type */
-        v = (DWORD)kv_int(&s.kv, "desired_bss_type", BSS_ANY);
-        if (pWlanOpcodeValueType) *pWlanOpcodeValueType = 2;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
     case 6: /* interface_state */
         v = s.state;
         return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
@@ -1443,7 +1360,6 @@ EXPORT DWORD WlanQueryInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid
         WLAN_CONNECTION_ATTRIBUTES ca;
         memset(&ca, 0, sizeof ca);
         ca.isState = s.state;
-        ca.wlanConnectionMode = s.mode;
         u2w(s.profile, ca.strProfileName, 256);
         ca.wlanAssociationAttributes.dot11Ssid.uSSIDLength = s.ssidlen;
         memcpy(ca.wlanAssociationAttributes.dot11Ssid.ucSSID, s.ssid, s.ssidlen);
@@ -1465,33 +1381,6 @@ EXPORT DWORD WlanQueryInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid
         if (!is_connected(&s)) return ERROR_INVALID_STATE;
         v = (DWORD)s.channel;
         return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
-    case 9: case 10: { /* supported infrastructure / ad hoc auth-cipher pairs */
-        static const DWORD infra[][2] = { { AUTH_OPEN, CIPHER_NONE }, { AUTH_OPEN, CIPHER_WEP }, { AUTH_SHARED, CIPHER_WEP },
-            { AUTH_WPA, CIPHER_TKIP }, { AUTH_WPA, CIPHER_CCMP }, { AUTH_WPAPSK, CIPHER_TKIP }, { AUTH_WPAPSK, CIPHER_CCMP },
-            { AUTH_RSNA, CIPHER_TKIP }, { AUTH_RSNA, CIPHER_CCMP }, { AUTH_RSNAPSK, CIPHER_TKIP }, { AUTH_RSNAPSK, CIPHER_CCMP } };
-        static const DWORD adhoc[][2] = { { AUTH_OPEN, CIPHER_NONE }, { AUTH_OPEN, CIPHER_WEP }, { AUTH_RSNAPSK, CIPHER_CCMP } };
-        DWORD n = OpCode == 9 ? 11 : 3;
-        const DWORD (*t)[2] = OpCode == 9 ? infra : adhoc;
-        DWORD size = 4 + n * sizeof(DOT11_AUTH_CIPHER_PAIR);
-        DWORD *m = WlanAllocateMemory(size);
-        m[0] = n;
-        for (DWORD i = 0; i < n; i++) { m[1 + 2 * i] = t[i][0]; m[2 + 2 * i] = t[i][1]; }
-        *pdwDataSize = size;
-        *ppData = m;
-        return ERROR_SUCCESS;
-    }
-    case 12: /* current_operation_mode */
-        kv_load(dir, "hostednetwork", &hn);
-        v = hn_state(dir, &hn, &s) == HN_ACTIVE ? OPMODE_EXT_AP : s.opmode;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
-    case 15: /* hosted_network_capable */
-        v = 1;
-        return ret_alloc(&v, sizeof v, pdwDataSize, ppData);
-    case 0x10000102: { /* rssi */
-        if (!is_connected(&s)) return ERROR_INVALID_STATE;
-        LONG rssi = rssi_of(s.quality);
-        return ret_alloc(&rssi, sizeof rssi, pdwDataSize, ppData);
-    }
     }
     return ERROR_NOT_SUPPORTED;
 }
@@ -1500,14 +1389,7 @@ EXPORT DWORD WlanQueryInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid
 static void do_disconnect(const char *dir, ifstate_t *s, DWORD reason)
 {
     event_t e;
-    BOOL sec = secured(s->auth, s->cipher);
-    ev_conn(&e, SRC_ACM, ACM_DISCONNECTING, s->profile, s->ssid, s->ssidlen, s->bsstype, sec, reason, NULL, s->mode);
-    raise_event(dir, &e);
-    ev_conn(&e, SRC_MSM, MSM_DISASSOCIATING, s->profile, s->ssid, s->ssidlen, s->bsstype, sec, reason, s->bssid, s->mode);
-    raise_event(dir, &e);
-    ev_conn(&e, SRC_MSM, MSM_DISCONNECTED, s->profile, s->ssid, s->ssidlen, s->bsstype, sec, reason, s->bssid, s->mode);
-    raise_event(dir, &e);
-    ev_conn(&e, SRC_ACM, ACM_DISCONNECTED, s->profile, s->ssid, s->ssidlen, s->bsstype, sec, reason, NULL, s->mode);
+    ev_conn(&e, ACM_DISCONNECTED, s->profile, s->ssid, s->ssidlen, s->bsstype, secured(s->auth, s->cipher), reason);
     raise_event(dir, &e);
     s->state = IS_DISCONNECTED;
     s->profile[0] = 0;
@@ -1555,26 +1437,8 @@ EXPORT DWORD WlanSetInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid, 
     int fd = lock_dir(dir);
     ifstate_t s;
     if_load(dir, &s);
-    event_t e;
-    DWORD v = dwDataSize >= 4 ? *(DWORD *)pData : 0;
     r = ERROR_SUCCESS;
     switch (OpCode) {
-    case 1: /* autoconf_enabled */
-        kv_seti(&s.kv, "autoconf", v ? 1 : 0);
-        if_save(dir, &s);
-        ev_init(&e, SRC_ACM, v ? ACM_AUTOCONF_ENABLED : ACM_AUTOCONF_DISABLED);
-        raise_event(dir, &e);
-        break;
-    case 2: /* background_scan_enabled */
-        kv_seti(&s.kv, "background_scan", v ? 1 : 0);
-        if_save(dir, &s);
-        ev_init(&e, SRC_ACM, v ? ACM_BGSCAN_ENABLED : ACM_BGSCAN_DISABLED);
-        raise_event(dir, &e);
-        break;
-    case 3: /* media_streaming_mode */
-        kv_seti(&s.kv, "media_streaming", v ? 1 : 0);
-        if_save(dir, &s);
-        break;
     case 4: { /* radio_state: WLAN_PHY_RADIO_STATE; only the software state can be set, for all PHYs */
         if (dwDataSize < sizeof(WLAN_PHY_RADIO_STATE)) { r = ERROR_INVALID_PARAMETER; break; }
         WLAN_PHY_RADIO_STATE *ps = pData;
@@ -1585,19 +1449,6 @@ EXPORT DWORD WlanSetInterface(HANDLE hClientHandle, const GUID *pInterfaceGuid, 
         set_radio(dir, &s, ps->dot11SoftwareRadioState);
         break;
     }
-    case 5: /* bss_type */
-        if (v < 1 || v > 3) { r = ERROR_INVALID_PARAMETER; break; }
-        kv_seti(&s.kv, "desired_bss_type", v);
-        if_save(dir, &s);
-        ev_init(&e, SRC_ACM, ACM_BSS_TYPE_CHANGE);
-        e.bsstype = v;
-        raise_event(dir, &e);
-        break;
-    case 12: /* current_operation_mode */
-        if (v != OPMODE_EXT_STA && v != 0x80000000u) { r = ERROR_INVALID_PARAMETER; break; }
-        kv_seti(&s.kv, "op_mode", v);
-        if_save(dir, &s);
-        break;
     default:
         r = ERROR_NOT_SUPPORTED;
     }
@@ -1710,78 +1561,33 @@ EXPORT DWORD WlanGetAvailableNetworkList(HANDLE hClientHandle, const GUID *pInte
     return ERROR_SUCCESS;
 }
 
-/* Information elements of a BSS: SSID, supported rates, DS parameter set, RSN or WPA. */
-static size_t build_ies(const net_t *n, UCHAR *ie)
-{
-    size_t k = 0;
-    ie[k++] = 0; ie[k++] = (UCHAR)n->ssidlen;
-    memcpy(ie + k, n->ssid, n->ssidlen); k += n->ssidlen;
-    static const UCHAR rates_b[] = { 0x82, 0x84, 0x8B, 0x96 };
-    static const UCHAR rates_ag[] = { 0x8C, 0x12, 0x98, 0x24, 0xB0, 0x48, 0x60, 0x6C };
-    const UCHAR *rt = n->phy == PHY_HRDSSS ? rates_b : rates_ag;
-    size_t nr = n->phy == PHY_HRDSSS ? 4 : 8;
-    ie[k++] = 1; ie[k++] = (UCHAR)nr; memcpy(ie + k, rt, nr); k += nr;
-    ie[k++] = 3; ie[k++] = 1; ie[k++] = (UCHAR)n->channel;
-    UCHAR cs = n->cipher == CIPHER_TKIP ? 2 : 4;
-    UCHAR akm = (n->auth == AUTH_WPAPSK || n->auth == AUTH_RSNAPSK) ? 2 : 1;
-    if (n->auth == AUTH_RSNA || n->auth == AUTH_RSNAPSK) {
-        UCHAR rsn[] = { 48, 20, 1, 0, 0x00, 0x0F, 0xAC, cs, 1, 0, 0x00, 0x0F, 0xAC, cs, 1, 0, 0x00, 0x0F, 0xAC, akm, 0, 0 };
-        memcpy(ie + k, rsn, sizeof rsn); k += sizeof rsn;
-    } else if (n->auth == AUTH_WPA || n->auth == AUTH_WPAPSK) {
-        UCHAR wpa[] = { 221, 22, 0x00, 0x50, 0xF2, 1, 1, 0, 0x00, 0x50, 0xF2, cs, 1, 0, 0x00, 0x50, 0xF2, cs, 1, 0, 0x00, 0x50, 0xF2, akm };
-        memcpy(ie + k, wpa, sizeof wpa); k += sizeof wpa;
-    }
-    return k;
-}
-
 EXPORT DWORD WlanGetNetworkBssList(HANDLE hClientHandle, const GUID *pInterfaceGuid, const DOT11_SSID *pDot11Ssid,
                                    DWORD dot11BssType, BOOL bSecurityEnabled, PVOID pReserved, WLAN_BSS_LIST **ppWlanBssList)
 {
     char dir[4096];
-    if (pReserved || !ppWlanBssList || (pDot11Ssid && pDot11Ssid->uSSIDLength > 32)) return ERROR_INVALID_PARAMETER;
+    (void)pDot11Ssid; (void)dot11BssType; (void)bSecurityEnabled;
+    if (pReserved || !ppWlanBssList) return ERROR_INVALID_PARAMETER;
     DWORD r = check_intf(hClientHandle, pInterfaceGuid, dir, sizeof dir);
     if (r) return r;
     int fd = lock_dir(dir);
     ifstate_t s;
     if_load(dir, &s);
     static net_t nets[NET_MAX];
-    int nn = radio_on(&s) ? networks_scanned(dir, nets) : 0;
-    int sel[NET_MAX], ns = 0;
-    for (int i = 0; i < nn; i++) {
-        if (dot11BssType != BSS_ANY && dot11BssType != nets[i].bsstype) continue;
-        if (pDot11Ssid) {
-            if (pDot11Ssid->uSSIDLength != nets[i].ssidlen || memcmp(pDot11Ssid->ucSSID, nets[i].ssid, nets[i].ssidlen)) continue;
-            if (!!bSecurityEnabled != !!secured(nets[i].auth, nets[i].cipher)) continue;
-        }
-        sel[ns++] = i;
-    }
-    /* entries first, then the IEs (ulIeOffset counts from the entry) */
-    UCHAR ies[NET_MAX][96];
-    size_t iesz[NET_MAX], total = 8 + sizeof(WLAN_BSS_ENTRY) * (size_t)(ns ? ns : 1);
-    for (int k = 0; k < ns; k++) { iesz[k] = build_ies(&nets[sel[k]], ies[k]); total += (iesz[k] + 7) & ~(size_t)7; }
+    int ns = radio_on(&s) ? networks_scanned(dir, nets) : 0;
+    /* every BSS of the last scan, no information elements (ulIeOffset and ulIeSize stay 0) */
+    size_t total = 8 + sizeof(WLAN_BSS_ENTRY) * (size_t)(ns ? ns : 1);
     WLAN_BSS_LIST *l = WlanAllocateMemory((DWORD)total);
     l->dwTotalSize = (DWORD)total;
     l->dwNumberOfItems = ns;
-    size_t off = 8 + sizeof(WLAN_BSS_ENTRY) * (size_t)(ns ? ns : 1);
-    struct timespec ts;
-    clock_gettime(CLOCK_REALTIME, &ts);
-    ULONGLONG ft = ((ULONGLONG)ts.tv_sec + 11644473600ULL) * 10000000ULL + ts.tv_nsec / 100;
     for (int k = 0; k < ns; k++) {
-        const net_t *n = &nets[sel[k]];
+        const net_t *n = &nets[k];
         WLAN_BSS_ENTRY *b = &l->wlanBssEntries[k];
         b->dot11Ssid.uSSIDLength = n->ssidlen;
         memcpy(b->dot11Ssid.ucSSID, n->ssid, n->ssidlen);
-        for (int i = 0; i < NPHYS; i++) if (IF_PHYS[i] == n->phy) b->uPhyId = i;
         memcpy(b->dot11Bssid, n->bssid, 6);
         b->dot11BssType = n->bsstype;
         b->dot11BssPhyType = n->phy;
-        b->lRssi = rssi_of(n->quality);
         b->uLinkQuality = n->quality;
-        b->bInRegDomain = 1;
-        b->usBeaconPeriod = 100;
-        b->ullTimestamp = ft / 10;
-        b->ullHostTimestamp = ft;
-        b->usCapabilityInformation = (n->bsstype == BSS_INFRA ? 0x0001 : 0x0002) | (secured(n->auth, n->cipher) ? 0x0010 : 0);
         b->ulChCenterFrequency = freq_khz(n->channel);
         if (n->phy == PHY_HRDSSS) {
             static const USHORT rb[] = { 0x8002, 0x8004, 0x800B, 0x8016 };
@@ -1792,10 +1598,6 @@ EXPORT DWORD WlanGetNetworkBssList(HANDLE hClientHandle, const GUID *pInterfaceG
             b->wlanRateSet.uRateSetLength = sizeof rg;
             memcpy(b->wlanRateSet.usRateSet, rg, sizeof rg);
         }
-        b->ulIeOffset = (ULONG)(off - ((UCHAR *)b - (UCHAR *)l));
-        b->ulIeSize = (ULONG)iesz[k];
-        memcpy((UCHAR *)l + off, ies[k], iesz[k]);
-        off += (iesz[k] + 7) & ~(size_t)7;
     }
     unlock_dir(fd);
     *ppWlanBssList = l;
@@ -1809,39 +1611,24 @@ EXPORT DWORD WlanConnect(HANDLE hClientHandle, const GUID *pInterfaceGuid, const
                          PVOID pReserved)
 {
     char dir[4096];
-    if (pReserved || !p || p->wlanConnectionMode > 3) return ERROR_INVALID_PARAMETER;
+    /* by profile name only (wlan_connection_mode_profile) */
+    if (pReserved || !p || p->wlanConnectionMode != 0) return ERROR_INVALID_PARAMETER;
     DWORD r = check_intf(hClientHandle, pInterfaceGuid, dir, sizeof dir);
     if (r) return r;
-    if ((p->wlanConnectionMode <= 1 && !p->strProfile) || (p->wlanConnectionMode >= 2 && !p->pDot11Ssid))
-        return ERROR_INVALID_PARAMETER;
+    if (!p->strProfile) return ERROR_INVALID_PARAMETER;
     int fd = lock_dir(dir);
     ifstate_t s;
     if_load(dir, &s);
     profinfo_t pi;
-    memset(&pi, 0, sizeof pi);
-    char profname[800] = "";
-    if (p->wlanConnectionMode == 0) {
-        char *name = w2u(p->strProfile);
-        char *xml = profile_xml(dir, name);
-        snprintf(profname, sizeof profname, "%s", name);
-        free(name);
-        if (!xml) { unlock_dir(fd); return ERROR_NOT_FOUND; }
-        int ok = profile_parse(xml, &pi);
-        free(xml);
-        if (!ok) { unlock_dir(fd); return ERROR_BAD_PROFILE; }
-    } else if (p->wlanConnectionMode == 1) {
-        char *xml = w2u(p->strProfile);
-        int ok = profile_parse(xml, &pi);
-        free(xml);
-        if (!ok) { unlock_dir(fd); return ERROR_BAD_PROFILE; }
-        snprintf(profname, sizeof profname, "%s", pi.name);
-    } else {
-        pi.ssidlen = p->pDot11Ssid->uSSIDLength > 32 ? 32 : p->pDot11Ssid->uSSIDLength;
-        memcpy(pi.ssid, p->pDot11Ssid->ucSSID, pi.ssidlen);
-        pi.bsstype = p->dot11BssType == BSS_INDEPENDENT ? BSS_INDEPENDENT : BSS_INFRA;
-        pi.auth = AUTH_OPEN;
-        pi.cipher = CIPHER_NONE;
-    }
+    char profname[800];
+    char *name = w2u(p->strProfile);
+    char *xml = profile_xml(dir, name);
+    snprintf(profname, sizeof profname, "%s", name);
+    free(name);
+    if (!xml) { unlock_dir(fd); return ERROR_NOT_FOUND; }
+    int ok = profile_parse(xml, &pi);
+    free(xml);
+    if (!ok) { unlock_dir(fd); return ERROR_BAD_PROFILE; }
     if (is_connected(&s)) do_disconnect(dir, &s, RC_SUCCESS);
 
     static net_t nets[NET_MAX];
@@ -1850,15 +1637,14 @@ EXPORT DWORD WlanConnect(HANDLE hClientHandle, const GUID *pInterfaceGuid, const
         if (nets[i].bsstype != pi.bsstype || nets[i].ssidlen != pi.ssidlen || memcmp(nets[i].ssid, pi.ssid, pi.ssidlen)) continue;
         if (best < 0 || nets[i].quality > nets[best].quality) best = i;
     }
-    if (p->wlanConnectionMode >= 2 && best >= 0) { pi.auth = nets[best].auth; pi.cipher = nets[best].cipher; }
     BOOL sec = secured(pi.auth, pi.cipher);
     event_t e;
-    ev_conn(&e, SRC_ACM, ACM_CONNECTION_START, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0, NULL, p->wlanConnectionMode);
+    ev_conn(&e, ACM_CONNECTION_START, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0);
     raise_event(dir, &e);
     if (best < 0) {
-        ev_conn(&e, SRC_ACM, ACM_CONNECTION_ATTEMPT_FAIL, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_NETWORK_NOT_AVAILABLE, NULL, p->wlanConnectionMode);
+        ev_conn(&e, ACM_CONNECTION_ATTEMPT_FAIL, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_NETWORK_NOT_AVAILABLE);
         raise_event(dir, &e);
-        ev_conn(&e, SRC_ACM, ACM_CONNECTION_COMPLETE, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_NETWORK_NOT_AVAILABLE, NULL, p->wlanConnectionMode);
+        ev_conn(&e, ACM_CONNECTION_COMPLETE, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_NETWORK_NOT_AVAILABLE);
         raise_event(dir, &e);
         s.state = IS_DISCONNECTED;
         if_save(dir, &s);
@@ -1867,20 +1653,9 @@ EXPORT DWORD WlanConnect(HANDLE hClientHandle, const GUID *pInterfaceGuid, const
         return ERROR_SUCCESS;
     }
     const net_t *n = &nets[best];
-    ev_conn(&e, SRC_MSM, MSM_ASSOCIATING, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0, n->bssid, p->wlanConnectionMode);
-    raise_event(dir, &e);
-    ev_conn(&e, SRC_MSM, MSM_ASSOCIATED, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0, n->bssid, p->wlanConnectionMode);
-    raise_event(dir, &e);
-    if (sec) {
-        ev_conn(&e, SRC_MSM, MSM_AUTHENTICATING, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0, n->bssid, p->wlanConnectionMode);
-        raise_event(dir, &e);
-    }
-    ev_conn(&e, SRC_MSM, MSM_CONNECTED, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, 0, n->bssid, p->wlanConnectionMode);
-    raise_event(dir, &e);
-    ev_conn(&e, SRC_ACM, ACM_CONNECTION_COMPLETE, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_SUCCESS, NULL, p->wlanConnectionMode);
+    ev_conn(&e, ACM_CONNECTION_COMPLETE, profname, pi.ssid, pi.ssidlen, pi.bsstype, sec, RC_SUCCESS);
     raise_event(dir, &e);
     s.state = IS_CONNECTED;
-    s.mode = p->wlanConnectionMode;
     snprintf(s.profile, sizeof s.profile, "%s", profname);
     memcpy(s.ssid, pi.ssid, pi.ssidlen);
     s.ssidlen = pi.ssidlen;
@@ -1971,15 +1746,6 @@ EXPORT DWORD WlanGetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, co
     return ERROR_SUCCESS;
 }
 
-static void profile_event(const char *dir, DWORD code, const char *name, const char *extra)
-{
-    event_t e;
-    ev_init(&e, SRC_ACM, code);
-    snprintf(e.profile, sizeof e.profile, "%s", name);
-    snprintf(e.extra, sizeof e.extra, "%s", extra ? extra : "");
-    raise_event(dir, &e);
-}
-
 EXPORT DWORD WlanSetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, DWORD dwFlags, const WCHAR *strProfileXml,
                             const WCHAR *strAllUserProfileSecurity, BOOL bOverwrite, PVOID pReserved, DWORD *pdwReasonCode)
 {
@@ -2018,7 +1784,6 @@ EXPORT DWORD WlanSetProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid, DW
     file_of(dir, "profiles", pi.name, p, sizeof p);
     write_all(p, xml);
     save_order(dir, names, np);
-    profile_event(dir, ACM_PROFILE_CHANGE, pi.name, NULL);
     unlock_dir(fd);
     free(xml);
     *pdwReasonCode = RC_SUCCESS;
@@ -2047,8 +1812,7 @@ EXPORT DWORD WlanDeleteProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid,
         unlink(p);
         ifstate_t s;
         if_load(dir, &s);
-        if (is_connected(&s) && s.mode == 0 && !strcmp(s.profile, name)) do_disconnect(dir, &s, RC_PROFILE_CHANGED_OR_DELETED);
-        profile_event(dir, ACM_PROFILE_CHANGE, name, NULL);
+        if (is_connected(&s) && !strcmp(s.profile, name)) do_disconnect(dir, &s, RC_PROFILE_CHANGED_OR_DELETED);
     }
     unlock_dir(fd);
     dbg("WlanDeleteProfile '%s' -> %u", name, r);
@@ -2088,7 +1852,6 @@ EXPORT DWORD WlanRenameProfile(HANDLE hClientHandle, const GUID *pInterfaceGuid,
         ifstate_t s;
         if_load(dir, &s);
         if (is_connected(&s) && !strcmp(s.profile, oldn)) { snprintf(s.profile, sizeof s.profile, "%s", newn); if_save(dir, &s); }
-        profile_event(dir, ACM_PROFILE_NAME_CHANGE, oldn, newn);
     }
     unlock_dir(fd);
     dbg("WlanRenameProfile '%s' -> '%s': %u", oldn, newn, r);
@@ -2136,7 +1899,6 @@ EXPORT DWORD WlanSetProfilePosition(HANDLE hClientHandle, const GUID *pInterface
         memmove(names[dwPosition + 1], names[dwPosition], (size_t)(np - 1 - dwPosition) * 800);
         memcpy(names[dwPosition], tmp, 800);
         save_order(dir, names, np);
-        profile_event(dir, ACM_PROFILE_CHANGE, name, NULL);
     }
     unlock_dir(fd);
     dbg("WlanSetProfilePosition '%s' %u -> %u", name, dwPosition, r);
@@ -2168,39 +1930,6 @@ EXPORT DWORD WlanSetProfileEapXmlUserData(HANDLE hClientHandle, const GUID *pInt
     free(name);
     free(data);
     return r;
-}
-
-/* ---------------------------------------------------------------- reason codes */
-
-EXPORT DWORD WlanReasonCodeToString(DWORD dwReasonCode, DWORD dwBufferSize, WCHAR *pStringBuffer, PVOID pReserved)
-{
-    static const struct { DWORD code; const char *text; } t[] = {
-        { RC_SUCCESS, "The operation succeeded." },
-        { RC_UNKNOWN, "An unknown error occurred." },
-        { 0x20001, "The network is not compatible." },
-        { 0x20002, "The profile is not compatible." },
-        { 0x28001, "The profile specifies no automatic connection." },
-        { RC_NOT_VISIBLE, "The network is not visible." },
-        { 0x28003, "The network is blocked by group policy." },
-        { 0x28004, "The network is blocked by the user." },
-        { 0x28005, "The network type is not allowed." },
-        { 0x28009, "The connect call failed." },
-        { RC_SCAN_CALL_FAIL, "The scan call failed." },
-        { RC_NETWORK_NOT_AVAILABLE, "The network is not available." },
-        { RC_PROFILE_CHANGED_OR_DELETED, "The profile was changed or deleted before the connection was established." },
-        { 0x2800D, "The key does not match." },
-        { 0x2800E, "The user did not respond." },
-        { RC_INVALID_PROFILE_SCHEMA, "The profile is invalid according to the schema." },
-        { RC_PROFILE_MISSING, "The profile is missing." },
-        { RC_INVALID_PROFILE_NAME, "The profile name is invalid." },
-    };
-    if (pReserved || !pStringBuffer || !dwBufferSize) return ERROR_INVALID_PARAMETER;
-    char buf[128];
-    const char *text = NULL;
-    for (size_t i = 0; i < sizeof t / sizeof t[0]; i++) if (t[i].code == dwReasonCode) text = t[i].text;
-    if (!text) { snprintf(buf, sizeof buf, "Reason code 0x%X.", dwReasonCode); text = buf; }
-    u2w(text, pStringBuffer, dwBufferSize);
-    return ERROR_SUCCESS;
 }
 
 /* ---------------------------------------------------------------- hosted network */
@@ -2251,7 +1980,6 @@ static DWORD hn_start(HANDLE h, DWORD *reason)
     if_load(dir, &s);
     int st = hn_state(dir, &hn, &s);
     if (!kv_get(&hn, "ssid", NULL)) { r = ERROR_BAD_CONFIGURATION; if (reason) *reason = HNR_BAD_PARAMETERS; }
-    else if (!kv_int(&hn, "enable", 1)) { r = ERROR_INVALID_STATE; if (reason) *reason = HNR_UNSPECIFIED; }
     else if (st == HN_UNAVAILABLE) { r = ERROR_INVALID_STATE; if (reason) *reason = HNR_INTERFACE_UNAVAILABLE; }
     else {
         hn_init_settings(&hn);
@@ -2346,11 +2074,6 @@ EXPORT DWORD WlanHostedNetworkSetProperty(HANDLE hClientHandle, DWORD OpCode, DW
             kv_seti(&hn, "max_peers", cs->dwMaxNumberOfPeers);
             kv_save(dir, "hostednetwork", &hn);
         }
-    } else if (OpCode == 3) { /* enable */
-        BOOL en = *(BOOL *)pvData;
-        if (!en && hn_state(dir, &hn, &s) == HN_ACTIVE) hn_stop_locked(dir, &hn, &s, HNR_PROPERTIES_CHANGE);
-        kv_seti(&hn, "enable", en ? 1 : 0);
-        kv_save(dir, "hostednetwork", &hn);
     } else {
         r = ERROR_INVALID_PARAMETER;
         if (pFailReason) *pFailReason = OpCode <= 2 ? HNR_READ_ONLY : HNR_BAD_PARAMETERS;

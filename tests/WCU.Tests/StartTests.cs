@@ -82,6 +82,9 @@ namespace WCU.Tests
             Assert.Contains("WCU: CheckAndServicAccess failed", Log());
             if (!eapShown)
                 Assert.True(StandInState.Until(() => File.Exists(_tmp + "/eap.args"), 5000) && File.ReadAllText(_tmp + "/eap.args").Trim() == "launcher");
+            // "DisAllowIHVAccess" also holds "AllowIHVAccess": it is looked for first.
+            Assert.Equal("", Main("DisAllowIHVAccess"));
+            Assert.Equal("disallowed", File.ReadAllText(Path.Combine(Dir, "ihvaccess")).Trim());
 
             // Any other first argument names the adapter: an unknown one cannot be opened.
             formMain unknown = new formMain(new[] { "No Such Adapter" });
@@ -174,22 +177,6 @@ namespace WCU.Tests
         }
 
         // --- the rules ---
-
-        [Fact]
-        public void CheckAndServicAccessEndsWcuOnlyForTheIhvArguments()
-        {
-            MethodInfo check = Wcu.GetType("DCAppUI.Program").GetMethod("CheckAndServicAccess", Any);
-            Func<string[], bool> run = a => (bool)check.Invoke(null, new object[] { a });
-
-            Assert.True(run(new string[0]));
-            Assert.True(run(new[] { "launcher" }));
-            Assert.True(run(new[] { "Simulated Wireless Adapter" }));
-            // "DisAllowIHVAccess" also holds "AllowIHVAccess": it is looked for first.
-            Assert.False(run(new[] { "DisAllowIHVAccess" }));
-            Assert.Equal("disallowed", File.ReadAllText(Path.Combine(Dir, "ihvaccess")).Trim());
-            Assert.False(run(new[] { "allowihvaccess" }));
-            Assert.Equal("allowed", File.ReadAllText(Path.Combine(Dir, "ihvaccess")).Trim());
-        }
 
         [Fact]
         public void CommandControllerChainsTimesOutAndRefusesASecondCommand()

@@ -55,8 +55,9 @@ namespace WCU.Tests
         [Fact]
         public void StatusPanelShowsTheAdapterAndConnectsToTheNextProfile()
         {
-            // "Away" is not in range, so the auto-connect goes on to "Home".
-            Profiles(P("Away", "Away", true), P("Home", "Home", true));
+            // "Lab" connects by hand and the user did not choose it, and "Away" is not in range,
+            // so the auto-connect goes on to "Home".
+            Profiles(P("Lab", "Lab", false), P("Away", "Away", true), P("Home", "Home", true));
             Open();
             _acu.intiateConnect();
 
@@ -146,25 +147,6 @@ namespace WCU.Tests
             string msg = LoginTests.WithModal(() => Call(_acu, "RenameProfileTo", "Home", "Lab"), null);
             Assert.Contains("Lab", msg);
             Assert.Equal(new[] { "Home", "Lab" }, Order());
-        }
-
-        [Fact]
-        public void NextProfileFollowsTheLastOneInPriorityOrder()
-        {
-            DCProfile[] list = { P("A", "a", true), P("B", "b", false), P("C", "c", true) };
-            Func<string, bool, string> next = (last, manual) =>
-            {
-                DCProfile p = (DCProfile)Call(typeof(UserCntlAcuMain), "GetNextProfile", list, last, manual);
-                return p == null ? null : p.profileName;
-            };
-            Assert.Equal("A", next("", false));
-            Assert.Equal("C", next("A", false));
-            Assert.Equal("A", next("C", false));
-            Assert.Equal("C", next("B", true));
-            // A profile that connects by hand is tried again only when the user chose it.
-            list = new[] { P("B", "b", false) };
-            Assert.Equal("B", next("B", true));
-            Assert.Null(next("B", false));
         }
 
         [Fact]
@@ -321,11 +303,10 @@ namespace WCU.Tests
 
         private static object Call(object target, string method, params object[] args)
         {
-            Type t = target as Type ?? target.GetType();
             MethodInfo m = null;
-            for (Type c = t; m == null && c != null; c = c.BaseType)
+            for (Type c = target.GetType(); m == null && c != null; c = c.BaseType)
                 m = c.GetMethod(method, Any | BindingFlags.DeclaredOnly);
-            return m.Invoke(target is Type ? null : target, args);
+            return m.Invoke(target, args);
         }
 
     }

@@ -66,24 +66,21 @@ namespace DCAppUI
                     eve._msg = String.Format(DcMainRes._strConnected, e.description);
                     break;
                 case DCEventType.DC_Event_Connection_Fail:
-                    eve._state = ConnectionState.Disconnected;
-                    eve._msg = DcMainRes._strNetworkDisconnected;
-                    break;
                 case DCEventType.DC_Event_Disconnected:
                     eve._state = ConnectionState.Disconnected;
-                    eve._msg = DcMainRes._strDisconnectedFromNetwork;
+                    eve._msg = GetConnectStatusName(DCConnectionStatus.DC_Disconnected);
                     break;
                 case DCEventType.DC_Event_Radio_Change:
                     // The event does not say which way the radio went, so it is asked for.
                     if (DCApiHelper.CreateObject().QuerySWRadioState() == DCRadioState.DC_Radio_Off)
                     {
                         eve._state = ConnectionState.RadioOff;
-                        eve._msg = DcMainRes._strRadioTurnedOff;
+                        eve._msg = DcMainRes._strlRadioOff;
                     }
                     else
                     {
                         eve._state = ConnectionState.RadioOn;
-                        eve._msg = DcMainRes._strRadioTurnedOn;
+                        eve._msg = DcMainRes._strlRadioOn;
                     }
                     break;
                 default:
@@ -104,7 +101,7 @@ namespace DCAppUI
             {
                 case DCConnectionStatus.DC_Connected:
                     eve._state = ConnectionState.Connected;
-                    eve._msg = DcMainRes._strNetworkConnected;
+                    eve._msg = GetConnectStatusName(status);
                     break;
                 case DCConnectionStatus.DC_Associating:
                 case DCConnectionStatus.DC_Authenticating:
@@ -113,7 +110,7 @@ namespace DCAppUI
                     break;
                 case DCConnectionStatus.DC_Disconnected:
                     eve._state = ConnectionState.Disconnected;
-                    eve._msg = DcMainRes._strNetworkDisconnected;
+                    eve._msg = GetConnectStatusName(status);
                     break;
                 default:
                     eve._state = ConnectionState.Unknown;

@@ -1444,50 +1444,5 @@ namespace DCAppUI {
                 return ResourceManager.GetString("_strWireless49GHz", resourceCulture);
             }
         }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Network Connected.
-        /// </summary>
-        internal static string _strNetworkConnected {
-            get {
-                return ResourceManager.GetString("_strNetworkConnected", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Network Disconnected.
-        /// </summary>
-        internal static string _strNetworkDisconnected {
-            get {
-                return ResourceManager.GetString("_strNetworkDisconnected", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Disconnected from network.
-        /// </summary>
-        internal static string _strDisconnectedFromNetwork {
-            get {
-                return ResourceManager.GetString("_strDisconnectedFromNetwork", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Radio has been turned on.
-        /// </summary>
-        internal static string _strRadioTurnedOn {
-            get {
-                return ResourceManager.GetString("_strRadioTurnedOn", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Radio has been turned off.
-        /// </summary>
-        internal static string _strRadioTurnedOff {
-            get {
-                return ResourceManager.GetString("_strRadioTurnedOff", resourceCulture);
-            }
-        }
     }
 }

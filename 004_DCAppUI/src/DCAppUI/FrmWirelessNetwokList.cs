@@ -587,10 +587,7 @@ namespace DCAppUI
             ListViewItem itemSelected = GetCurrentSelectedItem();
 
             if (itemSelected == null || itemSelected.Tag == null)
-            {
-                MessageBox.Show(DcError._strWarnMsg1, DcError._strWarnTitle);
                 return;
-            }
             
 
             DCNetwork network = (DCNetwork)itemSelected.Tag;

@@ -779,17 +779,5 @@ namespace Pritebex.ObviZo
         }
 
         #endregion
-
-        /// <summary>
-        /// The service's text for a WLAN reason code.
-        /// </summary>
-        public static string ReasonCodeToString(uint reasonCode)
-        {
-            char* text = stackalloc char[512];
-            text[0] = '\0';
-            WlanApi.WlanReasonCodeToString(reasonCode, 512, text, null);
-            text[511] = '\0';
-            return (new String(text));
-        }
     }
 }

@@ -14,7 +14,6 @@ namespace Pritebex.ObviZo
         public const uint WLAN_CLIENT_VERSION = 2;
         public const uint WLAN_UI_API_VERSION = 1;
         public const uint ERROR_SUCCESS = 0;
-        public const uint ERROR_NOT_FOUND = 1168;
         public const uint ERROR_ALREADY_EXISTS = 183;
 
         // WLAN_INTF_OPCODE
@@ -37,12 +36,10 @@ namespace Pritebex.ObviZo
         public const uint wlan_connection_mode_profile = 0;
 
         // WLAN_IHV_CONTROL_TYPE
-        public const uint wlan_ihv_control_type_service = 0;
         public const uint wlan_ihv_control_type_driver = 1;
 
         // WLAN_HOSTED_NETWORK_STATE
         public const uint wlan_hosted_network_unavailable = 0;
-        public const uint wlan_hosted_network_idle = 1;
         public const uint wlan_hosted_network_active = 2;
 
         // WLAN_HOSTED_NETWORK_OPCODE
@@ -63,7 +60,6 @@ namespace Pritebex.ObviZo
         public const uint wlan_notification_msm_adapter_removal = 12;
         public const uint wlan_hosted_network_state_change = 0x1000;
         public const uint wlan_hosted_network_peer_state_change = 0x1001;
-        public const uint wlan_hosted_network_radio_state_change = 0x1002;
 
         [StructLayout(LayoutKind.Sequential)]
         public struct DOT11_SSID
@@ -429,9 +425,6 @@ namespace Pritebex.ObviZo
         [DllImport("wlanapi.dll")]
         public static extern uint WlanHostedNetworkSetSecondaryKey(void* hClientHandle, uint dwKeyLength, byte* pucKeyData,
             int bIsPassPhrase, int bPersistent, uint* pFailReason, void* pReserved);
-
-        [DllImport("wlanapi.dll")]
-        public static extern uint WlanReasonCodeToString(uint dwReasonCode, uint dwBufferSize, char* pStringBuffer, void* pReserved);
 
         [DllImport("wlanapi.dll")]
         public static extern void WlanFreeMemory(void* pMemory);

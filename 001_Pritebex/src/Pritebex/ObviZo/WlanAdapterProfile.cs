@@ -240,12 +240,7 @@ namespace Pritebex.ObviZo
             uint reason = 0;
             Guid guid = m_intfGuid;
 
-            uint ret = WlanApi.WlanSetProfile(Handle, &guid, 0, xml, null, overWrite ? 1 : 0, null, &reason);
-            if ((ret != 0) && (reason != 0))
-            {
-                System.Diagnostics.Trace.WriteLine("WlanSetProfile: " + ReasonCodeToString(reason));
-            }
-            return (ret);
+            return (WlanApi.WlanSetProfile(Handle, &guid, 0, xml, null, overWrite ? 1 : 0, null, &reason));
         }
 
         /// <summary>

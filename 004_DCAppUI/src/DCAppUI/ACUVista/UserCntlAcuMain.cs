@@ -744,7 +744,7 @@ namespace DCAppUI.ACUVista
                     case IND_NEW: this.NewProfile(); break;
                     case IND_REMOVE: this.RemoveProfile(); break;
                     case IND_PROPERTY: this.ShowProfileProperty(); break;
-                    case IND_CONNECT: this.ActivateProfile(this.GetSelectedProfile()); break;
+                    case IND_CONNECT: this.toolStripBtnConnect_Click(null, EventArgs.Empty); break;
                     case IND_DISCONNECT: this.DisconnectProfile(); break;
                     case IND_UP: this.MoveProfile(-1); break;
                     case IND_DOWN: this.MoveProfile(1); break;
