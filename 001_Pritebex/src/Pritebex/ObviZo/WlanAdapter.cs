@@ -277,10 +277,8 @@ namespace Pritebex.ObviZo
         }
 
         /// <summary>
-        /// Six zero bytes when not connected.
-        /// </summary>
-        /// <summary>
-        /// The soft AP's BSSID while the hosted network is active, else the connected BSS's.
+        /// The soft AP's BSSID while the hosted network is active, else the connected BSS's; six
+        /// zero bytes when not connected.
         /// </summary>
         public byte[] GetCurrentBssid()
         {

@@ -455,11 +455,8 @@ namespace Pritebex.ObviZo
 
         /// <summary>
         /// Shows the EAP configuration of the profile's method in the method's own dialog and
-        /// returns the resulting EapHostConfig XML.
-        /// </summary>
-        /// <summary>
-        /// A profile not stored yet (the new-profile wizard) has no EAP configuration: the method's
-        /// dialog then starts from a new one.
+        /// returns the resulting EapHostConfig XML. A profile not stored yet (the new-profile
+        /// wizard) has no EAP configuration: the method's dialog then starts from a new one.
         /// </summary>
         public string EapConfigUI(string profileName, string eapType, HWND__* hWnd)
         {

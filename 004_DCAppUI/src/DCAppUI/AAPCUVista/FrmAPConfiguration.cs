@@ -7,8 +7,9 @@ namespace DCAppUI.AAPCUVista
     /// <summary>
     /// Edits the soft AP's settings (SSID and WPA2-Personal key, the only ones the hosted network
     /// takes), or creates them when the adapter has no host profile yet. OK saves them as a host
-    /// profile and applies them: the first time (the switch to AP mode, see UserCtrlAapcuMain.TrySwitchToApMode) it starts the
-    /// soft AP, later it restarts a running one so that the new settings take effect.
+    /// profile and applies them: the first time (the switch to AP mode, see
+    /// UserCtrlAapcuMain.TrySwitchToApMode) it starts the soft AP, later it restarts a running one
+    /// so that the new settings take effect.
     /// </summary>
     public partial class FrmAPConfiguration : Form
     {
