@@ -51,6 +51,7 @@ namespace Pritebex.Tests
                 Profile("Guest", DCAuthMethod.DC_Auth_Open, DCEncryptionMethod.DC_Encrypt_None, null),
                 wep,
                 Profile("Office", DCAuthMethod.DC_Auth_WPA2PSK, DCEncryptionMethod.DC_Encrypt_AES, "office-passphrase"),
+                Profile("Psk", DCAuthMethod.DC_Auth_WPAPSK, DCEncryptionMethod.DC_Encrypt_Tkip, "psk-passphrase"),
                 eap,
                 adhoc };
 
@@ -77,12 +78,13 @@ namespace Pritebex.Tests
             Assert.True(corp.fastRoaming.PMKCacheMode);
             Assert.Equal("1", corp.fastRoaming.PMKCacheSize);
             Assert.Contains("<useOneX>true</useOneX>", wlan.ExportProfile("Corp"));
-            Assert.Contains("<connectionType>IBSS</connectionType>", wlan.ExportProfile("Peers"));
+            Assert.Contains("<connectionType>IBSS</connectionType><connectionMode>manual</connectionMode>",
+                wlan.ExportProfile("Peers").Replace("\r", "").Replace("\n", "").Replace("  ", ""));
             // A plain profile carries no empty vendor or 802.1X parts; the key keeps its schema names.
             Assert.DoesNotContain("<IHV", wlan.ExportProfile("Guest"));
             Assert.DoesNotContain("<OneX", wlan.ExportProfile("Guest"));
             Assert.Contains("<protected>false</protected>", wlan.ExportProfile("Office"));
-            Assert.Equal(new[] { "Guest", "Wep", "Office", "Corp", "Peers" },
+            Assert.Equal(new[] { "Guest", "Wep", "Office", "Psk", "Corp", "Peers" },
                 Array.ConvertAll(wlan.GetProfileArray(), p => p.profileName));
         }
 

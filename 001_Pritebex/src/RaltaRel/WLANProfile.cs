@@ -71,6 +71,7 @@ namespace RaltaRel
 			profile.eapAuthorId = (int) this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.AuthorId;
 			profile.keyIndex = this.MSM.security.keyIndex;
 			if (( profile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPA2PSK) ||
+				( profile.authentication == Pritebex.ObviZo.DCAuthMethod.DC_Auth_WPAPSK) ||
 				( profile.encryption == Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP104 ) || 
 				( profile.encryption == Pritebex.ObviZo.DCEncryptionMethod.DC_Encrypt_WEP40) )
 			{
@@ -90,7 +91,7 @@ namespace RaltaRel
 			this.SSIDConfig[0].SSID[0].name = value.ssid;
 
 
-			this.connectionModeSpecified = value.autoConnect == AUTOCONNECT ? true : false;
+			this.connectionModeSpecified = true;
 			this.connectionMode = value.autoConnect == AUTOCONNECT ? 
 				WLANProfileConnectionMode.auto : WLANProfileConnectionMode.manual;
 
