@@ -75,7 +75,7 @@ namespace EAP_UserCredentialsPrompt
                     case Module1.EAP_CMD_USER_PASSWORD:
                         if (netAuth == null)
                             netAuth = new Network_Authentication();
-                        // Cancel keeps the strings of the last OK, so they start empty.
+                        // Closing the window answers nothing, so they start empty.
                         netAuth.userStr = "";
                         netAuth.pwdStr = "";
                         netAuth.startTimer();
@@ -124,10 +124,7 @@ namespace EAP_UserCredentialsPrompt
                         else if (pReq->verifyType == Module1.VERIFY_CA)
                             verifyCert.add_verifyCertCAandServerName_Info(new string(pReq->caName), new string(pReq->serverName));
                         else
-                            // This text names its first argument as the server and its second as the CA.
-                            verifyCert.add_verifyCertCA_Info(new string(pReq->serverName), new string(pReq->caName));
-                        // Closing the window otherwise than by Yes/No keeps the last answer.
-                        Verify_Certificate.userResp = 0;
+                            verifyCert.add_verifyCertCA_Info(new string(pReq->caName), new string(pReq->serverName));
                         verifyCert.startTimer();
                         verifyCert.ShowDialog();
                         verifyCert.stopTimer();

@@ -74,6 +74,7 @@ namespace EAP_UserCredentialsPrompt
         {
             MyTimer.Enabled = false;
             MyTimer.Stop();
+            MyTimer.Tick -= new EventHandler(MyTimer_Tick);
         }
 
         private void InitializeComponent()
@@ -188,10 +189,12 @@ namespace EAP_UserCredentialsPrompt
         }
 
         /// <summary>
-        /// Cancel clears only the boxes; userStr and pwdStr keep whatever the last OK stored.
+        /// Cancel empties the strings as well as the boxes, so the caller reads no credentials.
         /// </summary>
         private void net_aith_cancel_Click(object sender, EventArgs e)
         {
+            userStr = "";
+            pwdStr = "";
             Close();
             userName.Text = "";
             password.Text = "";
@@ -213,7 +216,7 @@ namespace EAP_UserCredentialsPrompt
             }
             else if (e.KeyCode == Keys.Escape)
             {
-                // Escape empties the strings, unlike Cancel, so the caller reads no credentials.
+                // Escape empties the strings, as Cancel does, so the caller reads no credentials.
                 userStr = "";
                 pwdStr = "";
                 userName.Text = "";

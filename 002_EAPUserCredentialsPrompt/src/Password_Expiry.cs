@@ -92,6 +92,7 @@ namespace EAP_UserCredentialsPrompt
         {
             pwdExpTimer.Enabled = false;
             pwdExpTimer.Stop();
+            pwdExpTimer.Tick -= new EventHandler(pwdExpTimer_Tick);
         }
 
         private void DisposeComponents()

@@ -64,6 +64,7 @@ namespace EAP_UserCredentialsPrompt
         {
             selCertTimer.Enabled   = false;
             selCertTimer.Stop();
+            selCertTimer.Tick     -= new EventHandler(selCertTimer_Tick);
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace EAP_UserCredentialsPrompt
     public class Verify_Certificate : Form
     {
         /// <summary>
-        /// Static and shared by all instances. It keeps the last answer until the next click or
-        /// timeout sets it again.
+        /// Static and shared by all instances. startTimer sets it to No for each showing, and a
+        /// click or the timeout sets it again.
         /// </summary>
         public static int userResp = 0; /** 0- No, 1- Yes */
         /// <summary>
@@ -43,6 +43,8 @@ namespace EAP_UserCredentialsPrompt
 
             // 30000 ms = 30 s before the dialog closes with No.
             verifyCertTimer.Interval = 30000;     /** UI should Display for 30 sec to accomodate user         */
+            // Closing the window otherwise than by Yes answers No, not an earlier prompt's answer.
+            userResp = 0;
             verifyCertTimer.Tick     += new EventHandler(verifyCertTimer_Tick);
             verifyCertTimer.Start();
             System.Diagnostics.Debug.WriteLine(String.Format("VerifyCer:Timer started:{0}.\n",now));
@@ -55,6 +57,7 @@ namespace EAP_UserCredentialsPrompt
         {
             verifyCertTimer.Enabled   = false;
             verifyCertTimer.Stop();
+            verifyCertTimer.Tick     -= new EventHandler(verifyCertTimer_Tick);
         }
 
         /// <summary>
@@ -65,10 +68,10 @@ namespace EAP_UserCredentialsPrompt
             // Each add_ method overwrites the whole text rather than appending, so only the last
             // one called is shown.
             VerifyCert_TextBox.Text = "You have connected to a server with the following server name:\n"
-                                    + caName
+                                    + serverName
                                     + "\n\nThis server name does not match the specified server name(s).\n"
                                     + "\nIn addition, the server certificate is signed by the following Root Certification Authority (CA):\n"
-                                    + serverName
+                                    + caName
                                     + "\n\nThis Root CA does not match the specified trusted Root CA(s).\n"
                                     + "Do you want to accept this connection?\n"
                                     + "\nWarning: You might compromise your security if you connect to an unsecured server that is signed by an untrusted Root CA.";
@@ -99,8 +102,7 @@ namespace EAP_UserCredentialsPrompt
         /// </summary>
         public int get_UserResponse()
         {
-            // 1 means Yes, and 0 covers No and timeout. Closing by any other means leaves the
-            // previous value.
+            // 1 means Yes, and 0 covers No, timeout and closing by any other means.
             return userResp;
         }
 

@@ -182,12 +182,27 @@ public class EapPromptTests
             Assert.Equal("", dlg.userStr);
             Assert.Equal("", dlg.pwdStr);
 
-            // Escape answers nothing either
+            // Escape answers nothing either, nor does Cancel after an earlier OK
             dlg = new Network_Authentication { userStr = "u", pwdStr = "p" };
             dlg.Show();
             Call(dlg, "net_auth_key_down", dlg, new KeyEventArgs(Keys.Escape));
             Assert.False(dlg.Visible);
             Assert.Equal("", dlg.userStr);
+            dlg = new Network_Authentication { userStr = "u", pwdStr = "p" };
+            dlg.Show();
+            Call(dlg, "net_aith_cancel_Click", null, EventArgs.Empty);
+            Assert.Equal("", dlg.userStr);
+            Assert.Equal("", dlg.pwdStr);
+
+            // Shown again, the dialog's timer still runs its handler once a tick
+            dlg.startTimer();
+            dlg.stopTimer();
+            dlg.startTimer();
+            dlg.stopTimer();
+            dlg.startTimer();
+            var tick = typeof(System.Windows.Forms.Timer).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).First(x => x.FieldType == typeof(EventHandler));
+            Assert.Single(((EventHandler)tick.GetValue(Network_Authentication.MyTimer)).GetInvocationList());
+            dlg.stopTimer();
         });
     }
 
@@ -250,6 +265,22 @@ public class EapPromptTests
             Call(dlg, "verifyCertTimer_Tick", null, EventArgs.Empty);
             Assert.Equal(0, dlg.get_UserResponse());
             Assert.False(dlg.Visible);
+
+            // After a Yes, a prompt closed otherwise than by its buttons answers No
+            Verify_Certificate.userResp = 1;
+            dlg = new Verify_Certificate();
+            dlg.startTimer();
+            dlg.Show();
+            dlg.Close();
+            dlg.stopTimer();
+            Assert.Equal(0, dlg.get_UserResponse());
+
+            // Server name and root CA both failed: each is shown under its own heading
+            dlg = new Verify_Certificate();
+            dlg.add_verifyCertCA_Info("RootCA-X", "RadiusSrv");
+            string text = Field<RichTextBox>(dlg, "VerifyCert_TextBox").Text;
+            Assert.Contains("server name:\nRadiusSrv\n", text);
+            Assert.Contains("(CA):\nRootCA-X\n", text);
         });
     }
 }
