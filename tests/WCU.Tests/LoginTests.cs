@@ -54,7 +54,9 @@ namespace WCU.Tests
                     ((Button)f.Controls["ok_btn"]).PerformClick();
                 });
                 Assert.False(curEnabled);
-                Assert.Equal(Md5("s3cret"), UserData);
+                // Kept salted and stretched, not as the password's plain MD5.
+                Assert.NotEqual(Md5("s3cret"), UserData);
+                Assert.True(login.CheckPassword("s3cret", UserData));
                 Assert.True(login.Visible);
 
                 login.Controls["pswd_tb"].Text = "s3cret";
@@ -67,7 +69,9 @@ namespace WCU.Tests
         [Fact]
         public void ResetRefusesWrongCurrentPasswordAndMismatch()
         {
+            // The plain MD5 that earlier versions kept still holds the current password.
             UserData = Md5("old");
+            using (LoginForm login = new LoginForm())
             using (ResetForm reset = new ResetForm())
             {
                 reset.Show();
@@ -82,11 +86,12 @@ namespace WCU.Tests
                 reset.Controls["curpswd_tb"].Text = "old";
                 reset.Controls["confirm_tb"].Text = "other";
                 Assert.NotNull(WithModal(Click(reset, "ok_btn"), null));
-                Assert.Equal(Md5("old"), UserData);
+                Assert.True(login.CheckPassword("old", UserData));
 
                 reset.Controls["confirm_tb"].Text = "new";
                 ((Button)reset.Controls["ok_btn"]).PerformClick();
-                Assert.Equal(Md5("new"), UserData);
+                Assert.True(login.CheckPassword("new", UserData));
+                Assert.False(login.CheckPassword("old", UserData));
                 Assert.Equal(DialogResult.OK, reset.DialogResult);
             }
         }

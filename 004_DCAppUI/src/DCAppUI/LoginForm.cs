@@ -18,7 +18,7 @@ namespace DCAppUI
 
         private void login_btn_Click(object sender, EventArgs e)
         {
-            if (MD5Hash(pswd_tb.Text) == Settings.Default.UserData)
+            if (CheckPassword(pswd_tb.Text, Settings.Default.UserData))
             { 
                 admin = true;
                 this.DialogResult = DialogResult.Cancel;
@@ -39,6 +39,46 @@ namespace DCAppUI
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The form kept in Settings.UserData: a random salt and the PBKDF2 (SHA-256) hash of the
+        /// password with it, both in base64, joined by ':'.
+        /// </summary>
+        public string PasswordHash(string text)
+        {
+            byte[] salt = new byte[16];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(salt);
+            }
+            return PasswordHash(text, salt);
+        }
+
+        private static string PasswordHash(string text, byte[] salt)
+        {
+            using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(text, salt, 100000, HashAlgorithmName.SHA256))
+            {
+                return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+            }
+        }
+
+        /// <summary>
+        /// Whether text is the password kept in stored. A value without ':' is the plain MD5 that
+        /// earlier versions kept; a right password replaces it with the salted form.
+        /// </summary>
+        public bool CheckPassword(string text, string stored)
+        {
+            int colon = String.IsNullOrEmpty(stored) ? -1 : stored.IndexOf(':');
+            if (colon < 0)
+            {
+                if (MD5Hash(text) != stored)
+                    return false;
+                Settings.Default.UserData = PasswordHash(text);
+                Settings.Default.Save();
+                return true;
+            }
+            return PasswordHash(text, Convert.FromBase64String(stored.Substring(0, colon))) == stored;
         }
 
         private void cancel_btn_Click(object sender, EventArgs e)

@@ -6,8 +6,8 @@ namespace DCAppUI
 {
     /// <summary>
     /// Sets the administrator password. The new password is typed twice; once a password is set,
-    /// the current one must be typed as well. Only the MD5 of the password is kept, in
-    /// Settings.UserData, which LoginForm compares against.
+    /// the current one must be typed as well. Only a salted hash of the password is kept, in
+    /// Settings.UserData, which LoginForm checks against.
     /// </summary>
     public partial class ResetForm : Form
     {
@@ -27,7 +27,7 @@ namespace DCAppUI
             using (LoginForm login = new LoginForm())
             {
                 if (!String.IsNullOrEmpty(Settings.Default.UserData) &&
-                    login.MD5Hash(curpswd_tb.Text) != Settings.Default.UserData)
+                    !login.CheckPassword(curpswd_tb.Text, Settings.Default.UserData))
                 {
                     MessageBox.Show("Wrong current password, try again..");
                     return;
@@ -37,7 +37,7 @@ namespace DCAppUI
                     MessageBox.Show("The new passwords do not match, try again..");
                     return;
                 }
-                Settings.Default.UserData = login.MD5Hash(newpswd_tb.Text);
+                Settings.Default.UserData = login.PasswordHash(newpswd_tb.Text);
             }
             Settings.Default.Save();
             this.DialogResult = DialogResult.OK;
