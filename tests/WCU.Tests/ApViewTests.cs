@@ -87,6 +87,17 @@ namespace WCU.Tests
             Assert.False(_ap.Visible);
         }
 
+        [Fact]
+        public void SwitchToStationStaysOffWithoutStationMode()
+        {
+            // Both radios on, an adapter without station mode keeps its switch to station off.
+            UserCtrlAapcuMain apOnly = new UserCtrlAapcuMain(_main, false);
+            Control toStation = apOnly.Controls.Find("btnTask0", true)[0];
+            apOnly.UpdatePage();
+            Assert.False(toStation.Enabled);
+            apOnly.Dispose();
+        }
+
         // --- the AP view as formMain sets it up for an adapter that supports AP mode ---
 
         private void Open()

@@ -150,6 +150,33 @@ namespace WCU.Tests
             Assert.True(_main.Api.isProfileExisting(peer));
         }
 
+        [Fact]
+        public void MapClickAfterTheListShrankHighlightsTheNetworkClicked()
+        {
+            Open();
+            Browse();
+            EXListView list = List();
+            list.SetListViewViewStyle(list.ViewText[(int)EXView.Map]);
+            Call(_list, "SetViewChecked");
+            EXPictureBox map = (EXPictureBox)typeof(FrmWirelessNetwokList).GetField("pictureBoxMap", Any).GetValue(_list);
+            Action<string> click = ssid =>
+            {
+                Rectangle r = ((EXListViewItem)Row(ssid)).EXMapRect;
+                Point at = new Point((r.X + 1) * map.ClientSize.Width / 1000 + 1, (r.Y + 1) * map.ClientSize.Height / 1000 + 1);
+                Call(map, "this_MouseDown", map, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+            };
+            // A click on the weakest network highlights a row after the first.
+            click(list.Items[4].Text);
+            Assert.True((int)typeof(EXPictureBox).GetField("itemLastSelected", Any).GetValue(map) > 0);
+
+            // One network left in range: a click on it still goes through.
+            File.WriteAllText(Path.Combine(Dir, "networks.txt"), "Home,00:11:22:33:44:01,6,90,WPA2PSK,AES,n,infrastructure\n");
+            Call(_list, "toolStripButtonRefresh_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { "Home" }, Texts());
+            click("Home");
+            Assert.Equal(0, typeof(EXPictureBox).GetField("itemLastSelected", Any).GetValue(map));
+        }
+
         // --- the Station view as formMain sets it up, and its "Browse wireless networks" ---
 
         private void Open()

@@ -239,6 +239,44 @@ namespace WCU.Tests
             Assert.DoesNotContain("eapLeap", xml);
         }
 
+        [Fact]
+        public void AdvancedSettingsOfAPeapProfileKeepItsSavedCredentials()
+        {
+            using (new StandInState("eapmethods.txt", "eapuserdata"))
+            {
+                // The service names PEAP otherwise than the label the list shows for it.
+                File.WriteAllText(Path.Combine(Dir, "eapmethods.txt"), "17,9,Cisco: LEAP\n25,0,EAP-PEAP\n");
+                DCProfile p = Profile("Corp", DCNetworkType.DC_Infrastructure);
+                p.authentication = DCAuthMethod.DC_Auth_WPA2;
+                p.encryption = DCEncryptionMethod.DC_Encrypt_AES;
+                p.eap = DCEapType.DC_PeapMSChap;
+                p.authMode = "user";
+                Assert.True(_api.CreateProfile(p, IntPtr.Zero));
+                _api.saveeapuserdata("Corp", "alice", "pw-1");
+
+                FrmNetworkProperties f = new FrmNetworkProperties(_api, _api.GetProfile("Corp"));
+                f.Show();
+                Ctl<TabControl>(f, "propertiesTabControl").SelectedIndex = 1;
+                Assert.Equal("Microsoft: Protected EAP (PEAP)", Ctl<ComboBox>(f, "enterpriseCB").SelectedItem);
+                // Advanced settings, OK, and again: both times they offer to replace alice's.
+                string[] seen = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    Drive(delegate
+                    {
+                        AdvancedSettings a = Open<AdvancedSettings>();
+                        if (a == null)
+                            return false;
+                        seen[i] = Ctl<Button>(a, "save_credential_Button").Text + "/" + a.userName;
+                        Click(Ctl<Button>(a, "OK_button1"));
+                        return true;
+                    }, delegate { Ctl<Button>(f, "Advancedbutton1").PerformClick(); });
+                }
+                f.Close();
+                Assert.Equal(new[] { "Replace credentials/alice", "Replace credentials/alice" }, seen);
+            }
+        }
+
         // --- helpers ---
 
         /// <summary>The stored profile as the program exports it (its key in plain text).</summary>

@@ -194,6 +194,7 @@ namespace WCU.Tests
             Assert.True(cc.StartApplyProfileCommand(p, cb));
             Assert.Equal(CommandDef.ApplyProfile, cc.PendingCommand());
             Assert.False(cc.StartDisconnectCommand(cb));
+            Assert.True(cc.Enabled, "the refused start stopped the pending command's timeout");
             cc.LookupCmdState(new StateEvent { _state = ConnectionState.Connected });
             Assert.Equal(new[] { "ApplyProfile:Done" }, done.ToArray());
 
@@ -209,6 +210,13 @@ namespace WCU.Tests
             Assert.Empty(done);
             cc.LookupCmdState(new StateEvent { _state = ConnectionState.Connected });
             Assert.Equal(new[] { "ApplyProfile:Done" }, done.ToArray());
+
+            // An apply that ends disconnected instead of connected fails.
+            done.Clear();
+            Assert.True(cc.StartApplyProfileCommand(p, cb));
+            cc.LookupCmdState(new StateEvent { _state = ConnectionState.Disconnected });
+            cc.LookupCmdState(new StateEvent { _state = ConnectionState.Disconnected });
+            Assert.Equal(new[] { "ApplyProfile:Failed" }, done.ToArray());
 
             // A radio command that no state event confirms times out after 2 seconds.
             done.Clear();
@@ -252,10 +260,10 @@ namespace WCU.Tests
         [Fact]
         public void TraceKeepsItsLevelAndRotatesAnOversizedLog()
         {
-            // MaxFileSizeInMega 1 caps the log at 10,000,000 characters.
+            // MaxFileSizeInMega 1 caps the log at 1,000,000 characters.
             string cur = Path.Combine(_tmp, "CurrentLog.log");
             using (FileStream f = File.Create(cur))
-                f.SetLength(10000000);
+                f.SetLength(1500000);
             Registry.CurrentUser.CreateSubKey(KeyRoot + "Debug").SetValue("MaxFileSizeInMega", 1);
             Trace(1, 1, _tmp);
 
@@ -266,6 +274,41 @@ namespace WCU.Tests
             Assert.DoesNotContain("dropped", Log());
             Assert.Single(Directory.GetFiles(_tmp, "??-??-??-??-??.log"));
             Registry.CurrentUser.CreateSubKey(KeyRoot + "Debug").SetValue("MaxFileSizeInMega", 10);
+        }
+
+        [Fact]
+        public void InstallPathIsTheCompanyFolderWhileTheKeyLacksIt()
+        {
+            // The program's machine key exists (SetJumpstartLocation makes it) without InstallPath.
+            Registry.LocalMachine.CreateSubKey(KeyRoot).Close();
+            try
+            {
+                Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\" + CustomizeLib.CompanyNameShort("Pritebex"),
+                    RegLib.GetACUInstallPath());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(KeyRoot.TrimEnd('\\'));
+            }
+        }
+
+        [Fact]
+        public void WlanServiceStopReportedByWmiIsHandledOnTheWindowsThread()
+        {
+            formMain main = Show(new formMain(new[] { "launcher" }));
+            MethodInfo handler = typeof(formMain).GetMethod("HandleWMIEvent", Any);
+
+            // WMI calls the handler on a thread of its own.
+            string msg = Modal(() =>
+            {
+                new Thread(() => handler.Invoke(main, new object[] { null, null })) { IsBackground = true }.Start();
+                StandInState.Until(() => main.IsDisposed, 10000);
+            });
+
+            Assert.Equal(Text("DcError", "_strWarnWlansvcStop"), msg);
+            Assert.True(main.IsDisposed);
+            // The trace names the thread that handled it.
+            Assert.Contains("(WRN," + Thread.CurrentThread.ManagedThreadId + ") WLan Auto Config is Stopped", Log());
         }
 
         // --- helpers ---

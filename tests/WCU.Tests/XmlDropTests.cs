@@ -96,7 +96,7 @@ namespace WCU.Tests
         {
             UserConfigXmlProfile checker = Checker();
             DCProfile p = new DCProfile();
-            p.profileName = p.ssid = "Peer";
+            p.profileName = p.ssid = "R&D <Peer>";
             p.networkType = DCNetworkType.DC_AdHoc;
             p.encryption = DCEncryptionMethod.DC_Encrypt_WEP104;
             p.WPA2PSK = "abcde";

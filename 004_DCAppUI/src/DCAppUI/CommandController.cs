@@ -122,14 +122,14 @@ namespace DCAppUI
         {
             bool ret = false;
 
-            // Any running timeout is halted here, before the pending check.
-            Stop();
-
+            // A pending command keeps its timeout running; the new one is refused.
             if (_pendingCmd != null)
             {
                 GarlaDor.DCTrace.TRACE(GarlaDor.TR_LVL.ERR, "current command pending");
                 return false;
             }
+
+            Stop();
 
             if (cmd == null)
             {
@@ -162,15 +162,16 @@ namespace DCAppUI
                     break;
             }
 
-            // This callback runs while _pendingCmd is still set, so a new command started from
-            // inside it is refused.
+            // The slot is cleared before the callback, so a command started from inside it is
+            // accepted.
             if (ret == false)
             {
-                if (_pendingCmd._callback != null)
-                {
-                    _pendingCmd._callback(_pendingCmd._cmd, CallbackReason.Failed);
-                }
+                Command job = _pendingCmd;
                 _pendingCmd = null;
+                if (job._callback != null)
+                {
+                    job._callback(job._cmd, CallbackReason.Failed);
+                }
                 return false;
             }
 
@@ -316,10 +317,14 @@ namespace DCAppUI
             {
                 UpdateCommandStatus(CommandState.StateDone);
             }
-            else if ((state == ConnectionState.Disconnected)
-                && (_pendingCmd._cmd == CommandDef.Disconnect || _pendingCmd._cmd == CommandDef.ApplyProfile))
+            else if ((state == ConnectionState.Disconnected) && (_pendingCmd._cmd == CommandDef.Disconnect))
             {
                 UpdateCommandStatus(CommandState.StateDone);
+            }
+            else if ((state == ConnectionState.Disconnected) && (_pendingCmd._cmd == CommandDef.ApplyProfile))
+            {
+                // The connection attempt ended without connecting.
+                UpdateCommandStatus(CommandState.StateFailed);
             }
             else if (state == ConnectionState.RadioOff && _pendingCmd._cmd == CommandDef.TurnOffRadio)
             {

@@ -73,6 +73,7 @@ namespace DCAppUI
             //error so free memory
             if (retVal != ERROR_SUCCESS)
             {
+                Marshal.FreeHGlobal(pAdaptersAddresses);
                 throw new Win32Exception((int)retVal, "GetAdaptersAddresses did not return ERROR_SUCCESS.");
             }
 
@@ -740,9 +741,10 @@ namespace DCAppUI
         /// <param name="buf">Export profile string</param>
         public void SaveExportFile(string fileName, string buf)
         {
-            StreamWriter sw = new StreamWriter(fileName);
-            sw.Write(buf);
-            sw.Close();
+            using (StreamWriter sw = new StreamWriter(fileName))
+            {
+                sw.Write(buf);
+            }
         }
         ///<summary>Create a profile for a network.</summary>
         ///<param name="profile">The <b>DCProfile</b> object returned by <b>ConnectGetProfile</b>.
@@ -1045,16 +1047,20 @@ namespace DCAppUI
         }
         public bool isAdhocProfile(ref DCProfile profile, IntPtr hWnd)
         {
-            if (profile.networkType == DCNetworkType.DC_Infrastructure)
+            if (profile.networkType == DCNetworkType.DC_AdHoc)
             {
                 return true;
             }
             return false;
         }
-        public void ReloadProfile(DCProfile profile)
+        /// <summary>
+        /// Reads profile again from the service; one no longer stored under its name is kept.
+        /// </summary>
+        public void ReloadProfile(ref DCProfile profile)
         {
             DCProfile newProfile = this.GetProfile(profile.profileName);
-            profile = newProfile;
+            if (newProfile != null)
+                profile = newProfile;
         }
         /// <summary>
         /// Anything other than DISCONNECTED or UNKNOWN counts as connected, so intermediate states

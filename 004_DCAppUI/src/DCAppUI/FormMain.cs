@@ -439,6 +439,13 @@ namespace DCAppUI
 
         private void HandleWMIEvent(object sender, EventArrivedEventArgs e)
         {
+            // WMI raises the event on a thread of its own: the form is told and closed on the
+            // thread that owns it.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventArrivedEventHandler(HandleWMIEvent), sender, e);
+                return;
+            }
             DCTrace.TRACE(TR_LVL.WRN, "WLan Auto Config is Stopped");
 
             // The message box blocks until dismissed, so the form closes only after the user
@@ -470,6 +477,9 @@ namespace DCAppUI
             {
                 _acuMain.DiposeXmlResource();
             }
+            // The service and wired link watchers end with the window.
+            _wmiEventWatcher.Stop();
+            m_wmi.UnSetLanMonitor();
         }
 
         protected override void Dispose(bool disposing)
@@ -664,7 +674,7 @@ namespace DCAppUI
                          queryObj["NetConnectionStatus"],
                          queryObj["PhysicalAdapter"]);
                     String strNetConnectionStatus = queryObj["NetConnectionStatus"].ToString();
-                    String strPhysicalAdapter = queryObj["PhysicalAdapter"].ToString();
+                    String strPhysicalAdapter = Convert.ToString(queryObj["PhysicalAdapter"]);
 
                     // PhysicalAdapter is a boolean, so its ToString form is compared here, and
                     // only "True" counts.

@@ -755,7 +755,7 @@ namespace DCAppUI
             encryptionCB.Items.Clear();
             encryptionCB.Items.Add("AES");
             passwordLbl.Visible = true;
-            if (passwordValTB.Text != null)
+            if (!String.IsNullOrEmpty(globalprofile.WPA2PSK))
             {
                 // Shows the mask so that pressing OK without editing keeps the stored key.
                 passwordValTB.Text = "•••••••••••";
@@ -882,7 +882,8 @@ namespace DCAppUI
                     encryptionCB.Items.Clear();
                     encryptionCB.Items.Add("AES");
                     encryptionCB.SelectedIndex = 0;
-                    enterpriseCB.SelectedIndex = 0;
+                    if (enterpriseCB.Items.Count > 0)
+                        enterpriseCB.SelectedIndex = 0;
                     enterpriseLbl.Visible = true;
                     enterpriseCB.Visible = true;
                     Advancedbutton1.Visible = true;
@@ -944,7 +945,7 @@ namespace DCAppUI
                                 (tmp1 == 25 && tmp2 == 32))
                             {
                                 enterpriseCB.Items.Add(tempeapName);
-                                eapMethodInWcu[index] = String.Copy(tempEapList[i]);
+                                eapMethodInWcu[index] = String.Copy(tempeapName);
                                 eapMethodInWcu[(index + 1)] = String.Copy(tempEapList[(i + 1)]);
                                 eapMethodInWcu[(index + 2)] = String.Copy(tempEapList[(i + 2)]);
                                 index += 3;
@@ -957,7 +958,8 @@ namespace DCAppUI
                             
                         }
                     }
-                    enterpriseCB.SelectedIndex = 0;
+                    if (enterpriseCB.Items.Count > 0)
+                        enterpriseCB.SelectedIndex = 0;
                     passwordValTB.Visible = false;
                     pswdCB.Visible = false;
                     enterpriseSettingsBtn.Visible = true;
@@ -1257,7 +1259,7 @@ namespace DCAppUI
                 if(globalprofile.WPA2PSK != "" && globalprofile.WPA2PSK != null)
                 {
                     prof.WPA2PSK = globalprofile.WPA2PSK;
-                    prof.keyIndex = keyindexCB.SelectedIndex.ToString();
+                    prof.keyIndex = Math.Max(keyindexCB.SelectedIndex, 0).ToString();
                     prof.protectedVal = true;
                 }
                 else prof.WPA2PSK = "dfhsg";         
@@ -1532,18 +1534,20 @@ namespace DCAppUI
         private void Advancedbutton1_Click(object sender, EventArgs e)
         {
             DialogResult result;
-            AdvancedSettings settingsForm = new AdvancedSettings(globalprofile, this, enterpriseCB.SelectedItem.ToString());
-            result = settingsForm.ShowDialog();
-            if (result == DialogResult.OK)
+            using (AdvancedSettings settingsForm = new AdvancedSettings(globalprofile, this, enterpriseCB.SelectedItem.ToString()))
             {
-                user = settingsForm.userName;
-                pswd = settingsForm.password;
-                delEapData = settingsForm.deletepassword;
-            }
-            else
-            {
-                user = "";
-                pswd = "";
+                result = settingsForm.ShowDialog();
+                if (result == DialogResult.OK)
+                {
+                    user = settingsForm.userName;
+                    pswd = settingsForm.password;
+                    delEapData = settingsForm.deletepassword;
+                }
+                else
+                {
+                    user = "";
+                    pswd = "";
+                }
             }
         }
     }

@@ -321,6 +321,9 @@ namespace DCAppUI
             }
             
             Bitmap myBitmap = new Bitmap(imageSel, new Size(20, 20));
+            imageSel.Dispose();
+            if (item.MyImage != null)
+                item.MyImage.Dispose();
             item.MyImage = myBitmap;
             
         }
@@ -560,8 +563,8 @@ namespace DCAppUI
             ListViewItem itemSelected = GetCurrentSelectedItem();
             if (itemSelected == null || itemSelected.Tag == null) return;
             DCNetwork pro = (DCNetwork)itemSelected.Tag;
-            FrmNetworkProperty frm = new FrmNetworkProperty(pro);
-            frm.ShowDialog();
+            using (FrmNetworkProperty frm = new FrmNetworkProperty(pro))
+                frm.ShowDialog();
         }
 
         /// <summary>
@@ -600,8 +603,9 @@ namespace DCAppUI
             {
                 if (LoginForm.admin)
                 {
-                    FrmNewProfile frm = new FrmNewProfile(pro,_topParent, true);
-                    DialogResult result = frm.ShowDialog();
+                    DialogResult result;
+                    using (FrmNewProfile frm = new FrmNewProfile(pro,_topParent, true))
+                        result = frm.ShowDialog();
                     if (result == DialogResult.Cancel)
                         return;
                 }
@@ -618,7 +622,7 @@ namespace DCAppUI
             // the API's current SSID and BSSID.
             itemSelected.ImageIndex = 1;
 	    
-	    Api.ReloadProfile(pro);
+	    Api.ReloadProfile(ref pro);
 	    string machineOS = DCUIHelper.GetMachineOS();
 	    Regex.IsMatch(machineOS, "Windows 8");
 	    DCProfile newProfile = null;

@@ -56,8 +56,8 @@ namespace DCAppUI
                 
             this.FlatAppearance.BorderSize = _bSize;
             this.FlatAppearance.BorderColor = _bColor;    
-            FontStyle fontStyle1 = System.Drawing.FontStyle.Regular;
-            this.Font = new Font(this.Font, fontStyle1);
+            // The style of the font saved before the first hover comes back.
+            this.Font = new Font(this.Font, _font.Style);
             
             this.Cursor = saved;
         }

@@ -302,7 +302,7 @@ namespace DCAppUI
             for (int i = 0; i < len / 2; i++)
             {
                 string s1 = hex.Substring(i * 2, 2);
-                int n = int.Parse(s1);
+                int n = Convert.ToInt32(s1, 16);
                 char t = (char)n;
                 strtype += t;
             }

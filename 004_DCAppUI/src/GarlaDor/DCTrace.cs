@@ -26,7 +26,7 @@ namespace GarlaDor
         /// Cap compared against _CurSize. At startup _CurSize is the file length; after that, each
         /// write adds the message's character count.
         /// </summary>
-        private int     _MaxFileSize = 1000000;
+        private long    _MaxFileSize = 1000000;
         private long    _CurSize;
         private int     _StackLevel = 5;
         private string  _CurLogFile = "CurrentLog.log";
@@ -110,7 +110,7 @@ namespace GarlaDor
                 int MaxFileSizeMB = RegLib.RegGetDebugMaxSize();
                 // A zero or negative setting keeps the default cap.
                 if (MaxFileSizeMB > 0)
-                    _MaxFileSize = MaxFileSizeMB * 10000000;
+                    _MaxFileSize = MaxFileSizeMB * 1000000L;
 
                 int stacklevel = RegLib.RegGetStackLevel();
                 // Only values from 1 to 24 are accepted. Anything else keeps 5.
@@ -214,6 +214,8 @@ namespace GarlaDor
                 if (sw != null)
                 {
                     sw.WriteLine(msg);
+                    // Closed before a rotation, which moves the file.
+                    sw.Close();
                     _CurSize += msg.Length;
                     // Rotation follows the write that crosses the cap, so a backup can exceed the
                     // cap by one line.
@@ -223,7 +225,6 @@ namespace GarlaDor
                         _CurSize = 0;
                     }
                 }
-                sw.Close();
             }
             catch
             {
@@ -237,7 +238,7 @@ namespace GarlaDor
         private string BackFileName()
         {
             DateTime time = DateTime.Now;
-            string str = time.ToString("yy-MM-dd-hh-mm");
+            string str = time.ToString("yy-MM-dd-HH-mm");
             str = str+ ".log";
             return str;
         }

@@ -104,7 +104,8 @@ namespace GarlaDor
             }
             else
             {
-                bmpGraphics.DrawString(txt, listview.Font, new System.Drawing.SolidBrush(listview.ForeColor), x, imgWidth);
+                using (SolidBrush textBrush = new System.Drawing.SolidBrush(listview.ForeColor))
+                    bmpGraphics.DrawString(txt, listview.Font, textBrush, x, imgWidth);
             }
 
         }
@@ -175,8 +176,8 @@ namespace GarlaDor
                     itemCurrentSelected = item.Index;
 
 
-                    //	If last selected item i.e. from Map
-                    if (itemLastSelected >= 0)
+                    //	If last selected item i.e. from Map, and still in the list
+                    if (itemLastSelected >= 0 && itemLastSelected < listview.Items.Count)
                     {
                         // Repaints the previous highlight as unselected before drawing the new
                         // one; the map itself is not cleared here.
@@ -415,6 +416,8 @@ namespace GarlaDor
                 r = new Rectangle(0, 0, bmpWidth + 2, listview.Font.Height + 4);
                 bmpGraphics.DrawRectangle(pen, r);
                 bmpGraphics.DrawString(ZoneText[4], listview.Font, new System.Drawing.SolidBrush(listview.ForeColor), 1, 1);
+                pen.Dispose();
+                brush.Dispose();
             }
 
 

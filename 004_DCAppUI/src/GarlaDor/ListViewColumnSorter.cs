@@ -34,9 +34,9 @@ namespace GarlaDor
             ListViewItem itemY = (ListViewItem)y;
             int result;
 
-            // A sub item Tag, when set, is compared instead of the text, so values can sort by the
-            // stored object rather than by their display string.
-            if (itemX.SubItems[ColumnToSort].Tag != null && itemY.SubItems[ColumnToSort] != null)
+            // Sub item Tags, when both are set, are compared instead of the text, so values can
+            // sort by the stored object rather than by their display string.
+            if (itemX.SubItems[ColumnToSort].Tag != null && itemY.SubItems[ColumnToSort].Tag != null)
             {
                 result = ObjectCompare.Compare(itemX.SubItems[ColumnToSort].Tag,
                     itemY.SubItems[ColumnToSort].Tag);

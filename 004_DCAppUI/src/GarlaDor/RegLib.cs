@@ -111,10 +111,8 @@ namespace GarlaDor
                     {
                         // check target adapter guid
                         string instanceKey = _NameNetCfgInstanceId;
-                        // A subkey without NetCfgInstanceId throws here, which ends the whole
-                        // search through the catch and returns "" even if a later subkey would
-                        // match.
-                        string innerKeyValue = driverKey.GetValue(instanceKey).ToString();
+                        // A subkey without NetCfgInstanceId reads as "" and matches no adapter.
+                        string innerKeyValue = Convert.ToString(driverKey.GetValue(instanceKey));
                         // Guid.ToString gives lower case without braces, so it is wrapped and
                         // upper-cased to compare as an exact string against the stored value.
                         string sAdapterGUID = "{" + adapterGuid.ToString().ToUpper() + "}";
@@ -357,6 +355,7 @@ namespace GarlaDor
                         return defvalue;
                     }
                 }
+                rkey.Close();
             }
             catch
             {
@@ -387,7 +386,9 @@ namespace GarlaDor
                     return defvalue;
                 }
 
-                ret = rkey.GetValue(valueName);
+                // A key without the value gives defvalue as well.
+                ret = rkey.GetValue(valueName, defvalue);
+                rkey.Close();
             }
             catch
             {
@@ -451,8 +452,8 @@ namespace GarlaDor
                     return false;
                 }
 
-                // open profile store key
-                RegistryKey profileStoreKey = mainroot.OpenSubKey(szRegNameProfileStore, true);
+                // open profile store key, for reading only
+                RegistryKey profileStoreKey = mainroot.OpenSubKey(szRegNameProfileStore, false);
                 if (profileStoreKey == null)
                 {
                     return false;
@@ -462,15 +463,16 @@ namespace GarlaDor
                 foreach (string innerKeyName in innerKeyNames)
                 {
 
-                    // A subkey name that is not a Guid throws, stops the loop and keeps only the
-                    // Guids read so far, still returning true.
+                    // A subkey name that is not a Guid throws, stops the loop and returns false.
                     Guid ProfileStoreGUID = new Guid(innerKeyName);
                     if (ProfileStoreGUID.ToString() != "")
                         aProfileStoreGuid.Add(ProfileStoreGUID);
                 }
+                profileStoreKey.Close();
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }

@@ -258,8 +258,8 @@ namespace DCAppUI.AAPCUVista
 
         private void button2_Click(object sender, EventArgs e)
         {
-             FrmAPStatistics frmAPStatistics = new FrmAPStatistics(_parent);
-             frmAPStatistics.ShowDialog();
+             using (FrmAPStatistics frmAPStatistics = new FrmAPStatistics(_parent))
+                 frmAPStatistics.ShowDialog();
         }
  
         private void UserCntlConnStatus_Load(object sender, EventArgs e)
@@ -397,8 +397,8 @@ namespace DCAppUI.AAPCUVista
 
         private void myFlatButton1_Click(object sender, EventArgs e)
         {
-            FrmAPConfiguration FrmConfiguration = new FrmAPConfiguration(_parent, false);
-            FrmConfiguration.ShowDialog();  
+            using (FrmAPConfiguration FrmConfiguration = new FrmAPConfiguration(_parent, false))
+                FrmConfiguration.ShowDialog();  
         }
 
         private void pictureBoxLapTop_Click(object sender, EventArgs e)

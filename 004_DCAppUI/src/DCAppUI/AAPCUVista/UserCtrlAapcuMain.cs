@@ -554,8 +554,8 @@ namespace DCAppUI.AAPCUVista
             this.labelTasks.BackColor = Color.Transparent;
             this.labelAlsoSee.BackColor = Color.Transparent;
             this.labelAlsoSee.BackColor = Color.Transparent;
-            // Station mode switching is turned off here, but RefreshbtnStatus turns btnTask0 back
-            // on whenever both radios are on.
+            // Station mode switching is turned off here, and RefreshbtnStatus turns btnTask0 back
+            // on only when station mode is supported.
             if (!this._supportStationMode)
             {
                 this.btnTask0.Enabled = false;
@@ -567,10 +567,8 @@ namespace DCAppUI.AAPCUVista
             // toolStripMenuItem_Click picks the view by that text, so both menus must keep the
             // same captions.
             this.SetViewMenuNames();
-            this.SetViewChecked();
-            // SetViewChecked ran before this assignment, so the check marks reflect the earlier
-            // view until the next menu click.
             this.listViewDevices.ExView = EXView.Details;
+            this.SetViewChecked();
 
             Bitmap bmp = (Bitmap)this.btnTask0.Image;
             if (bmp != null)
@@ -706,7 +704,7 @@ namespace DCAppUI.AAPCUVista
             else
             {
                 this.btnTask2.Enabled = true;
-                this.btnTask0.Enabled = true;
+                this.btnTask0.Enabled = this._supportStationMode;
             }
         }
 
@@ -867,8 +865,8 @@ namespace DCAppUI.AAPCUVista
             }
 
             // The image is picked by the item's ImageIndex, which AddOneDevice always sets to 0.
-            FrmDeviseProperty f = new FrmDeviseProperty(this.imageListLarge.Images[listItem.ImageIndex], ((DCDevice)listItem.Tag));
-            f.ShowDialog();
+            using (FrmDeviseProperty f = new FrmDeviseProperty(this.imageListLarge.Images[listItem.ImageIndex], ((DCDevice)listItem.Tag)))
+                f.ShowDialog();
         }
 
         /// <summary>
@@ -921,11 +919,13 @@ namespace DCAppUI.AAPCUVista
         {
             // The manager executable name comes from CustomizeLib, with ".exe" appended. The
             // process is started without arguments and is not waited on.
-            Process p = new Process();
-            p.EnableRaisingEvents = false;
-            p.StartInfo.FileName = CustomizeLib.CustAWiCMgrName("AWiCMgr") + ".exe";
-            p.StartInfo.Arguments = "";
-            p.Start();
+            using (Process p = new Process())
+            {
+                p.EnableRaisingEvents = false;
+                p.StartInfo.FileName = CustomizeLib.CustAWiCMgrName("AWiCMgr") + ".exe";
+                p.StartInfo.Arguments = "";
+                p.Start();
+            }
         }
     }
 }

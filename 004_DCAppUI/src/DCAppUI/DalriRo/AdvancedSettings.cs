@@ -549,9 +549,9 @@ namespace DCAppUI.DalriRo
             // The default delay is 10 seconds, which is inside the control's range of 1 to 120.
             Max_Delay_numericUpDown1.Value = 10;
             Authentication_mode_comboBox1.SelectedIndex = 0;
-            // For EAP types other than PEAP and TLS, the authentication mode, save and delete
-            // controls are disabled and cleared.
-            if (eaptype != _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) && eaptype != _parent.GetEapMethodIndex(DCEapType.DC_TLS))
+            // For EAP types other than PEAP and TLS, and without a parent to name them, the
+            // authentication mode, save and delete controls are disabled and cleared.
+            if (_parent == null || (eaptype != _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) && eaptype != _parent.GetEapMethodIndex(DCEapType.DC_TLS)))
             {
                 Specify_Auth_Mode_checkBox1.Checked = false;
                 Specify_Auth_Mode_checkBox1.Enabled = false;
@@ -600,14 +600,14 @@ namespace DCAppUI.DalriRo
             {
                 radioButton1.Enabled = false;
                 radioButton2.Enabled = false;
-                Delay_label1.Enabled = true;
+                Delay_label1.Enabled = false;
                 checkBox4.Enabled = false;
                 checkBox5.Enabled = false;
                 Max_Delay_numericUpDown1.Enabled = false;
                 
                 // Saving stays available only as a replacement when the profile already holds
-                // saved user credentials.
-                if (gprofile.saveEapUserCred == true)
+                // saved user credentials and the mode is still user authentication.
+                if (gprofile.saveEapUserCred == true && Authentication_mode_comboBox1.SelectedIndex == 2)
                 {
                     save_credential_Button.Text = "Replace Credentials";
                     save_credential_Button.Enabled = true;
@@ -682,10 +682,13 @@ namespace DCAppUI.DalriRo
 
         private void OK_button1_Click_1(object sender, EventArgs e)
         {
-            // A fresh profile is built on every OK, so any field not set below keeps its default.
+            // A fresh profile is built on every OK, so any field not set below keeps its default;
+            // the name and the saved-credential flag are those of the profile edited.
             // An unchecked mode box leaves authMode null, and the constructor reads that as no
             // mode specified.
             _parent.Eprofile = new DCProfile();
+            _parent.Eprofile.profileName = gprofile.profileName;
+            _parent.Eprofile.saveEapUserCred = gprofile.saveEapUserCred;
             _parent.Eprofile.fastRoaming = new FastRoaming();
             _parent.Eprofile.singleSignOn = new SingleSignOn();
             if (Specify_Auth_Mode_checkBox1.Checked == true)
@@ -779,8 +782,7 @@ namespace DCAppUI.DalriRo
             DialogResult ValidateCred;
             // The dialog opens prefilled with the current user name and password, and the same
             // instance is reused on each retry.
-            UserCredentials UserForm = new UserCredentials(this.userName, this.password);
-
+            using (UserCredentials UserForm = new UserCredentials(this.userName, this.password))
             do
             {
                 // The dialog is reopened while it returns Retry. Any result other than OK clears

@@ -289,14 +289,21 @@ namespace DCAppUI.DalriRo
 
             Bitmap bitmap = (Bitmap)imageListSignal.Images[(int)s];
             bitmap.MakeTransparent(Color.White);
+            // Each call takes a new copy from the image list; the one it replaces is released.
+            Image shown = this.pictureBoxSignal.Image;
             this.pictureBoxSignal.Image = bitmap;
+            if (shown != null)
+                shown.Dispose();
              
             // make sure no display - here we need to check currentState, is better than dcState.
             // in case of connectiong, don't want to flucturate.
             if(_currentState == ConnectionState.Disconnected || _currentState == ConnectionState.Unknown)
             {
                 if (s == DCSignalStrength.None)
+                {
                     this.pictureBoxSignal.Image = null;
+                    bitmap.Dispose();
+                }
             }
 
 

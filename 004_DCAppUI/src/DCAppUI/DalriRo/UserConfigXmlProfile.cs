@@ -39,10 +39,13 @@ namespace DCAppUI.DalriRo
             loop1 = false;
 
             // Events are turned off before Dispose so that no further notifications reach the
-            // watcher while it is being torn down.
-            xmlWatch.EnableRaisingEvents = false;
-            xmlWatch.Dispose();
-            xmlWatch = null;
+            // watcher while it is being torn down. There is none while a file is processed.
+            if (xmlWatch != null)
+            {
+                xmlWatch.EnableRaisingEvents = false;
+                xmlWatch.Dispose();
+                xmlWatch = null;
+            }
             xmlThd.Abort();
         }
 
@@ -59,16 +62,16 @@ namespace DCAppUI.DalriRo
 
             // Placeholders {0} to {11} fill, in order: name, SSID, nonBroadcast, connectionType,
             // connectionMode, autoSwitch, authentication, encryption, useOneX, keyType,
-            // keyMaterial and keyIndex. <protected> is always false, so the key material is
-            // written as plain text.
+            // keyMaterial and keyIndex, the texts escaped for XML. <protected> is always false, so
+            // the key material is written as plain text.
             const String strAuto = @"<?xml version=""1.0""?><WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1""><name>{0}</name><SSIDConfig><SSID><name>{1}</name></SSID><nonBroadcast>{2}</nonBroadcast></SSIDConfig><connectionType>{3}</connectionType><connectionMode>{4}</connectionMode><autoSwitch>{5}</autoSwitch><MSM><security><authEncryption><authentication>{6}</authentication><encryption>{7}</encryption><useOneX>{8}</useOneX></authEncryption><sharedKey><keyType>{9}</keyType><protected>false</protected><keyMaterial>{10}</keyMaterial></sharedKey><keyIndex>{11}</keyIndex></security></MSM></WLANProfile>" + "\n";
 
             // Authentication maps OPEN to open, WPA2PSK to WPA2PSK, and every other value to WPA2.
             // Encryption maps NONE to none, WEP to WEP, and every other value to AES. useOneX is
             // true only for WPA2.
             xmlStr = String.Format(strAuto,
-                profile.profileName,
-                profile.ssid,
+                System.Security.SecurityElement.Escape(profile.profileName),
+                System.Security.SecurityElement.Escape(profile.ssid),
                 (profile.enableBroadcast ? "true" : "false"),
                 (profile.networkType == DCNetworkType.DC_AdHoc ? "IBSS" : "ESS"),
                 (profile.autoConnect ? "auto" : "manual"),
@@ -77,7 +80,7 @@ namespace DCAppUI.DalriRo
                 (profile.encryption == DCEncryptionMethod.DC_Encrypt_None ? "none" : (profile.encryption == DCEncryptionMethod.DC_Encrypt_WEP104) ? "WEP" : "AES"),
                 ((profile.authentication == DCAuthMethod.DC_Auth_WPA2) ? "true" : "false"),
                 ((profile.encryption == DCEncryptionMethod.DC_Encrypt_WEP104) ? "networkKey" : "passPhrase"),
-                (profile.WPA2PSK), (profile.keyIndex)
+                System.Security.SecurityElement.Escape(profile.WPA2PSK), (profile.keyIndex)
                 );
 
             return xmlStr;
@@ -2583,6 +2586,9 @@ namespace DCAppUI.DalriRo
             loop1 = true;
             while (loop1 == true)
             {
+                // The watcher of a pass that saw no creation is released before the next one.
+                if (xmlWatch != null)
+                    xmlWatch.Dispose();
                 xmlWatch = new System.IO.FileSystemWatcher();
 
                 xmlWatch.Path = xmlPath;

@@ -48,7 +48,7 @@ namespace DCAppUI.DalriRo
             this.btnNewProfileManual.Name = "btnNewProfileManual";
             this.btnNewProfileManual.UseVisualStyleBackColor = false;
             this.btnNewProfileManual.MouseLeave += new System.EventHandler(this.btnNewProfileManual_MouseLeave);
-            this.btnNewProfileManual.MouseClick += new System.Windows.Forms.MouseEventHandler(this.btnNewProfileManual_Click);
+            this.btnNewProfileManual.Click += new System.EventHandler(this.btnNewProfileManual_Click);
             this.btnNewProfileManual.MouseHover += new System.EventHandler(this.btnNewProfileManual_MouseHover);
             // 
             // label1

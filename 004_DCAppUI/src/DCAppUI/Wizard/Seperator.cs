@@ -98,6 +98,10 @@ namespace DCAppUI.Wizard
                 e.Graphics.DrawLine(darkPen, 0, Height - 2, Width, Height - 2);
                 e.Graphics.DrawLine(lightPen, 0, Height - 1, Width, Height - 1);
             }
+            lightPen.Dispose();
+            darkPen.Dispose();
+            lightBrush.Dispose();
+            darkBrush.Dispose();
         }
 
         protected override void OnResize(EventArgs e)
