@@ -213,9 +213,15 @@ namespace GarlaDor
 
                 if (sw != null)
                 {
-                    sw.WriteLine(msg);
-                    // Closed before a rotation, which moves the file.
-                    sw.Close();
+                    // Closed before a rotation, which moves the file, and when the write fails.
+                    try
+                    {
+                        sw.WriteLine(msg);
+                    }
+                    finally
+                    {
+                        sw.Close();
+                    }
                     _CurSize += msg.Length;
                     // Rotation follows the write that crosses the cap, so a backup can exceed the
                     // cap by one line.

@@ -375,6 +375,7 @@ namespace GarlaDor
             {
                 return;
             }
+            SolidBrush textBrush = new System.Drawing.SolidBrush(listview.ForeColor);
 
             // The background and rings are redrawn only when there are items; the base station and
             // items are drawn either way.
@@ -406,7 +407,7 @@ namespace GarlaDor
 
 					bmpGraphics.DrawEllipse(pen, r);
 
-                    bmpGraphics.DrawString(ZoneText[i - 1], listview.Font, new System.Drawing.SolidBrush(listview.ForeColor), (float)(bmpWidth * mapPerc[i] + 1), 1);
+                    bmpGraphics.DrawString(ZoneText[i - 1], listview.Font, textBrush, (float)(bmpWidth * mapPerc[i] + 1), 1);
 				}
                 // The control shows the same bitmap object, so drawing done after this line still
                 // appears on the next refresh.
@@ -415,7 +416,7 @@ namespace GarlaDor
                 // Header strip along the top edge, behind the "Signal" label.
                 r = new Rectangle(0, 0, bmpWidth + 2, listview.Font.Height + 4);
                 bmpGraphics.DrawRectangle(pen, r);
-                bmpGraphics.DrawString(ZoneText[4], listview.Font, new System.Drawing.SolidBrush(listview.ForeColor), 1, 1);
+                bmpGraphics.DrawString(ZoneText[4], listview.Font, textBrush, 1, 1);
                 pen.Dispose();
                 brush.Dispose();
             }
@@ -440,7 +441,8 @@ namespace GarlaDor
 
             }
 
-            bmpGraphics.DrawString(nameBaseStation, listview.Font, new System.Drawing.SolidBrush(listview.ForeColor), x, y);
+            bmpGraphics.DrawString(nameBaseStation, listview.Font, textBrush, x, y);
+            textBrush.Dispose();
 
             for (i = 0; i < listview.Items.Count; i++)
             {

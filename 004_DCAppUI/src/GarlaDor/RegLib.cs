@@ -179,6 +179,7 @@ namespace GarlaDor
                 if (key != null)
                 {
                     object objValue = key.GetValue("InstallPath");
+                    key.Close();
                     if (objValue != null)
                     {
                         bool t = File.Exists(objValue.ToString());
@@ -194,6 +195,7 @@ namespace GarlaDor
                 if (key != null)
                 {
                     object objValue = key.GetValue("InstallPath");
+                    key.Close();
                     if (objValue != null)
                     {
                         bool t = File.Exists(objValue.ToString());
