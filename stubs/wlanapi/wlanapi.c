@@ -1942,6 +1942,17 @@ static DWORD hn_open(HANDLE h, DWORD *reason, char *dir, size_t max)
     return ERROR_SUCCESS;
 }
 
+/* hn_open, then the hosted network's settings read under the folder lock. */
+static DWORD hn_read(HANDLE h, DWORD *reason, char *dir, size_t max, kv_t *hn)
+{
+    DWORD r = hn_open(h, reason, dir, max);
+    if (r) return r;
+    int fd = lock_dir(dir);
+    kv_load(dir, "hostednetwork", hn);
+    unlock_dir(fd);
+    return ERROR_SUCCESS;
+}
+
 static void random_key(char *out, size_t n)
 {
     static const char al[] = "abcdefghijkmnopqrstuvwxyzABCDEFGHJKLMNPQRSTUVWXYZ23456789";
@@ -2089,12 +2100,9 @@ EXPORT DWORD WlanHostedNetworkQueryProperty(HANDLE hClientHandle, DWORD OpCode, 
 {
     char dir[4096];
     if (pvReserved || !pdwDataSize || !ppvData || !pWlanOpcodeValueType || OpCode != 0) return ERROR_INVALID_PARAMETER;
-    DWORD r = hn_open(hClientHandle, NULL, dir, sizeof dir);
-    if (r) return r;
-    int fd = lock_dir(dir);
     kv_t hn;
-    kv_load(dir, "hostednetwork", &hn);
-    unlock_dir(fd);
+    DWORD r = hn_read(hClientHandle, NULL, dir, sizeof dir, &hn);
+    if (r) return r;
     const char *ssid = kv_get(&hn, "ssid", NULL);
     if (!ssid) return ERROR_BAD_CONFIGURATION;
     WLAN_HOSTED_NETWORK_CONNECTION_SETTINGS cs;
@@ -2183,12 +2191,9 @@ EXPORT DWORD WlanHostedNetworkQuerySecondaryKey(HANDLE hClientHandle, DWORD *pdw
 {
     char dir[4096];
     if (pvReserved || !pdwKeyLength || !ppucKeyData || !pbIsPassPhrase || !pbPersistent) return ERROR_INVALID_PARAMETER;
-    DWORD r = hn_open(hClientHandle, pFailReason, dir, sizeof dir);
-    if (r) return r;
-    int fd = lock_dir(dir);
     kv_t hn;
-    kv_load(dir, "hostednetwork", &hn);
-    unlock_dir(fd);
+    DWORD r = hn_read(hClientHandle, pFailReason, dir, sizeof dir, &hn);
+    if (r) return r;
     const char *key = kv_get(&hn, "key2", "");
     *pdwKeyLength = 0;
     *ppucKeyData = NULL;
