@@ -40,10 +40,9 @@ namespace EAP_UserCredentialsPrompt
         }
         private void DisposeComponents()
         {
-            System.ComponentModel.Container obj1 = this.components;
-            if ( obj1 != null )
+            if (components != null)
             {
-                ((IDisposable)obj1).Dispose();
+                components.Dispose();
             }
         }
 
@@ -56,10 +55,7 @@ namespace EAP_UserCredentialsPrompt
             additionalTime = 0;
             start_time = 0;
             string myTime;
-            DateTime endTime;
-
-            endTime = System.DateTime.Now;
-            myTime = endTime.ToString();
+            myTime = System.DateTime.Now.ToString();
 
             MyTimer.Interval = 30000; /* 30 sec */
             MyTimer.Tick += new EventHandler(MyTimer_Tick);
@@ -79,7 +75,6 @@ namespace EAP_UserCredentialsPrompt
 
         private void InitializeComponent()
         {
-            System.Drawing.Color color;
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(Network_Authentication));
 
             this.label1 = new Label();
@@ -92,60 +87,45 @@ namespace EAP_UserCredentialsPrompt
             this.SuspendLayout();
 
             this.label1.AutoSize = true;
-            System.Drawing.Point pt = new System.Drawing.Point(12, 31);
-            this.label1.Location = pt;
+            this.label1.Location = new System.Drawing.Point(12, 31);
             this.label1.Name = "label1";
-            System.Drawing.Size sz = new System.Drawing.Size(78, 13);
-            this.label1.Size = sz;
+            this.label1.Size = new System.Drawing.Size(78, 13);
             this.label1.TabIndex = 0;
             this.label1.Text = "User Name     :";
             this.label2.AutoSize = true;
-            System.Drawing.Point pt1 = new System.Drawing.Point(13, 92);
-            this.label2.Location = pt1;
+            this.label2.Location = new System.Drawing.Point(13, 92);
             this.label2.Name = "label2";
-            System.Drawing.Size sz1 = new System.Drawing.Size(77, 13);
-            this.label2.Size = sz1;
+            this.label2.Size = new System.Drawing.Size(77, 13);
             this.label2.TabIndex = 1;
             this.label2.Text = "Password       :";
-            System.Drawing.Point pt2 = new System.Drawing.Point(114, 28);
-            this.userName.Location = pt2;
+            this.userName.Location = new System.Drawing.Point(114, 28);
             this.userName.Name = "userName";
-            System.Drawing.Size sz2 = new System.Drawing.Size(166, 20);
-            this.userName.Size = sz2;
+            this.userName.Size = new System.Drawing.Size(166, 20);
             this.userName.TabIndex = 2;
-            System.Drawing.Point pt3 = new System.Drawing.Point(114, 89);
-            this.password.Location = pt3;
+            this.password.Location = new System.Drawing.Point(114, 89);
             this.password.Name = "password";
             this.password.PasswordChar = '*';
-            System.Drawing.Size sz3 = new System.Drawing.Size(166, 20);
-            this.password.Size = sz3;
+            this.password.Size = new System.Drawing.Size(166, 20);
             this.password.TabIndex = 3;
-            System.Drawing.Point pt4 = new System.Drawing.Point(115, 139);
-            this.net_auth_ok.Location = pt4;
+            this.net_auth_ok.Location = new System.Drawing.Point(115, 139);
             this.net_auth_ok.Name = "net_auth_ok";
-            System.Drawing.Size sz4 = new System.Drawing.Size(75, 23);
-            this.net_auth_ok.Size = sz4;
+            this.net_auth_ok.Size = new System.Drawing.Size(75, 23);
             this.net_auth_ok.TabIndex = 4;
             this.net_auth_ok.Text = "OK";
             this.net_auth_ok.UseVisualStyleBackColor = true;
             this.net_auth_ok.Click += new EventHandler(net_auth_ok_Click);
-            System.Drawing.Point pt5 = new System.Drawing.Point(205, 139);
-            this.net_aith_cancel.Location = pt5;
+            this.net_aith_cancel.Location = new System.Drawing.Point(205, 139);
             this.net_aith_cancel.Name = "net_aith_cancel";
-            System.Drawing.Size sz5 = new System.Drawing.Size(75, 23);
-            this.net_aith_cancel.Size = sz5;
+            this.net_aith_cancel.Size = new System.Drawing.Size(75, 23);
             this.net_aith_cancel.TabIndex = 5;
             this.net_aith_cancel.Text = "Cancel";
             this.net_aith_cancel.UseVisualStyleBackColor = true;
             this.net_aith_cancel.Click += new EventHandler(net_aith_cancel_Click);
-            System.Drawing.SizeF sizef1 = new System.Drawing.SizeF(6f, 13f);
-            this.AutoScaleDimensions = sizef1;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
 
-            color = System.Drawing.Color.White;
-            this.BackColor = color;
-            System.Drawing.Size sz6 = new System.Drawing.Size(293, 174);
-            this.ClientSize = sz6;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(293, 174);
             this.Controls.Add(this.net_aith_cancel);
             this.Controls.Add(this.net_auth_ok);
             this.Controls.Add(this.password);
@@ -171,8 +151,8 @@ namespace EAP_UserCredentialsPrompt
         private void net_auth_ok_Click(object sender, EventArgs e)
         { 
             // The fields are read after the dialog closes, so they must be filled before Close.
-            userStr = Convert.ToString(this.userName.Text);
-            pwdStr = Convert.ToString(this.password.Text);
+            userStr = this.userName.Text;
+            pwdStr = this.password.Text;
 
             // If either field is empty, nothing happens and the dialog stays open.
             if ((userStr.Length != 0) && (pwdStr.Length != 0))
@@ -207,12 +187,11 @@ namespace EAP_UserCredentialsPrompt
         /// </summary>
         private void net_auth_key_down(object sender, KeyEventArgs e)
         {
-            EventArgs e1 = null;
             if (e.KeyCode == Keys.Return)
             {
                 // Enter goes through the same path as the OK button, including the empty-field
                 // check.
-                net_auth_ok_Click(sender, e1);
+                net_auth_ok_Click(sender, null);
             }
             else if (e.KeyCode == Keys.Escape)
             {
@@ -247,11 +226,8 @@ namespace EAP_UserCredentialsPrompt
         private void MyTimer_Tick(object sender, EventArgs e)
         {
             string myTime;
-            DateTime endTime;
             UInt32 timeElapsed;
-
-            endTime = System.DateTime.Now;
-            myTime = endTime.ToString();
+            myTime = System.DateTime.Now.ToString();
             // Unsigned subtraction wraps modulo 2^32, so this stays correct across a GetTickCount
             // rollover.
             timeElapsed = Module1.GetTickCount() - start_time;
@@ -291,8 +267,8 @@ namespace EAP_UserCredentialsPrompt
             IntPtr ourHWND = base.Handle;
 
             fgpWindowHwnd = (HWND__*)ourHWND.ToPointer();
-            fgThreadPID = EAP_UserCredentialsPrompt.Module1.GetWindowThreadProcessId(EAP_UserCredentialsPrompt.Module1.GetForegroundWindow(), null); // foreground thread owner
-            ourThreadPID = EAP_UserCredentialsPrompt.Module1.GetCurrentThreadId();
+            fgThreadPID = Module1.GetWindowThreadProcessId(Module1.GetForegroundWindow(), null); // foreground thread owner
+            ourThreadPID = Module1.GetCurrentThreadId();
             if (Module1.SetEvent(Module1.hCredentialsEvent) == 0)
             {
                 Debug.WriteLine("N/W Auth Load: SetEvent failed for Credentials Event!! Error: {0}\n", Marshal.GetLastWin32Error());
@@ -302,15 +278,15 @@ namespace EAP_UserCredentialsPrompt
             // BringWindowToTop on our window takes effect. The input is then detached.
             if (fgThreadPID != ourThreadPID)
             {
-                EAP_UserCredentialsPrompt.Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 1);
-                EAP_UserCredentialsPrompt.Module1.BringWindowToTop(fgpWindowHwnd);
-                EAP_UserCredentialsPrompt.Module1.ShowWindow(fgpWindowHwnd, 5);
-                EAP_UserCredentialsPrompt.Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 0);
+                Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 1);
+                Module1.BringWindowToTop(fgpWindowHwnd);
+                Module1.ShowWindow(fgpWindowHwnd, 5);
+                Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 0);
             }
             else
             {
-                EAP_UserCredentialsPrompt.Module1.BringWindowToTop(fgpWindowHwnd);
-                EAP_UserCredentialsPrompt.Module1.ShowWindow(fgpWindowHwnd, 5);
+                Module1.BringWindowToTop(fgpWindowHwnd);
+                Module1.ShowWindow(fgpWindowHwnd, 5);
             }
 
             this.Activate();
@@ -348,7 +324,7 @@ namespace EAP_UserCredentialsPrompt
 	    /// <summary>
 	    /// Disposes the designer container first. base.Dispose runs even if that throws.
 	    /// </summary>
-	    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	    protected override void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -76,10 +76,7 @@ namespace EAP_UserCredentialsPrompt
             this.newPwdStr = "";
             this.confirmPwdStr = "";
             string myTime;
-            DateTime endTime;
-
-            endTime = System.DateTime.Now;
-            myTime = endTime.ToString();
+            myTime = System.DateTime.Now.ToString();
             pwdExpTimer.Interval = 30000; /* 30 sec */
             pwdExpTimer.Tick += new EventHandler(pwdExpTimer_Tick);
             pwdExpTimer.Start();
@@ -97,16 +94,14 @@ namespace EAP_UserCredentialsPrompt
 
         private void DisposeComponents()
         {
-            System.ComponentModel.Container obj1 = components;
-            if ( obj1 != null )
+            if (components != null)
             {
-                ((IDisposable)obj1).Dispose();
+                components.Dispose();
             }
         }
 
         private void InitializeComponent()
         {
-            System.Drawing.Color color;
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(Password_Expiry));
             
 
@@ -125,112 +120,87 @@ namespace EAP_UserCredentialsPrompt
 
             this.label1.AutoSize = true;
 
-            System.Drawing.Point pt = new System.Drawing.Point(9, 74);
-            this.label1.Location = pt;
+            this.label1.Location = new System.Drawing.Point(9, 74);
             this.label1.Name = "label1";
  
-            System.Drawing.Size sz = new System.Drawing.Size(129, 13);
-            this.label1.Size = sz;
+            this.label1.Size = new System.Drawing.Size(129, 13);
             this.label1.TabIndex = 0;
             this.label1.Text = "User Name                      :";
             this.label2.AutoSize = true;
 
-            System.Drawing.Point pt1 = new System.Drawing.Point(9, 109);
-            this.label2.Location = pt1;
+            this.label2.Location = new System.Drawing.Point(9, 109);
             this.label2.Name = "label2";
-            System.Drawing.Size sz1 = new System.Drawing.Size(129, 13);
-            this.label2.Size = sz1;
+            this.label2.Size = new System.Drawing.Size(129, 13);
             this.label2.TabIndex = 1;
             this.label2.Text = "Old Password                  :";
             this.label3.AutoSize = true;
 
-            System.Drawing.Point pt2 = new System.Drawing.Point(9, 142);
-            this.label3.Location = pt2;
+            this.label3.Location = new System.Drawing.Point(9, 142);
             this.label3.Name = "label3";
-            System.Drawing.Size sz2 = new System.Drawing.Size(129, 13);
-            this.label3.Size = sz2;
+            this.label3.Size = new System.Drawing.Size(129, 13);
             this.label3.TabIndex = 2;
             this.label3.Text = "New Password                :";
             this.label4.AutoSize = true;
             
-            System.Drawing.Point pt3 = new System.Drawing.Point(9, 173);
-            this.label4.Location = pt3;
+            this.label4.Location = new System.Drawing.Point(9, 173);
             this.label4.Name = "label4";
-            System.Drawing.Size sz3 = new System.Drawing.Size(127, 13);
-            this.label4.Size = sz3;
+            this.label4.Size = new System.Drawing.Size(127, 13);
             this.label4.TabIndex = 3;
             this.label4.Text = "Confirm Password           :";
             
-            System.Drawing.Point pt4 = new System.Drawing.Point(226, 209);
-            this.button1.Location = pt4;
+            this.button1.Location = new System.Drawing.Point(226, 209);
             this.button1.Name = "button1";
-            System.Drawing.Size sz4 = new System.Drawing.Size(75, 23);
-            this.button1.Size = sz4;
+            this.button1.Size = new System.Drawing.Size(75, 23);
             this.button1.TabIndex = 4;
             this.button1.Text = "OK";
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new EventHandler(ntw_auth_ok_click);
             
-            System.Drawing.Point pt5 = new System.Drawing.Point(314, 209);
-            this.button2.Location = pt5;
+            this.button2.Location = new System.Drawing.Point(314, 209);
             this.button2.Name = "button2";
-            System.Drawing.Size sz5 = new System.Drawing.Size(75, 23);
-            this.button2.Size = sz5;
+            this.button2.Size = new System.Drawing.Size(75, 23);
             this.button2.TabIndex = 5;
             this.button2.Text = "Cancel";
             this.button2.UseVisualStyleBackColor = true;
             this.button2.Click += new EventHandler(ntw_auth_cancel_click);
             
-            System.Drawing.Point pt6 = new System.Drawing.Point(162, 71);
-            this.eapUserName.Location = pt6;
+            this.eapUserName.Location = new System.Drawing.Point(162, 71);
             this.eapUserName.Name = "eapUserName";
             this.eapUserName.ReadOnly = true;
-            System.Drawing.Size sz6 = new System.Drawing.Size(227, 20);
-            this.eapUserName.Size = sz6;
+            this.eapUserName.Size = new System.Drawing.Size(227, 20);
             this.eapUserName.TabIndex = 6;
             
-            System.Drawing.Point pt7 = new System.Drawing.Point(162, 106);
-            this.oldPasswordInput.Location = pt7;
+            this.oldPasswordInput.Location = new System.Drawing.Point(162, 106);
             this.oldPasswordInput.Name = "oldPasswordInput";
             this.oldPasswordInput.PasswordChar = '*';
-            System.Drawing.Size sz7 = new System.Drawing.Size(227, 20);
-            this.oldPasswordInput.Size = sz7;
+            this.oldPasswordInput.Size = new System.Drawing.Size(227, 20);
             this.oldPasswordInput.TabIndex = 7;
             
-            System.Drawing.Point pt8 = new System.Drawing.Point(162, 139);
-            this.newPasswordInput.Location = pt8;
+            this.newPasswordInput.Location = new System.Drawing.Point(162, 139);
             this.newPasswordInput.Name = "newPasswordInput";
             this.newPasswordInput.PasswordChar = '*';
-            System.Drawing.Size sz8 = new System.Drawing.Size(227, 20);
-            this.newPasswordInput.Size = sz8;
+            this.newPasswordInput.Size = new System.Drawing.Size(227, 20);
             this.newPasswordInput.TabIndex = 8;
             
-            System.Drawing.Point pt9 = new System.Drawing.Point(162, 170);
-            this.confirmPasswordInput.Location = pt9;
+            this.confirmPasswordInput.Location = new System.Drawing.Point(162, 170);
             this.confirmPasswordInput.Name = "confirmPasswordInput";
             this.confirmPasswordInput.PasswordChar = '*';
-            System.Drawing.Size sz9 = new System.Drawing.Size(227, 20);
-            this.confirmPasswordInput.Size = sz9;
+            this.confirmPasswordInput.Size = new System.Drawing.Size(227, 20);
             this.confirmPasswordInput.TabIndex = 9;
             
-            System.Drawing.Point pt10 = new System.Drawing.Point(12, 12);
-            this.textBox1.Location = pt10;
+            this.textBox1.Location = new System.Drawing.Point(12, 12);
             this.textBox1.Multiline = true;
             this.textBox1.Name = "textBox1";
             this.textBox1.ReadOnly = true;
             this.textBox1.ScrollBars = ScrollBars.Vertical;
-            System.Drawing.Size sz10 = new System.Drawing.Size(377, 44);
-            this.textBox1.Size = sz10;
+            this.textBox1.Size = new System.Drawing.Size(377, 44);
             this.textBox1.TabIndex = 10; 
             this.textBox1.Text = "Windows user password has expired";
-            System.Drawing.SizeF sizef1 = new System.Drawing.SizeF(6f, 13f);
-            this.AutoScaleDimensions = sizef1;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
 
-            color = System.Drawing.Color.White;
-            this.BackColor = color;
-            System.Drawing.Size sz12 = new System.Drawing.Size(399, 242);
-            this.ClientSize = sz12;
+            this.BackColor = System.Drawing.Color.White;
+            this.ClientSize = new System.Drawing.Size(399, 242);
             this.Controls.Add(this.textBox1);
             this.Controls.Add(this.confirmPasswordInput);
             this.Controls.Add(this.newPasswordInput);
@@ -265,9 +235,9 @@ namespace EAP_UserCredentialsPrompt
         /// </summary>
         private void ntw_auth_ok_click(object sender, EventArgs e)
         {
-            this.oldPwdStr = Convert.ToString(this.oldPasswordInput.Text);
-            this.newPwdStr = Convert.ToString(this.newPasswordInput.Text);
-            this.confirmPwdStr = Convert.ToString(this.confirmPasswordInput.Text);
+            this.oldPwdStr = this.oldPasswordInput.Text;
+            this.newPwdStr = this.newPasswordInput.Text;
+            this.confirmPwdStr = this.confirmPasswordInput.Text;
 
             if ((oldPwdStr.Length !=0 ) && (newPwdStr.Length != 0) && (confirmPwdStr.Length != 0))
             {
@@ -323,11 +293,10 @@ namespace EAP_UserCredentialsPrompt
         /// </summary>
         private void ntw_auth_key_down(object sender, KeyEventArgs e)
         {
-            EventArgs e1 = null;
             if (e.KeyCode == Keys.Return)
             {
                 // Enter runs the full OK validation, message boxes included.
-                ntw_auth_ok_click(sender, e1);
+                ntw_auth_ok_click(sender, null);
             }
             else if (e.KeyCode == Keys.Escape)
             {
@@ -358,11 +327,8 @@ namespace EAP_UserCredentialsPrompt
         private void pwdExpTimer_Tick(object sender, EventArgs e)
         {
             string myTime;
-            DateTime endTime;
             UInt32 timeElapsed;
-
-            endTime = System.DateTime.Now;
-            myTime = endTime.ToString();
+            myTime = System.DateTime.Now.ToString();
             // uint subtraction stays right when GetTickCount wraps.
             timeElapsed = Module1.GetTickCount() - start_time;
             Debug.WriteLine("Timer Fired:{0}: additionalTime {1}, timeElapsed={2}\n", myTime, additionalTime, timeElapsed);
@@ -402,8 +368,8 @@ namespace EAP_UserCredentialsPrompt
             IntPtr ourHWND = base.Handle;
 
             fgpWindowHwnd = (HWND__*)ourHWND.ToPointer();
-            fgThreadPID = EAP_UserCredentialsPrompt.Module1.GetWindowThreadProcessId(EAP_UserCredentialsPrompt.Module1.GetForegroundWindow(), null); // foreground thread owner
-            ourThreadPID = EAP_UserCredentialsPrompt.Module1.GetCurrentThreadId();
+            fgThreadPID = Module1.GetWindowThreadProcessId(Module1.GetForegroundWindow(), null); // foreground thread owner
+            ourThreadPID = Module1.GetCurrentThreadId();
             if (Module1.SetEvent(Module1.hCredentialsEvent) == 0)
             {
                 Debug.WriteLine("P/W Expiry Load: SetEvent failed for Credentials Event!! Error: {0}\n", Marshal.GetLastWin32Error());
@@ -413,15 +379,15 @@ namespace EAP_UserCredentialsPrompt
             // detaches right after raising.
             if (fgThreadPID != ourThreadPID)
             {
-                EAP_UserCredentialsPrompt.Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 1);
-                EAP_UserCredentialsPrompt.Module1.BringWindowToTop(fgpWindowHwnd);
-                EAP_UserCredentialsPrompt.Module1.ShowWindow(fgpWindowHwnd, 5);
-                EAP_UserCredentialsPrompt.Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 0);
+                Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 1);
+                Module1.BringWindowToTop(fgpWindowHwnd);
+                Module1.ShowWindow(fgpWindowHwnd, 5);
+                Module1.AttachThreadInput(fgThreadPID, ourThreadPID, 0);
             }
             else
             {
-                EAP_UserCredentialsPrompt.Module1.BringWindowToTop(fgpWindowHwnd);
-                EAP_UserCredentialsPrompt.Module1.ShowWindow(fgpWindowHwnd, 5);
+                Module1.BringWindowToTop(fgpWindowHwnd);
+                Module1.ShowWindow(fgpWindowHwnd, 5);
             }
 
             this.Activate();
@@ -460,7 +426,7 @@ namespace EAP_UserCredentialsPrompt
 	    /// base.Dispose always runs, through the finally block, even if the container disposal
 	    /// throws.
 	    /// </summary>
-	    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	    protected override void Dispose(bool disposing)
         {
             if (disposing)
             {

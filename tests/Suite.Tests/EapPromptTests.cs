@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using EAP_UserCredentialsPrompt;
 using Xunit;
 
-// J17: the EAP helper answers a request through its monitor and dialogs; then the rules of the
+// The EAP helper answers a request through its monitor and dialogs; then the rules of the
 // dialogs. Dialogs are closed by the tests themselves (modeless, or closed from the test).
 public class EapPromptTests
 {
