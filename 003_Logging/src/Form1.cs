@@ -43,18 +43,16 @@ namespace Logging
         }
         private void CreateLoggingThread()
         {
-            Thread thread = new Thread(Form1.LoggingThread.ThreadProc);
-            loggingThread = thread;
-            thread.Start();
+            loggingThread = new Thread(Form1.LoggingThread.ThreadProc);
+            loggingThread.Start();
         }
 
         private void DestroyLoggingThread()
         {
-            Thread thread = loggingThread;
-            if (thread != null)
+            if (loggingThread != null)
             {
                 // Join waits until the aborted thread has ended.
-                thread.Abort();
+                loggingThread.Abort();
                 loggingThread.Join();
             }
         }
@@ -88,10 +86,9 @@ namespace Logging
 
         private void DisposeComponents()
         {
-            System.ComponentModel.Container container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
         }
 
@@ -192,7 +189,7 @@ namespace Logging
 
             public static void Stop()
             {
-                elapsed = 0; ;
+                elapsed = 0;
                 timer.Enabled = false;
             }
 

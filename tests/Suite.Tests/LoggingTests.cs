@@ -8,7 +8,7 @@ using System.Threading;
 using Microsoft.Win32;
 using Xunit;
 
-// J18: Logging collects what the suite sends through OutputDebugString (DBWIN objects of the
+// Logging collects what the suite sends through OutputDebugString (DBWIN objects of the
 // kernel32 stand-in) into a new file of its log folder.
 public class LoggingTests
 {
@@ -47,9 +47,9 @@ public class LoggingTests
                 Assert.True(WaitFor(() => Directory.Exists(logs) && Directory.GetFiles(logs).Length == 1), "no log file");
                 string file = Directory.GetFiles(logs)[0];
                 // The collector sets DBWIN_BUFFER_READY once it waits; a sender finds no objects before.
-                Assert.True(WaitFor(() => { OutputDebugString("J18 hello\n"); return File.ReadAllText(file).Contains("J18 hello"); }));
-                string line = File.ReadAllLines(file).First(l => l.Contains("J18 hello"));
-                Assert.EndsWith("[" + Process.GetCurrentProcess().Id + "] J18 hello", line);
+                Assert.True(WaitFor(() => { OutputDebugString("debug hello\n"); return File.ReadAllText(file).Contains("debug hello"); }));
+                string line = File.ReadAllLines(file).First(l => l.Contains("debug hello"));
+                Assert.EndsWith("[" + Process.GetCurrentProcess().Id + "] debug hello", line);
             }
             finally
             {
