@@ -6,7 +6,7 @@ using System.Threading;
 using Microsoft.CSharp;
 using Xunit;
 
-// J19: MideTix run as a process against an installed folder that the test makes, holding small
+// MideTix run as a process against an installed folder that the test makes, holding small
 // programs under the names WCU.exe and Logging.exe that record how they were started.
 public class MideTixTests
 {

@@ -22,7 +22,7 @@ namespace MideTix
         private static extern IntPtr ShowWindow(IntPtr hWnd, int nCmdShow);
 
         static int count = 0;
-        static bool contd1 = false;
+        static bool keepMonitoring = false;
          static int pid = 0;
         static private System.Threading.Timer tm;
 
@@ -37,11 +37,11 @@ namespace MideTix
 
             if (count >= Const.MaxRetries)
             {
-                // Clearing contd1 ends the wait loop in Main, so the launcher exits after three
+                // Clearing keepMonitoring ends the wait loop in Main, so the launcher exits after three
                 // relaunches in a row without WCU surviving to the next tick.
-                contd1 = false;
+                keepMonitoring = false;
             }
-            else if ((contd1 == true) && (wcuProcess.Length == 0) && (count < Const.MaxRetries))
+            else if ((keepMonitoring == true) && (wcuProcess.Length == 0) && (count < Const.MaxRetries))
             {
                 // Counted before the launch attempt, so a missing exe or a thrown start also uses
                 // up a retry.
@@ -72,7 +72,7 @@ namespace MideTix
        }
 
         /// <summary>
-        /// Runs on a thread-pool thread; MonitorWCU shares count and contd1 with the main thread
+        /// Runs on a thread-pool thread; MonitorWCU shares count and keepMonitoring with the main thread
         /// without locking.
         /// </summary>
         static private void timer_ticks(Object stateinfo)
@@ -95,12 +95,12 @@ namespace MideTix
             if (dbglogging == Const.Enable)
             {
                 Boolean loggingproc = false;
-                Process[] pname1 = Process.GetProcesses();
-                foreach (Process tmpp in pname1)
+                Process[] processes = Process.GetProcesses();
+                foreach (Process process in processes)
                 {
                     // Exact, case-sensitive match on the process name without extension; any match
                     // skips starting another logger.
-                    if (tmpp.ProcessName.ToString() == Const.Logging_process)
+                    if (process.ProcessName == Const.Logging_process)
                         loggingproc = true;
                 }
 
@@ -131,7 +131,7 @@ namespace MideTix
             if (objProcesses.Length == 0)
             {
                 // Waits 8 s before the first launch when WCU is not already running.
-                Thread.Sleep(8000);
+                Thread.Sleep(Const.ThreadDelay);
                 string pfiles = Environment.GetEnvironmentVariable(Const.ProgramFiles);
                 string appname;
                 appname = pfiles.Insert(pfiles.Length, Const.WCU_appname);
@@ -153,7 +153,7 @@ namespace MideTix
                 }
             }
              count = 0;
-            contd1 = true;
+            keepMonitoring = true;
             try
             {
                 tm = new System.Threading.Timer(new TimerCallback(timer_ticks));
@@ -162,9 +162,9 @@ namespace MideTix
             }
             catch (Exception ) { }
             
-            contd1 = true;
-            // Keeps the process alive for the timer; exits only when MonitorWCU clears contd1.
-            while (contd1)
+            keepMonitoring = true;
+            // Keeps the process alive for the timer; exits only when MonitorWCU clears keepMonitoring.
+            while (keepMonitoring)
             {
                 Thread.Sleep(Const.ThreadDelay);
             }
