@@ -10,7 +10,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J14: the AP view (UserCtrlAapcuMain with its status panel) as formMain builds it for an
+    /// The AP view (UserCtrlAapcuMain with its status panel) as formMain builds it for an
     /// adapter that supports AP mode, on the soft-AP clients written into the wlanapi stand-in's
     /// folder (restored afterwards).
     /// </summary>

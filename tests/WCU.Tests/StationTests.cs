@@ -14,7 +14,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J6, J7: the Station view (UserCntlAcuMain with its status panel) as formMain builds it for
+    /// The Station view (UserCntlAcuMain with its status panel) as formMain builds it for
     /// a station adapter, on networks and profiles written into the wlanapi stand-in's folder
     /// (restored afterwards).
     /// </summary>
