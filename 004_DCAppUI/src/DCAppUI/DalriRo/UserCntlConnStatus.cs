@@ -34,10 +34,10 @@ namespace DCAppUI.DalriRo
         private UserCntlAcuMain _parent = null;
         private bool _bLANMonitor = false;
        
-        public string jalbedex_connStatus_msg = "";
+        public string lastConnStatusMsg = "";
         public ConnectionState my_connstate= ConnectionState.Unknown;
         private bool _bPageLoaded = false;
-		private int honCounter=0;
+		private int notConnectedTicks=0;
         
         public UserCntlConnStatus( UserCntlAcuMain parent )
         {            
@@ -123,10 +123,10 @@ namespace DCAppUI.DalriRo
             // spacing then applies, so a backlog drains at about one event per 200 ms.
             SetTimer(10);
             
-            jalbedex_connStatus_msg = s._msg;
+            lastConnStatusMsg = s._msg;
             my_connstate = s._state;
 			if(s._state == ConnectionState.Connected){
-				honCounter=0;
+				notConnectedTicks=0;
 			}
             // A Display event only changes the message text; it leaves the state display alone and
             // is not passed to the command controller.
@@ -256,19 +256,19 @@ namespace DCAppUI.DalriRo
         //
         private void SetDisplayAP()
         {
-            string t = Api.currentSSID;
+            string ssid = Api.currentSSID;
             // When no SSID is reported, the SSID of the active profile is shown instead. An empty
             // or null profile SSID leaves the label empty.
-            if (t == "")
+            if (ssid == "")
             {
                 string p = _parent.GetActiveProfile();
                 p = _parent.GetSSIDOfProfile(p);
                 if (p != null && p != "")
                 {
-                    t = p;
+                    ssid = p;
                 }
             }
-            this.lblApName.Text = t;
+            this.lblApName.Text = ssid;
         }
 
 
@@ -582,16 +582,16 @@ namespace DCAppUI.DalriRo
 			// Counts message ticks while not connected; it is reset when a Connected event is
 			// processed.
 			if (_currentState != ConnectionState.Connected){
-				honCounter++;
+				notConnectedTicks++;
 				}
           UpdateMsg("", true);
          
             // The profile change relies on the message and state of the last processed event, not
             // on the current state, so a stale disconnect message also moves on to the next
             // profile.
-            if (jalbedex_connStatus_msg.Equals("Network Disconnected") || my_connstate == ConnectionState.Disconnected ||
-                 my_connstate == ConnectionState.Unknown || jalbedex_connStatus_msg.Equals("Radio has been turned on") ||
-                 jalbedex_connStatus_msg.Equals("Disconnected from network")) { //Mixed Connection State fix, if network disconnected and showing othe messages
+            if (lastConnStatusMsg.Equals("Network Disconnected") || my_connstate == ConnectionState.Disconnected ||
+                 my_connstate == ConnectionState.Unknown || lastConnStatusMsg.Equals("Radio has been turned on") ||
+                 lastConnStatusMsg.Equals("Disconnected from network")) { //Mixed Connection State fix, if network disconnected and showing othe messages
                 _parent.ConnectToNextProfile();
             }
 
