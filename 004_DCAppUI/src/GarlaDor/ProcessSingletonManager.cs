@@ -10,7 +10,7 @@ namespace GarlaDor
     /// </summary>
     public class ProcessSingletonManager
     {
-        public delegate void WaitForMessageFromOtherApp(EventWaitHandle even);
+        public delegate void WaitForMessageFromOtherApp(EventWaitHandle waitHandle);
         delegate void maindel();
         Form _form = null;
         EventWaitHandle _ewh = null;
@@ -31,15 +31,15 @@ namespace GarlaDor
         /// The event is created signaled, so the first wait returns at once and clears it; only
         /// later Sets from other copies reach the loop.
         /// </summary>
-        void MyWaitForMessageFromOtherApp(EventWaitHandle even)
+        void MyWaitForMessageFromOtherApp(EventWaitHandle waitHandle)
         {
             //wait first time
-            even.WaitOne();
+            waitHandle.WaitOne();
 
             //in loop
             while (true)
             {
-                even.WaitOne();
+                waitHandle.WaitOne();
 
                 maindel del = new maindel(BringUpWindow);
                 // The wait runs off the UI thread, so the form is changed only through
@@ -83,10 +83,10 @@ namespace GarlaDor
             else
             {
                 //start the thread
-                WaitForMessageFromOtherApp wfmoa = new WaitForMessageFromOtherApp(MyWaitForMessageFromOtherApp);
+                WaitForMessageFromOtherApp waitForMessage = new WaitForMessageFromOtherApp(MyWaitForMessageFromOtherApp);
                 // BeginInvoke runs the endless wait on a thread-pool thread that is never ended or
                 // joined.
-                wfmoa.BeginInvoke(_ewh, null, null);
+                waitForMessage.BeginInvoke(_ewh, null, null);
             }
             return false;
         }
