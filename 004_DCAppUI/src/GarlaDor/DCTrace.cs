@@ -77,11 +77,11 @@ namespace GarlaDor
         {
             try
             {
-                bool flag = false;
-                _LogEnabled = RegLib.RegGetDebugEnabled(out flag);
+                bool created = false;
+                _LogEnabled = RegLib.RegGetDebugEnabled(out created);
                 if (_LogEnabled == 0)
                 {
-                    if (flag)  
+                    if (created)  
                     {
                         string testfolder = RegLib.RegGetDebugDir();
                         int testlevel = RegLib.RegGetDebugLeve();
