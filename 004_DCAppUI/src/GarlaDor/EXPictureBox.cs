@@ -67,7 +67,7 @@ namespace GarlaDor
             string txt;
             EXImageListViewItem imgItem;
             Image imgItemImage;
-            int imgWidth, imgHeight;
+            int imgY, textY;
 
             //	Get position and description for draw item
             x = item.EXMapRect.X;
@@ -83,21 +83,21 @@ namespace GarlaDor
                 {
                     imgItemImage = imgItem.MyImage;
 
-                    imgHeight = y + ((item.Bounds.Height / 2) - (imgItemImage.Height / 2)) + 2;
+                    imgY = y + ((item.Bounds.Height / 2) - (imgItemImage.Height / 2)) + 2;
 
-                    bmpGraphics.DrawImage(imgItemImage, x, imgHeight, imgItemImage.Width, imgItemImage.Height + 1);
+                    bmpGraphics.DrawImage(imgItemImage, x, imgY, imgItemImage.Width, imgItemImage.Height + 1);
 
                     x += imgItemImage.Width + 2;
                 }
             }
 
             // Position description relative to draw item eg. center
-            imgWidth = y + ((item.Bounds.Height / 2) - (listview.Font.Height / 2));
+            textY = y + ((item.Bounds.Height / 2) - (listview.Font.Height / 2));
 
             //	Draw relevant on item selected description
             if (bSelected)
             {
-                bmpGraphics.DrawString(txt, listview.Font, SystemBrushes.Highlight, x, imgWidth);
+                bmpGraphics.DrawString(txt, listview.Font, SystemBrushes.Highlight, x, textY);
                 // Remembered so the next click can repaint this item in the normal colour before
                 // highlighting another one.
                 itemLastSelected = item.Index;
@@ -105,7 +105,7 @@ namespace GarlaDor
             else
             {
                 using (SolidBrush textBrush = new System.Drawing.SolidBrush(listview.ForeColor))
-                    bmpGraphics.DrawString(txt, listview.Font, textBrush, x, imgWidth);
+                    bmpGraphics.DrawString(txt, listview.Font, textBrush, x, textY);
             }
 
         }
@@ -358,8 +358,8 @@ namespace GarlaDor
         public void drawMap(EXListView listview)
         {
             int i;
-            Color []brushColor = {Color.Gray, Color.Red, Color.Yellow, Color.Green, Color.Black, Color.Black};
-			Color [] penColor = {Color.FromArgb(0xCF, 0xCF, 0xCF), Color.FromArgb(0xFF, 0xB7, 0xB7), 
+            Color []penColor = {Color.Gray, Color.Red, Color.Yellow, Color.Green, Color.Black, Color.Black};
+			Color [] brushColor = {Color.FromArgb(0xCF, 0xCF, 0xCF), Color.FromArgb(0xFF, 0xB7, 0xB7), 
 						   Color.FromArgb(0xFF, 0xFF, 0x95), Color.FromArgb(0xD3, 0xF9, 0xBC), Color.White, Color.Black};
             Pen pen;
             SolidBrush brush;
@@ -381,9 +381,9 @@ namespace GarlaDor
             // items are drawn either way.
             if (listview != null && listview.Items.Count > 0)
             {
-				pen = new Pen(brushColor[0]);
+				pen = new Pen(penColor[0]);
 
-				brush = new SolidBrush(penColor[0]);
+				brush = new SolidBrush(brushColor[0]);
 
                 r = new Rectangle(0, 0, bmpWidth, bmpHeight);
                 bmpGraphics.FillRectangle(brush, r);
@@ -396,8 +396,8 @@ namespace GarlaDor
 				// over the middle of the previous one.
 				for(i = 1; i <= 4; i++)
 				{
-					pen.Color = brushColor[i];
-					brush.Color = penColor[i];
+					pen.Color = penColor[i];
+					brush.Color = brushColor[i];
 
 					// The ellipse is centred on (0, bmpHeight/2), so each ring is a half ellipse
 					// reaching out from the left-middle where the base station sits. For 0.90 the
