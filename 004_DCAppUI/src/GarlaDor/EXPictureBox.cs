@@ -287,9 +287,7 @@ namespace GarlaDor
             // For 25 the result is 1000-250=750.
             angle = bmpHeight - (RandomAngle * bmpHeight / 100);
 
-            System.Drawing.Point p = new System.Drawing.Point((int)center, (int)angle);
-
-            return p;
+            return new System.Drawing.Point((int)center, (int)angle);
         }
 
 
@@ -394,7 +392,7 @@ namespace GarlaDor
 
 				// Rings are filled from the largest to the smallest so each smaller ring paints
 				// over the middle of the previous one.
-				for(i = 1; i <= 4; i++)
+				for(i = 1; i <= MAP_ZONES; i++)
 				{
 					pen.Color = penColor[i];
 					brush.Color = brushColor[i];
@@ -566,7 +564,7 @@ namespace GarlaDor
             {
                 return null;
             }
-            return (System.Windows.Forms.ListViewItem)listview.Items[itemCurrentSelected];
+            return listview.Items[itemCurrentSelected];
         }
     }
 }
