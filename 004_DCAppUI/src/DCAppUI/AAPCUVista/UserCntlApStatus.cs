@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Pritebex.ObviZo;
 
 using DCAppUI.Properties;
-using DCAppUI.Properties;
 
 namespace DCAppUI.AAPCUVista
 {
@@ -112,7 +111,7 @@ namespace DCAppUI.AAPCUVista
             if (eve._state == ConnectionState.Connected ||
                 eve._state == ConnectionState.Connecting ||
                 eve._state == ConnectionState.Disconnected ||
-                eve._state == default(ConnectionState))
+                eve._state == ConnectionState.Disconnecting)
                 _currentState = eve._state;
 
             SetStateDisplay(_currentState);
@@ -168,7 +167,7 @@ namespace DCAppUI.AAPCUVista
             {
                 return;
             }
-            if (state == default(ConnectionState))
+            if (state == ConnectionState.Disconnecting)
             {
                 return;
             }
@@ -245,9 +244,9 @@ namespace DCAppUI.AAPCUVista
 
             // Clamped into 0 .. NUM_SIGNAL_STRENGTH - 1.
             DCSignalStrength level = Api.currentSignal.strength;
-            if (level < 0)
+            if (level < DCSignalStrength.None)
         	{
-        		level = 0;
+        		level = DCSignalStrength.None;
         	}
             if (level > DCSignalStrength.NUM_SIGNAL_STRENGTH - 1 ) 
             {
