@@ -637,8 +637,7 @@ namespace DCAppUI.DalriRo
         {
             // The Value is a decimal, so a whole value such as 10 gives "10" and passes. A value
             // such as 2.5 fails the digits-only check.
-            object str1 = Max_Delay_numericUpDown1.Value.ToString();
-            string str = (string)str1;
+            string str = Max_Delay_numericUpDown1.Value.ToString();
             bool IsValidInterger = IsValid(str);
             if (!IsValidInterger)
             {
