@@ -241,10 +241,8 @@ namespace GarlaDor
         }
         public static string GetLastImExportDir()
         {
-            string ret = (string)GetRegistry(Registry.CurrentUser, _KeySetting,
+            return (string)GetRegistry(Registry.CurrentUser, _KeySetting,
                 _LastImExportDirectory, _UserRootdir, true);
-
-            return ret;
         }
 
         public static string GetACUInstallPath()
@@ -254,8 +252,7 @@ namespace GarlaDor
 
             // Reads without creating anything, so a missing key or value under HKLM needs no write
             // access; the default is the company folder in Program Files.
-            string ret = (string)GetRegistryWithReadOnlyMode(Registry.LocalMachine, "", _installPath, folder, false, out createdNew);
-            return ret;
+            return (string)GetRegistryWithReadOnlyMode(Registry.LocalMachine, "", _installPath, folder, false, out createdNew);
         }
 
 
@@ -298,8 +295,7 @@ namespace GarlaDor
         {
             // The default is the number 0, read back as false; values written by RegSetMonitorLAN
             // are the strings "True" or "False".
-            bool enable = Convert.ToBoolean(GetRegistry(Registry.CurrentUser, "", _MonitorLAN, 0, true));
-            return enable;
+            return Convert.ToBoolean(GetRegistry(Registry.CurrentUser, "", _MonitorLAN, 0, true));
         }
 
         static object GetRegistry(RegistryKey mainroot, string key, string valueName, object defvalue, bool create)
