@@ -19,7 +19,7 @@ namespace DCAppUI.DalriRo
     {
         private static System.IO.FileSystemWatcher xmlWatch = null;
         private static System.Threading.Thread xmlThd = null;
-        private static bool loop1 = false;
+        private static bool keepWatching = false;
         private static string regPath = "SOFTWARE\\EzConfig\\SaveCfgFiles";
         private static string regKey = "Enable";
         private static string xmlPath = "C:\\SmartSystems\\WIFI_config";
@@ -31,12 +31,12 @@ namespace DCAppUI.DalriRo
         private UserCntlAcuMain _acuMain;
 
         /// <summary>
-        /// Stops the watcher loop. loop1 is cleared first so that an event already waking
+        /// Stops the watcher loop. keepWatching is cleared first so that an event already waking
         /// WaitForChanged is not processed. The blocked thread is then aborted.
         /// </summary>
         public void DiposeXmlResource()
         {
-            loop1 = false;
+            keepWatching = false;
 
             // Events are turned off before Dispose so that no further notifications reach the
             // watcher while it is being torn down. There is none while a file is processed.
@@ -2583,8 +2583,8 @@ namespace DCAppUI.DalriRo
                 Trace.WriteLine(string.Format("{0}", ex.ToString()));
             }
 
-            loop1 = true;
-            while (loop1 == true)
+            keepWatching = true;
+            while (keepWatching == true)
             {
                 // The watcher of a pass that saw no creation is released before the next one.
                 if (xmlWatch != null)
@@ -2601,10 +2601,10 @@ namespace DCAppUI.DalriRo
                 // through, and the loop builds a fresh watcher.
                 System.IO.WaitForChangedResult result = xmlWatch.WaitForChanged(System.IO.WatcherChangeTypes.Created | System.IO.WatcherChangeTypes.Deleted | System.IO.WatcherChangeTypes.Changed);
 
-                // Only a newly created config.xml is processed. loop1 is checked again because
+                // Only a newly created config.xml is processed. keepWatching is checked again because
                 // DiposeXmlResource may clear it while this thread is blocked in WaitForChanged.
                 // The name is compared without any folder part, which some watchers report.
-                if ((loop1 == true) && (System.IO.Path.GetFileName(result.Name) == xmlFile) && result.ChangeType == System.IO.WatcherChangeTypes.Created)
+                if ((keepWatching == true) && (System.IO.Path.GetFileName(result.Name) == xmlFile) && result.ChangeType == System.IO.WatcherChangeTypes.Created)
                 {
                     // The watcher is released before processing, so file operations on the folder
                     // below raise no events into it. A new watcher is built on the next pass of
@@ -2928,14 +2928,14 @@ namespace DCAppUI.DalriRo
 
         /// <summary>
         /// Building an instance starts the watcher thread at once. The watcher, the thread and
-        /// loop1 are static, so they are shared by every instance.
+        /// keepWatching are static, so they are shared by every instance.
         /// </summary>
         public UserConfigXmlProfile(DCApiHelper Api, UserCntlAcuMain aMain)
         {
             _acuMain = aMain;
             _Api = Api;
 
-            // The thread runs ThreadConfigXml until DiposeXmlResource clears loop1 and aborts the
+            // The thread runs ThreadConfigXml until DiposeXmlResource clears keepWatching and aborts the
             // thread.
             xmlThd = new Thread(new ThreadStart(ThreadConfigXml));
             xmlThd.Name = "XmlMonitoringThread";
