@@ -2612,7 +2612,7 @@ namespace DCAppUI.DalriRo
                     if (xmlWatch != null)
                         xmlWatch.Dispose();
                     xmlWatch = null;
-                    string str1 = "";
+                    string errors = "";
                     try
                     {
                         // This first registry read only opens and closes the key. The value that
@@ -2642,10 +2642,10 @@ namespace DCAppUI.DalriRo
                             // the backup or delete step below.
                             continue;
                         }
-                        string str2 = file.ReadToEnd();
+                        string xmlText = file.ReadToEnd();
                         file.Close();
                         file = null;
-                        if (str2 == null || str2.Equals(""))
+                        if (xmlText == null || xmlText.Equals(""))
                         {
                             // An empty file is ignored and left in place, and no error report is
                             // written for it.
@@ -2659,37 +2659,37 @@ namespace DCAppUI.DalriRo
 
                         // Malformed XML throws here, and the catch below records the parser
                         // message as a "Bad config.xml Format" report.
-                        doc.LoadXml(str2);
+                        doc.LoadXml(xmlText);
                         xnode = doc.DocumentElement;
-                        if (!(str2.Contains("<WLANProfile") && str2.Contains("</WLANProfile>")))
+                        if (!(xmlText.Contains("<WLANProfile") && xmlText.Contains("</WLANProfile>")))
                         {
-                            str1 += "<WLANProfile> not found or Empty" + '\r' + '\n';
+                            errors += "<WLANProfile> not found or Empty" + '\r' + '\n';
                         }
 
 
                         // A file that has <name> but none of <SSIDConfig>, <connectionType>,
                         // <connectionMode> or <MSM> is a delete request. Anything else is treated
                         // as a profile to import.
-                        if (str2.Contains("<name>") && !str2.Contains("<SSIDConfig>") && !str2.Contains("<connectionType>") && !str2.Contains("<connectionMode>") && !str2.Contains("<MSM>"))
+                        if (xmlText.Contains("<name>") && !xmlText.Contains("<SSIDConfig>") && !xmlText.Contains("<connectionType>") && !xmlText.Contains("<connectionMode>") && !xmlText.Contains("<MSM>"))
                         {
-                            DeleteXmlProfile(xnode, ref str1);
+                            DeleteXmlProfile(xnode, ref errors);
                         }
                         else
                         {
-                            ImportXmlProfile(xnode, str2, ref str1);
+                            ImportXmlProfile(xnode, xmlText, ref errors);
                         }
                     }
                     catch (System.Exception ex)
                     {
-                        str1 += "\r\n" + "Message: " + '\r' + '\n' + ex.Message + '\r' + '\n';
-                        str1 += "Bad config.xml Format" + '\r' + '\n' + '\r' + '\n';
+                        errors += "\r\n" + "Message: " + '\r' + '\n' + ex.Message + '\r' + '\n';
+                        errors += "Bad config.xml Format" + '\r' + '\n' + '\r' + '\n';
                         Trace.WriteLine("{0}", ex.ToString());
-                        str1 += "\r\n" + ex.ToString() + '\r' + '\n';
+                        errors += "\r\n" + ex.ToString() + '\r' + '\n';
                     }
 
                     // The setting stays 0 when the registry key or value is missing or unreadable.
                     // In that case config.xml is simply deleted and no error report is kept.
-                    int val = 0;
+                    int saveCfgFiles = 0;
                     try
                     {
                         rkey = Registry.LocalMachine.OpenSubKey(regPath, false);
@@ -2697,7 +2697,7 @@ namespace DCAppUI.DalriRo
                         {
                             // GetValue returns null for a missing value, and Convert.ToInt32(null)
                             // gives 0. Only the exact value 1 turns on backups.
-                            val = Convert.ToInt32(rkey.GetValue(regKey));
+                            saveCfgFiles = Convert.ToInt32(rkey.GetValue(regKey));
                             rkey.Close();
                         }
                     }
@@ -2716,7 +2716,7 @@ namespace DCAppUI.DalriRo
                                 // With backups on, the previous tmp-config.in and error.txt are
                                 // removed first, so the rename and CreateText below do not collide
                                 // with old copies.
-                                if (val == 1)
+                                if (saveCfgFiles == 1)
                                 {
                                     if (f != null && f.Exists && f.Name.Equals(xmlBkup))
                                     {
@@ -2737,7 +2737,7 @@ namespace DCAppUI.DalriRo
                                     }
                                 }
                             }
-                            if (val == 1)
+                            if (saveCfgFiles == 1)
                             {
                                 System.IO.File.SetAttributes(xmlPath, System.IO.File.GetAttributes(xmlPath) | FileAttributes.Normal);
                                 // File.Move throws if the target exists, which is why the old
@@ -2747,12 +2747,12 @@ namespace DCAppUI.DalriRo
 
                                 // error.txt is written only when there are messages, so a
                                 // successful import leaves only the backup copy.
-                                if (!string.IsNullOrEmpty(str1))
+                                if (!string.IsNullOrEmpty(errors))
                                 {
                                     System.IO.StreamWriter file = System.IO.File.CreateText(System.IO.Path.Combine(xmlPath, xmlErr));
                                     if (file != null)
                                     {
-                                        file.Write(str1);
+                                        file.Write(errors);
                                         file.Close();
                                     }
                                 }
@@ -2771,18 +2771,18 @@ namespace DCAppUI.DalriRo
         /// <summary>
         /// Picks the validator from &lt;connectionType&gt; and, for ESS, from
         /// &lt;authentication&gt;. The profile is imported through _Api only when every validator
-        /// message is empty. All problems are appended to str1, which the caller writes to
+        /// message is empty. All problems are appended to errors, which the caller writes to
         /// error.txt.
         /// </summary>
-        private void ImportXmlProfile(XmlNode xnode, string str2, ref string str1)
+        private void ImportXmlProfile(XmlNode xnode, string xmlText, ref string errors)
         {
             string stype = "";
-            string tmpname = "";
+            string authentication = "";
 
-            if (!str2.Contains("<connectionType>") || !str2.Contains("</connectionType>"))
+            if (!xmlText.Contains("<connectionType>") || !xmlText.Contains("</connectionType>"))
             {
-                str1 += "<connectionType> tag not found" + '\r' + '\n';
-                // "@" matches neither IBSS nor ESS, so no validator runs. str1 is already
+                errors += "<connectionType> tag not found" + '\r' + '\n';
+                // "@" matches neither IBSS nor ESS, so no validator runs. errors is already
                 // non-empty, however, so the import is still refused at the check below.
                 stype = "@";
             }
@@ -2794,135 +2794,133 @@ namespace DCAppUI.DalriRo
                 // ends the import with a message.
                 if (string.IsNullOrEmpty(stype) || (!stype.Equals("IBSS") && !stype.Equals("ESS")))
                 {
-                    str1 += "<connectionType> is Empty" + '\r' + '\n';
+                    errors += "<connectionType> is Empty" + '\r' + '\n';
                     Trace.WriteLine("<connectionType> empty\r\n");
                     return;
                 }
-                Trace.WriteLine(string.Format("<connectionType> Length={0}, String={1}", stype.Length, stype.ToString()));
+                Trace.WriteLine(string.Format("<connectionType> Length={0}, String={1}", stype.Length, stype));
             }
 
-            if (!str2.Contains("<authentication>") && !str2.Contains("</authentication>"))
+            if (!xmlText.Contains("<authentication>") && !xmlText.Contains("</authentication>"))
             {
-                str1 += "<authentication> not found ***1" + '\r' + '\n';
+                errors += "<authentication> not found ***1" + '\r' + '\n';
             }
-            string str3 = "";
+            string profileErrors = "";
             // IBSS profiles are checked only against the open/WEP rules. Their <authentication>
             // value is not used to choose a validator.
             if (stype.Equals("IBSS"))
             {
-                str3 = VerifyIbssEssOpenProfile(xnode, str2, "IBSS");
+                profileErrors = VerifyIbssEssOpenProfile(xnode, xmlText, "IBSS");
             }
             else if (stype.Equals("ESS"))
             {
-                if (!str2.Contains("<authentication>") && !str2.Contains("</authentication>"))
+                if (!xmlText.Contains("<authentication>") && !xmlText.Contains("</authentication>"))
                 {
-                    str1 += "<authentication> not found ***2" + '\r' + '\n';
+                    errors += "<authentication> not found ***2" + '\r' + '\n';
                 }
                 else
                 {
 
                     XmlElement el = xnode["MSM"];
-                    string tstr;
                     if ((el != null) && (el.GetElementsByTagName("authentication")[0] != null))
-                        tstr = el.GetElementsByTagName("authentication")[0].InnerText;
+                        authentication = el.GetElementsByTagName("authentication")[0].InnerText;
                     else
-                        tstr = string.Copy("");
-                    tmpname = tstr;
+                        authentication = string.Copy("");
                 }
-                Trace.WriteLine(string.Format("<authentication> Length={0}, String={1}", tmpname.Length, tmpname.ToString()));
+                Trace.WriteLine(string.Format("<authentication> Length={0}, String={1}", authentication.Length, authentication));
 
-                if (string.IsNullOrEmpty(tmpname))
+                if (string.IsNullOrEmpty(authentication))
                 {
-                    str1 += "<authentication> not found ***3" + '\r' + '\n';
+                    errors += "<authentication> not found ***3" + '\r' + '\n';
                     Trace.WriteLine("<authentication> Empty, no data ***3");
                     return;
                 }
 
                 // The match is exact and case-sensitive. An ESS authentication other than WPA2PSK,
                 // WPA2 or open runs no validator, so it is not rejected here.
-                if (tmpname.Equals("WPA2PSK"))
+                if (authentication.Equals("WPA2PSK"))
                 {
-                    str3 = VerifyEssWpa2pskProfile(xnode, str2);
+                    profileErrors = VerifyEssWpa2pskProfile(xnode, xmlText);
                 }
-                else if (tmpname.Equals("WPA2"))
+                else if (authentication.Equals("WPA2"))
                 {
-                    str3 = VerifyEssWpa2EapProfile(xnode, str2);
+                    profileErrors = VerifyEssWpa2EapProfile(xnode, xmlText);
                 }
-                else if (tmpname.Equals("open"))
+                else if (authentication.Equals("open"))
                 {
-                    str3 = VerifyIbssEssOpenProfile(xnode, str2, "ESS");
+                    profileErrors = VerifyIbssEssOpenProfile(xnode, xmlText, "ESS");
                 }
             }
 
-            str1 += str3;
+            errors += profileErrors;
 
             // Any message gathered so far, including ones from the caller, blocks the import.
-            if (!str1.Equals(""))
+            if (!errors.Equals(""))
             {
                 return;
             }
 
-            string tmpname1 = "";
+            string profileName = "";
             if (xnode["name"] != null)
-                tmpname1 = xnode["name"].InnerText;
-            if (string.IsNullOrEmpty(tmpname1))
+                profileName = xnode["name"].InnerText;
+            if (string.IsNullOrEmpty(profileName))
             {
-                str1 += "profile <name> not found or Empty" + '\r' + '\n';
+                errors += "profile <name> not found or Empty" + '\r' + '\n';
                 Trace.WriteLine("profile <name> empty\r\n");
                 return;
             }
 
-            Trace.WriteLine(string.Format("profile <name> Length={0}, String={1}", tmpname1.Length, tmpname1.ToString()));
+            Trace.WriteLine(string.Format("profile <name> Length={0}, String={1}", profileName.Length, profileName));
 
             // The raw file text is passed through unchanged, and the profile name is taken from
             // the root <name> element.
-            if (_Api != null && _Api.ImportProfile(str2, tmpname1))
+            if (_Api != null && _Api.ImportProfile(xmlText, profileName))
             {
                 if (_acuMain != null)
                     _acuMain._lastProfileChange = System.DateTime.Now;
 
-                Trace.WriteLine(string.Format("Apply new Profile = {0}", tmpname1));
+                Trace.WriteLine(string.Format("Apply new Profile = {0}", profileName));
             }
             else
             {
                 // The import call returning false, or a missing _Api, both land here.
-                str1 += "Fail to Import Profile \"" + tmpname1 + "\" (if no change in config)" + '\r' + '\n';
-                Trace.WriteLine(string.Format("Fail to Import Profile = {0}, (if no change in config)", tmpname1));
+                errors += "Fail to Import Profile \"" + profileName + "\" (if no change in config)" + '\r' + '\n';
+                Trace.WriteLine(string.Format("Fail to Import Profile = {0}, (if no change in config)", profileName));
             }
         }
 
         /// <summary>
         /// Deletes the profile whose root &lt;name&gt; matches. An empty name adds a message and
-        /// deletes nothing. A false result from DeleteProfile adds no message to str1.
+        /// deletes nothing. A false result from DeleteProfile adds no message to errors.
         /// </summary>
-        private void DeleteXmlProfile(XmlNode xnode, ref string str1)
+        private void DeleteXmlProfile(XmlNode xnode, ref string errors)
         {
             try
             {
-                string tmpname1 = "";
+                string profileName = "";
                 if (xnode["name"] != null)
-                    tmpname1 = xnode["name"].InnerText;
-                if (tmpname1 == null || tmpname1.Length == 0 || tmpname1.Equals(""))
+                    profileName = xnode["name"].InnerText;
+                if (profileName == null || profileName.Length == 0 || profileName.Equals(""))
                 {
-                    str1 += "profile <name> not found or Empty" + '\r' + '\n';
+                    errors += "profile <name> not found or Empty" + '\r' + '\n';
                     Trace.WriteLine("profile <name> empty\r\n");
                     return;
                 }
 
                 DCProfile profile = new DCProfile();
-                profile.profileName = tmpname1;
+                profile.profileName = profileName;
 
                 if (_Api != null && _Api.DeleteProfile(profile))
                 {
                     if (_acuMain != null)
                         _acuMain._lastProfileChange = System.DateTime.Now;
-                    Trace.WriteLine(string.Format("Deleted Profile name = {0}", tmpname1));
+                    Trace.WriteLine(string.Format("Deleted Profile name = {0}", profileName));
                 }
             }
             catch (System.Exception ex)
             {
                 Trace.WriteLine("{0}", ex.ToString());
-                str1 += "\r\n" + ex.ToString() + '\r' + '\n';
+                errors += "\r\n" + ex.ToString() + '\r' + '\n';
             }
         }
 
