@@ -2230,7 +2230,7 @@ namespace DCAppUI.DalriRo
                 {
                     tmpStr += "<Type> isEmpty" + '\r' + '\n';
                 }
-                string typeNt = str1;
+                string eapType = str1;
                 if ((el != null) && (el.GetElementsByTagName("VendorId")[0] != null))
                     str1 = el.GetElementsByTagName("VendorId")[0].InnerText;
                 else
@@ -2259,41 +2259,41 @@ namespace DCAppUI.DalriRo
                 }
                 string authId = str1;
 
-                string strIgx = "";
+                string methodErrors = "";
                 // The dispatch uses pairs of Type and AuthorId values: 25/32, 13/32 and 21/32;
                 // 43/9, 25/9 and 17/9; 25/0 and 13/0. Any other pair runs no method validator and
                 // adds no message.
-                if (typeNt.Equals("25") && authId.Equals("32"))
+                if (eapType.Equals("25") && authId.Equals("32"))
                 {
-                    strIgx = ValidateEapIgxPeap(xnode, str);
+                    methodErrors = ValidateEapIgxPeap(xnode, str);
                 }
-                else if (typeNt.Equals("13") && authId.Equals("32"))
+                else if (eapType.Equals("13") && authId.Equals("32"))
                 {
-                    strIgx = ValidateEapIgxTls(xnode, str);
+                    methodErrors = ValidateEapIgxTls(xnode, str);
                 }
-                else if (typeNt.Equals("21") && authId.Equals("32"))
+                else if (eapType.Equals("21") && authId.Equals("32"))
                 {
-                    strIgx = ValidateEapIgxTtls(xnode, str);
+                    methodErrors = ValidateEapIgxTtls(xnode, str);
                 }
-                else if (typeNt.Equals("43") && authId.Equals("9"))
+                else if (eapType.Equals("43") && authId.Equals("9"))
                 {
-                    strIgx = ValidateEapCiscoFast(xnode, str);
+                    methodErrors = ValidateEapCiscoFast(xnode, str);
                 }
-                else if (typeNt.Equals("25") && authId.Equals("9"))
+                else if (eapType.Equals("25") && authId.Equals("9"))
                 {
-                    strIgx = ValidateEapCiscoPeap(xnode, str);
+                    methodErrors = ValidateEapCiscoPeap(xnode, str);
                 }
-                else if (typeNt.Equals("17") && authId.Equals("9"))
+                else if (eapType.Equals("17") && authId.Equals("9"))
                 {
-                    strIgx = ValidateEapCiscoLeap(xnode, str);
+                    methodErrors = ValidateEapCiscoLeap(xnode, str);
                 }
-                else if (typeNt.Equals("25") && authId.Equals("0"))
+                else if (eapType.Equals("25") && authId.Equals("0"))
                 {
-                    strIgx = ValidateEapMsPeap(xnode, str);
+                    methodErrors = ValidateEapMsPeap(xnode, str);
                 }
-                else if (typeNt.Equals("13") && authId.Equals("0"))
+                else if (eapType.Equals("13") && authId.Equals("0"))
                 {
-                    strIgx = ValidateEapMsTls(xnode, str);
+                    methodErrors = ValidateEapMsTls(xnode, str);
                 }
 
                 // The vendor <IHV> section is optional. When it is present, it must contain
@@ -2354,7 +2354,7 @@ namespace DCAppUI.DalriRo
                 }
                 // The method-specific messages come after the structural and IHV messages in the
                 // report.
-                tmpStr += strIgx;
+                tmpStr += methodErrors;
             }
             catch (System.Exception ex)
             {
