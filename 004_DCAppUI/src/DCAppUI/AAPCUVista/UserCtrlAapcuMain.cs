@@ -799,8 +799,7 @@ namespace DCAppUI.AAPCUVista
         private void btnTask2_Click(object sender, EventArgs e)
         {
             // The "open" verb is passed to StartElevatedICS.
-            string act = "open";
-            this.Api.StartElevatedICS(act);
+            this.Api.StartElevatedICS("open");
         }
 
         private void btnTask3_Click(object sender, EventArgs e)
