@@ -107,20 +107,20 @@ namespace DCAppUI.DalriRo
             // division never hits zero.
             height = _Percent * totalHeight / totalper;
 
-            int nh = 0;
+            int fittedHeight = 0;
             if (_MyListView.Items.Count > 1)
             {
                 // Row pitch comes from the second item's Y position plus 2, times the row count,
                 // plus 60 for the group frame; one row gets a fixed 80.
-                nh = (_MyListView.Items[1].Position.Y + 2) * (_MyListView.Items.Count);
-                nh += 60;
+                fittedHeight = (_MyListView.Items[1].Position.Y + 2) * (_MyListView.Items.Count);
+                fittedHeight += 60;
             }
             else if ( _MyListView.Items.Count == 1)
-                nh = 80;
+                fittedHeight = 80;
             
             // The fitted height only ever shrinks the group below its share, never grows it.
-            if (nh > 0 && nh < height)
-                height = nh;
+            if (fittedHeight > 0 && fittedHeight < height)
+                height = fittedHeight;
 
             _MyGroupBox.Size = new Size(_MyGroupBox.Size.Width, height);
             _MyGroupBox.Visible = true;
