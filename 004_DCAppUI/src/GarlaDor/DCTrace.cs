@@ -59,7 +59,7 @@ namespace GarlaDor
 
         private void TraceStack(string sMessage)
         {
-            string tmp = sMessage + " at\r\n";
+            string text = sMessage + " at\r\n";
             StackTrace st = new StackTrace(true);
             // Frames 0 and 1 are TraceStack and TRACE(Exception). With _StackLevel 5, frames 2 to
             // 4 are logged, which is three callers. The stack recorded is this call's stack, not
@@ -68,9 +68,9 @@ namespace GarlaDor
             for (int i = 2; i < n; i++)
             {
                 StackFrame sf = st.GetFrame(i);
-                tmp += sf.GetMethod() + "\r\n";
+                text += sf.GetMethod() + "\r\n";
             }
-            me.Trace(TR_LVL.ERR, tmp);
+            me.Trace(TR_LVL.ERR, text);
         }        
 
         private void Init()
