@@ -15,7 +15,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J8: the network list (FrmWirelessNetwokList) as the Station view's "Browse wireless
+    /// The network list (FrmWirelessNetwokList) as the Station view's "Browse wireless
     /// networks" opens it, on networks and profiles written into the wlanapi stand-in's folder
     /// (restored afterwards).
     /// </summary>

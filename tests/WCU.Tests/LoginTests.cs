@@ -9,7 +9,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J9: the administrator password through LoginForm and its Reset Password button (ResetForm),
+    /// The administrator password through LoginForm and its Reset Password button (ResetForm),
     /// as the station view shows them. Modal windows (ResetForm, message boxes) are handled from a
     /// timer inside their own modal loop, so no test waits on one.
     /// </summary>

@@ -13,7 +13,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J10, J11: the profile properties dialog (FrmNetworkProperties) and the new-profile wizard
+    /// The profile properties dialog (FrmNetworkProperties) and the new-profile wizard
     /// (FrmNewProfile) as the program opens them, saving into the wlanapi stand-in (its profiles
     /// are restored afterwards), then the rules they rest on. The dialogs are driven by a timer
     /// that also closes every message box they show.
@@ -37,7 +37,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J10_PropertiesRefuseAShortKeyThenSaveTheNewOne()
+        public void PropertiesRefuseAShortKeyThenSaveTheNewOne()
         {
             Save(Profile("Office", DCNetworkType.DC_Infrastructure), "WPA2-Personal", "office-key-1");
             DCProfile p = _api.GetProfile("Office");
@@ -74,7 +74,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J11_WizardCancelSavesNothingAndAdHocEndsInASavedProfile()
+        public void WizardCancelSavesNothingAndAdHocEndsInASavedProfile()
         {
             // The profile list's New, as the Station view shows it to an administrator.
             formMain main = new formMain(new[] { "launcher" });
@@ -211,7 +211,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J11_WizardEnterpriseSettingsSaveTheConfigurationTheirDialogGave()
+        public void WizardEnterpriseSettingsSaveTheConfigurationTheirDialogGave()
         {
             // A network in range (Browse's Connect): the wizard skips the name page.
             FrmNewProfile w = new FrmNewProfile(Profile("Corp", DCNetworkType.DC_Infrastructure), null, true);

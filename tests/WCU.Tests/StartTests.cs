@@ -16,7 +16,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J1-J5, J15, J16: WCU's start (Program.Main), its main window (formMain), the WLAN service
+    /// WCU's start (Program.Main), its main window (formMain), the WLAN service
     /// watch, the LAN monitor, adapter removal and the trace, then the rules they rest on. The
     /// stand-in state they change (under WINSTUB_DIR) and the registry values are put back.
     /// </summary>
@@ -58,7 +58,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J1_LoginWindowOpenStopsASecondStart()
+        public void LoginWindowOpenStopsASecondStart()
         {
             Form login = Show(new Form { Text = "WCU Login Form" });
             Assert.NotEqual(IntPtr.Zero, FindWindow(null, "WCU Login Form"));
@@ -69,9 +69,9 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J2_IhvArgumentsReachTheHelperServiceAndEndWcu()
+        public void IhvArgumentsReachTheHelperServiceAndEndWcu()
         {
-            // The EAP helper is restarted from %ProgramFiles%\Honeywell\WCU first (J1).
+            // The EAP helper is restarted from %ProgramFiles%\Honeywell\WCU first.
             string eap = Path.Combine(_tmp, "Honeywell", "WCU", "EAP_UserCredentialsPrompt.exe");
             Directory.CreateDirectory(Path.GetDirectoryName(eap));
             File.WriteAllText(eap, "#!/bin/sh\necho \"$@\" > " + _tmp + "/eap.args\n");
@@ -96,7 +96,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J3_StoppedWlanServiceEndsWcuAtStartAndWhileRunning()
+        public void StoppedWlanServiceEndsWcuAtStartAndWhileRunning()
         {
             // Each WCU runs in its own process: a stopped service reaches every WMI watcher of a
             // process, and this one holds the other tests' windows.
@@ -121,7 +121,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J4_MainWindowOpensTheStationViewForTheAdapter()
+        public void MainWindowOpensTheStationViewForTheAdapter()
         {
             formMain main = Show(new formMain(new[] { "launcher" }));
 
@@ -133,7 +133,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J5_WiredLinkTurnsTheRadioOffAndOnAgain()
+        public void WiredLinkTurnsTheRadioOffAndOnAgain()
         {
             Link("eth0", "up");
             Registry.CurrentUser.CreateSubKey(KeyRoot).SetValue("MonitorLAN", 1);
@@ -146,7 +146,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J15_AdapterRemovalClosesTheMainWindow()
+        public void AdapterRemovalClosesTheMainWindow()
         {
             formMain main = Show(new formMain(new[] { "launcher" }));
             string msg = null;
@@ -161,7 +161,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J16_DebugEnableWritesTheStartIntoCurrentLog()
+        public void DebugEnableWritesTheStartIntoCurrentLog()
         {
             // No LogDir: the log folder is <local application data>\<company>\<program>.
             string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),

@@ -14,7 +14,7 @@ using Xunit;
 namespace WCU.Tests
 {
     /// <summary>
-    /// J12: the XML drop folder (UserConfigXmlProfile) as the Station view starts it, importing
+    /// The XML drop folder (UserConfigXmlProfile) as the Station view starts it, importing
     /// into and deleting from the wlanapi stand-in (its profiles are restored afterwards), then the
     /// checks a dropped config.xml must pass.
     /// </summary>
@@ -56,7 +56,7 @@ namespace WCU.Tests
         }
 
         [Fact]
-        public void J12_DroppedProfileIsImportedAndANameOnlyFileDeletesIt()
+        public void DroppedProfileIsImportedAndANameOnlyFileDeletesIt()
         {
             UserConfigXmlProfile watcher = Start();
             try
