@@ -49,9 +49,9 @@ namespace DCAppUI
             Process[] procs = Process.GetProcessesByName("EAP_UserCredentialsPrompt");
             foreach(Process proc in procs)
             {
-                if (proc.ProcessName.ToString() == "EAP_UserCredentialsPrompt")
+                if (proc.ProcessName == "EAP_UserCredentialsPrompt")
                 {
-                    DCTrace.TRACE(TR_LVL.WRN, "Killing: " + proc.ProcessName.ToString());                
+                    DCTrace.TRACE(TR_LVL.WRN, "Killing: " + proc.ProcessName);                
                     proc.Kill();
                     ptrEap = default(System.IntPtr);
                 }          
@@ -270,8 +270,7 @@ namespace DCAppUI
 
         public static DCSsid StringToDCSsid(String str)
         {
-            DCSsid ret = new DCSsid(str);
-            return ret;
+            return new DCSsid(str);
         }
 
         //-----------------------------------------------------------------------------------------
@@ -301,8 +300,8 @@ namespace DCAppUI
             string strtype = "";
             for (int i = 0; i < len / 2; i++)
             {
-                string s1 = hex.Substring(i * 2, 2);
-                int n = Convert.ToInt32(s1, 16);
+                string hexPair = hex.Substring(i * 2, 2);
+                int n = Convert.ToInt32(hexPair, 16);
                 char t = (char)n;
                 strtype += t;
             }
@@ -349,9 +348,9 @@ namespace DCAppUI
 
 
             string str = "";
-            foreach (byte b1 in id)
+            foreach (byte b in id)
             {
-                char c = (char)b1;
+                char c = (char)b;
                 uint num = Convert.ToUInt32(c);
                 str += string.Format("{0:x2}", num);
             }
@@ -414,18 +413,17 @@ namespace DCAppUI
                 key.key = new byte[low.Length / 2];
                 for (int i = 0; i < low.Length / 2; i++)
                 {
-                    string s1;
-                    s1 = low.Substring(i * 2, 2);
-                    char c1 = char.Parse(s1.Substring(0, 1));
-                    if (char.Parse(s1.Substring(0, 1)) > '9')
-                        key.key[i] = (byte)((char.Parse(s1.Substring(0, 1)) - 0x57) * 16);
+                    string hexPair;
+                    hexPair = low.Substring(i * 2, 2);
+                    if (char.Parse(hexPair.Substring(0, 1)) > '9')
+                        key.key[i] = (byte)((char.Parse(hexPair.Substring(0, 1)) - 0x57) * 16);
                     else
-                        key.key[i] = (byte)((char.Parse(s1.Substring(0, 1)) - 0x30) * 16);
+                        key.key[i] = (byte)((char.Parse(hexPair.Substring(0, 1)) - 0x30) * 16);
 
-                    if (char.Parse(s1.Substring(1, 1)) > '9')
-                        key.key[i] += (byte)((char.Parse(s1.Substring(1, 1)) - 0x57));
+                    if (char.Parse(hexPair.Substring(1, 1)) > '9')
+                        key.key[i] += (byte)((char.Parse(hexPair.Substring(1, 1)) - 0x57));
                     else
-                        key.key[i] += (byte)((char.Parse(s1.Substring(1, 1)) - 0x30));
+                        key.key[i] += (byte)((char.Parse(hexPair.Substring(1, 1)) - 0x30));
                 }
 
                 key.len = (low.Length / 2);
@@ -509,10 +507,10 @@ namespace DCAppUI
             String strtype = DcMainRes._strEapType;
             String[] stringArray = strtype.Split(',');
 
-            if (ind < 0 || (int)ind >= stringArray.Length)
+            if (ind < 0 || ind >= stringArray.Length)
                 return -1;
 
-            return Int32.Parse(stringArray[(int)ind]);
+            return Int32.Parse(stringArray[ind]);
 
         }
 
@@ -606,17 +604,17 @@ namespace DCAppUI
 
         public static string GetStringMacAddress(byte[] mac)
         {
-            string str1 = "";
+            string macStr = "";
             for (int i = 0; i < mac.Length; i++)
             {
-                string str2 = string.Format("{0:x2}", mac[i]);
+                string octet = string.Format("{0:x2}", mac[i]);
 
-                if (str1 != "")
-                    str1 += ":";
+                if (macStr != "")
+                    macStr += ":";
 
-                str1 += str2;
+                macStr += octet;
             }
-            return str1;
+            return macStr;
         }
 
         public static string GetStringNetworkType(DCNetworkType type)
