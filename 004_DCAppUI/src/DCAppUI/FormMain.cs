@@ -267,8 +267,7 @@ namespace DCAppUI
                 }
                 // ICS is disabled through the elevated helper before the soft AP stops. If that
                 // fails, the switch is abandoned and the current view stays.
-                String _strIcs = "disable";
-                if (false == Api.StartElevatedICS(_strIcs))
+                if (false == Api.StartElevatedICS("disable"))
                 {
                     return;
                 }
@@ -356,7 +355,7 @@ namespace DCAppUI
         #region Events
         public void LANEventArrived(object sender, EventArgs e)
         {
-            EventLANChangeEventArgs lanargs = (EventLANChangeEventArgs)(object)e;
+            EventLANChangeEventArgs lanargs = (EventLANChangeEventArgs)e;
             // Acts only on a change from the last known state. The flip brings m_bPreviousLANState
             // back in line with the reported value.
             if (m_bPreviousLANState != lanargs.m_isLANAvailable)
@@ -464,7 +463,7 @@ namespace DCAppUI
             foreach (Process p in proc)
             {
                 // Every running process with this exact name is killed when the form closes.
-                if (p.ProcessName.ToString() == "Honeywell_Wireless_Utility")
+                if (p.ProcessName == "Honeywell_Wireless_Utility")
                 {
                     p.Kill();
                 }
@@ -573,19 +572,19 @@ namespace DCAppUI
         }
         public void EventArrived(object sender, EventArrivedEventArgs e)
         {
-            ManagementBaseObject o = (ManagementBaseObject)e.NewEvent["TargetInstance"];
+            ManagementBaseObject targetInstance = (ManagementBaseObject)e.NewEvent["TargetInstance"];
             StringBuilder builder = new StringBuilder();
             builder.AppendFormat(
                    "Received a {0}event of type {1}",
-                   e.NewEvent["__CLASS"],o["__CLASS"]);
+                   e.NewEvent["__CLASS"],targetInstance["__CLASS"]);
 
             // instead of EventArgs state change.
             LANStateHelper lanstate = new LANStateHelper();
             //every time app int- no linner time is set.
-            bool argvalue = lanstate.IsLanActive();
-            if (m_previousState != argvalue)
+            bool lanActive = lanstate.IsLanActive();
+            if (m_previousState != lanActive)
             {
-                EventLANChangeEventArgs args = new EventLANChangeEventArgs(argvalue);
+                EventLANChangeEventArgs args = new EventLANChangeEventArgs(lanActive);
                 LANStateChanged(this, args);
                 // The states differed, so the flip makes m_previousState equal the value just
                 // raised.
@@ -641,9 +640,9 @@ namespace DCAppUI
                         queryObj["NdisPhysicalMediumType"]);
                     //NdisPhysicalMediumWirelessLan = 9,
                     // tt gives all the adapters that support wlan except wlan adapter centrino- that has ndis medium phy medium type =9
-                    int i = int.Parse(queryObj["NdisPhysicalMediumType"].ToString());
+                    int mediumType = int.Parse(queryObj["NdisPhysicalMediumType"].ToString());
                     // Only entries whose medium type is not 9 are kept as candidates.
-                    if (i != 9)
+                    if (mediumType != 9)
                     {
 
                         liNdismedium.Add(queryObj["InstanceName"]);
@@ -701,8 +700,7 @@ namespace DCAppUI
                         // NDIS instance name counts even when the two are not equal.
                         if (strNetworkAdapter.Contains(strNetworkMedium))
                         {
-                            bool lanstate = true;
-                            return lanstate;
+                            return true;
                         }
                       
                 }
