@@ -217,8 +217,7 @@ namespace DCAppUI
             catch
             {
                 this._wlanInterface = null;
-                string str = "unknow exception on initializing API interface.";
-                TRACEException(str);
+                TRACEException("unknow exception on initializing API interface.");
             }
             if (this._wlanInterface == null)
             {
@@ -665,8 +664,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when import profile:";
-                TRACEException(str);
+                TRACEException("Unknow exception when import profile:");
             }
             // The retry is made only once. A second 183 error does not loop.
             if (bExistErr)
@@ -689,8 +687,7 @@ namespace DCAppUI
                 }
                 catch
                 {
-                    string str = "Unknow exception when import after delete profile:";
-                    TRACEException(str);
+                    TRACEException("Unknow exception when import after delete profile:");
                 }
             }
             if (bErr)
@@ -722,8 +719,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when export profile:";
-                TRACEException(str);
+                TRACEException("Unknow exception when export profile:");
             }
             // An empty export is treated as a failure even when no exception was thrown.
             if (bErr || buf.Length == 0)
@@ -764,8 +760,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when create profile:" + profile.profileName;
-                TRACEException(str);
+                TRACEException("Unknow exception when create profile:" + profile.profileName);
             }
             if (bErr)
             {
@@ -834,8 +829,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when apply profile:" + pname;
-                TRACEException(str);
+                TRACEException("Unknow exception when apply profile:" + pname);
             }
             if (bErr)
             {
@@ -867,8 +861,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when delete profile:" + pname;
-                TRACEException(str);
+                TRACEException("Unknow exception when delete profile:" + pname);
             }
             if (bErr)
             {
@@ -900,8 +893,7 @@ namespace DCAppUI
             catch
             {
                 MessageBox.Show(DcError._strErrRenameProfile, DcError._strWarnTitle);
-                string str = "Unknow exception when rename profile:" + oldName;
-                TRACEException(str);
+                TRACEException("Unknow exception when rename profile:" + oldName);
             }
             return false;
         }
@@ -923,8 +915,7 @@ namespace DCAppUI
             }
             catch (System.Exception)
             {
-                string str = "Unknow exception when rename profile:";
-                TRACEException(str);
+                TRACEException("Unknow exception when rename profile:");
             }
             return "";
         }
@@ -957,8 +948,7 @@ namespace DCAppUI
             }
             catch (System.Exception)
             {
-                string str = "Unknow exception when rename profile:";
-                TRACEException(str);
+                TRACEException("Unknow exception when rename profile:");
             }
             return "dxshgf";
         }
@@ -975,8 +965,7 @@ namespace DCAppUI
             }
             catch (System.Exception)
             {
-                string str = "Unknow exception when rename profile:";
-                TRACEException(str);
+                TRACEException("Unknow exception when rename profile:");
             }
             return "dxshgf";
         }
@@ -994,8 +983,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when rename profile:"+profileName;
-                TRACEException(str);
+                TRACEException("Unknow exception when rename profile:"+profileName);
             }
             return false;
         }
@@ -1214,8 +1202,7 @@ namespace DCAppUI
                 }
                 catch
                 {
-                    string str = "Unknow exception when create profile:" + newUserProfile.profileName;
-                    TRACEException(str);
+                    TRACEException("Unknow exception when create profile:" + newUserProfile.profileName);
                 }
                 if (bErr)
                 {
@@ -1244,8 +1231,7 @@ namespace DCAppUI
             }
             catch
             {
-                string str = "Unknow exception when apply profile:" + pname;
-                TRACEException(str);
+                TRACEException("Unknow exception when apply profile:" + pname);
             }
             if (bErr)
             {
@@ -1407,8 +1393,7 @@ namespace DCAppUI
                 return null;
 
             //Get the profile
-            DCProfile newProfile = GetProfile(newProfileName);
-            return newProfile;
+            return GetProfile(newProfileName);
         }
 
         /// <summary>
@@ -1536,11 +1521,11 @@ namespace DCAppUI
             psi.WorkingDirectory = System.Environment.CurrentDirectory;
             // The helper sits in the folder of WCU.exe: the executable path up to "WCU.exe", plus
             // the customised helper name and ".exe".
-            int wsofst = Application.ExecutablePath.IndexOf("WCU.exe", StringComparison.OrdinalIgnoreCase);
-            if (wsofst < 0)
+            int exeNameIndex = Application.ExecutablePath.IndexOf("WCU.exe", StringComparison.OrdinalIgnoreCase);
+            if (exeNameIndex < 0)
                 return false;
 
-            psi.FileName = Application.ExecutablePath.Remove(wsofst);
+            psi.FileName = Application.ExecutablePath.Remove(exeNameIndex);
             psi.FileName += GarlaDor.CustomizeLib.CustAWiCICSName("AWiCICS") + ".exe";
 
             // The "runas" verb asks for administrator rights through UAC. It needs UseShellExecute
