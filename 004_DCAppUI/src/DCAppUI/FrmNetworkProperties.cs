@@ -54,7 +54,7 @@ namespace DCAppUI
         private System.Windows.Forms.Button Advancedbutton1;
 
         public formMain _topParent;
-        private FrmNewProfile _topParent1;
+        private FrmNewProfile _newProfileParent;
         private DCProfile globalprofile;
         public DCProfile Eprofile;
         /// <summary>
@@ -501,7 +501,7 @@ namespace DCAppUI
 
         /// <summary>
         /// Exactly one parent reference is set by each constructor. Every service call checks
-        /// _topParent, then _topParent1, and otherwise uses _topparent2.
+        /// _topParent, then _newProfileParent, and otherwise uses _apiParent.
         /// </summary>
         public FrmNetworkProperties(FrmNewProfile topParent, DCProfile profile)
         {
@@ -510,7 +510,7 @@ namespace DCAppUI
             // filled.
             try
             {
-                _topParent1 = topParent;
+                _newProfileParent = topParent;
                 configureWindow(profile);
             }
             catch (Exception)
@@ -541,7 +541,7 @@ namespace DCAppUI
             InitializeComponent();
             try
             {
-                _topparent2 = parent;
+                _apiParent = parent;
                 configureWindow(profile);
             }
             catch (Exception)
@@ -834,13 +834,13 @@ namespace DCAppUI
                 catch(Exception){
                 }
             }
-            else if (_topParent1 != null)
+            else if (_newProfileParent != null)
             {
-                Eapxml = _topParent1.Api.getEAPConfigXML(globalprofile.profileName);
+                Eapxml = _newProfileParent.Api.getEAPConfigXML(globalprofile.profileName);
             }
             else
             {
-                Eapxml = _topparent2.getEAPConfigXML(globalprofile.profileName);
+                Eapxml = _apiParent.getEAPConfigXML(globalprofile.profileName);
             }
             enterpriseLbl.Visible = true;
             enterpriseCB.Visible = true;
@@ -907,13 +907,13 @@ namespace DCAppUI
                     {
                         tempEapList = _topParent.Api.EAPtyp();
                     }
-                    else if (_topParent1 != null)
+                    else if (_newProfileParent != null)
                     {
-                        tempEapList = _topParent1.Api.EAPtyp();
+                        tempEapList = _newProfileParent.Api.EAPtyp();
                     }
                     else
                     {
-                        tempEapList = _topparent2.EAPtyp();
+                        tempEapList = _apiParent.EAPtyp();
                     }
                     enterpriseCB.Items.Clear();
                     int index = 0;
@@ -924,25 +924,25 @@ namespace DCAppUI
                         try
                         {
                             string tempeapName = tempEapList[i];
-                            int tmp1 = (int)Convert.ToDecimal(tempEapList[(i + 1)]);
-                            int tmp2 = (int)Convert.ToDecimal(tempEapList[(i + 2)]);
+                            int eapMethod = (int)Convert.ToDecimal(tempEapList[(i + 1)]);
+                            int authorId = (int)Convert.ToDecimal(tempEapList[(i + 2)]);
 
                             //TLS
-                            if (tmp1 == 13 && tmp2 == 0)
+                            if (eapMethod == 13 && authorId == 0)
                                 tempeapName = String.Copy("Microsoft: Smart Card or other certificate");
-                            else if (tmp1 == 25 && tmp2 == 0)
+                            else if (eapMethod == 25 && authorId == 0)
                                 tempeapName = String.Copy("Microsoft: Protected EAP (PEAP)");
 
                             // Only these (method, author id) pairs are offered. Other entries from
                             // the service are skipped, and their slots are not consumed.
-                            if ((tmp1 == 13 && tmp2 == 0) ||
-                                (tmp1 == 25 && tmp2 == 0) ||
-                                (tmp1 == 17 && tmp2 == 9) ||
-                                (tmp1 == 25 && tmp2 == 9) ||
-                                (tmp1 == 43 && tmp2 == 9) ||
-                                (tmp1 == 13 && tmp2 == 32) ||
-                                (tmp1 == 21 && tmp2 == 32) ||
-                                (tmp1 == 25 && tmp2 == 32))
+                            if ((eapMethod == 13 && authorId == 0) ||
+                                (eapMethod == 25 && authorId == 0) ||
+                                (eapMethod == 17 && authorId == 9) ||
+                                (eapMethod == 25 && authorId == 9) ||
+                                (eapMethod == 43 && authorId == 9) ||
+                                (eapMethod == 13 && authorId == 32) ||
+                                (eapMethod == 21 && authorId == 32) ||
+                                (eapMethod == 25 && authorId == 32))
                             {
                                 enterpriseCB.Items.Add(tempeapName);
                                 eapMethodInWcu[index] = String.Copy(tempeapName);
@@ -1310,33 +1310,33 @@ namespace DCAppUI
                     foreach (DCEapType eap in Enum.GetValues(typeof(DCEapType)))
                         if (GetEapMethodIndex(eap) == method)
                             prof.eap = eap;
-                    int tmp1 = (int)Convert.ToDecimal(eapMethodInWcu[(index + 1)]);
-                    int tmp2 = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
-                    if (tmp1 == 17 && tmp2 == 9)
+                    int eapMethod = (int)Convert.ToDecimal(eapMethodInWcu[(index + 1)]);
+                    int authorId = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
+                    if (eapMethod == 17 && authorId == 9)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoLeap);
                     }
-                    else if (tmp1 == 25 && tmp2 == 9)
+                    else if (eapMethod == 25 && authorId == 9)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoPeapGTC);
                     }
-                    else if (tmp1 == 43 && tmp2 == 9)
+                    else if (eapMethod == 43 && authorId == 9)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoFast);
                     }
-                    else if (tmp1 == 13 && tmp2 == 32)
+                    else if (eapMethod == 13 && authorId == 32)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxTLS);
                     }
-                    else if (tmp1 == 21 && tmp2 == 32)
+                    else if (eapMethod == 21 && authorId == 32)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxTTLS);
                     }
-                    else if (tmp1 == 25 && tmp2 == 32)
+                    else if (eapMethod == 25 && authorId == 32)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
-                    else if (tmp1 == 26 && tmp2 == 32)
+                    else if (eapMethod == 26 && authorId == 32)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
@@ -1374,9 +1374,9 @@ namespace DCAppUI
                     _topParent.Api.saveeapuserdata(prof.profileName, "", "");
                 }
             }
-            else if (_topParent1 != null)
+            else if (_newProfileParent != null)
             {
-                retcode = _topParent1.Api.SaveProfile(prof, Eapxml);
+                retcode = _newProfileParent.Api.SaveProfile(prof, Eapxml);
                 if (retcode == 0)
                 {
                     if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
@@ -1385,7 +1385,7 @@ namespace DCAppUI
                         {
                             if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
                             {
-                                _topParent1.Api.saveeapuserdata(prof.profileName, user, pswd);
+                                _newProfileParent.Api.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
                             }
                         }
@@ -1395,12 +1395,12 @@ namespace DCAppUI
                    (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.DC_PeapMSChap && enterpriseCB.SelectedIndex != 1) ||
                    (globalprofile.saveEapUserCred && delEapData))
                 {
-                    _topParent1.Api.saveeapuserdata(prof.profileName, "", "");
+                    _newProfileParent.Api.saveeapuserdata(prof.profileName, "", "");
                 }
             }
             else
             {
-                retcode = _topparent2.SaveProfile(prof, Eapxml);
+                retcode = _apiParent.SaveProfile(prof, Eapxml);
                 if (retcode == 0)
                 {
                     if (prof.authentication == DCAuthMethod.DC_Auth_WPA2 || securityCB.SelectedIndex == 3)
@@ -1409,7 +1409,7 @@ namespace DCAppUI
                         {
                             if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
                             {
-                                _topparent2.saveeapuserdata(prof.profileName, user, pswd);
+                                _apiParent.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
                             }
                         }
@@ -1419,7 +1419,7 @@ namespace DCAppUI
                     (globalprofile.saveEapUserCred && globalprofile.eap == DCEapType.DC_PeapMSChap && enterpriseCB.SelectedIndex != 1) ||
                     (globalprofile.saveEapUserCred && delEapData))
                 {
-                    _topparent2.saveeapuserdata(prof.profileName, "", "");
+                    _apiParent.saveeapuserdata(prof.profileName, "", "");
                 }
             }
         }
@@ -1447,13 +1447,13 @@ namespace DCAppUI
                     {
                         Eapxml = _topParent.Api.EAPConfigUItemp(Eapxml, eapType, this.Handle);
                     }
-                    else if (_topParent1 != null)
+                    else if (_newProfileParent != null)
                     {
-                        Eapxml = _topParent1.Api.EAPConfigUItemp(Eapxml, eapType, this.Handle);
+                        Eapxml = _newProfileParent.Api.EAPConfigUItemp(Eapxml, eapType, this.Handle);
                     }
                     else
                     {
-                        Eapxml = _topparent2.EAPConfigUItemp(Eapxml, eapType, this.Handle);
+                        Eapxml = _apiParent.EAPConfigUItemp(Eapxml, eapType, this.Handle);
                     }
                 }
                 else
@@ -1462,13 +1462,13 @@ namespace DCAppUI
                     {
                         Eapxml = _topParent.Api.EAPConfigUI(globalprofile.profileName, eapType, this.Handle);
                     }
-                    else if (_topParent1 != null)
+                    else if (_newProfileParent != null)
                     {
-                        Eapxml = _topParent1.Api.EAPConfigUI(globalprofile.profileName, eapType, this.Handle);
+                        Eapxml = _newProfileParent.Api.EAPConfigUI(globalprofile.profileName, eapType, this.Handle);
                     }
                     else
                     {
-                        Eapxml = _topparent2.EAPConfigUI(globalprofile.profileName, eapType, this.Handle);
+                        Eapxml = _apiParent.EAPConfigUI(globalprofile.profileName, eapType, this.Handle);
                     }
                 }
             }
@@ -1525,7 +1525,7 @@ namespace DCAppUI
                 Eapxml = "";
         }
 
-        public DCApiHelper _topparent2;
+        public DCApiHelper _apiParent;
 
         /// <summary>
         /// On Cancel the typed credentials are dropped, so OK will not store them. delEapData keeps
