@@ -561,31 +561,31 @@ namespace DCAppUI
             switch (eaptype)
             {
                 case DCEapType.DC_TLS:
-                    method = 13; break;
+                    method = EAP.TLS; break;
                 case DCEapType.DC_TTLS:
-                    method = 21; break;
+                    method = EAP.TTLS; break;
                 case DCEapType.DC_EapSim:
                     method = 18; break;
                 case DCEapType.DC_PeapMSChap:
-                    method = 25; break;
+                    method = EAP.PEAP; break;
                 case DCEapType.DC_CiscoLeap:
-                    method = 17;
-                    authorid = 9; ; break;
+                    method = EAP.LEAP;
+                    authorid = AUTH_IDS.CISCO; ; break;
                 case DCEapType.DC_CiscoPeapGTC:
-                    method = 25;
-                    authorid = 9; break;
+                    method = EAP.PEAP;
+                    authorid = AUTH_IDS.CISCO; break;
                 case DCEapType.DC_CiscoFast:
-                    method = 43;
-                    authorid = 9; break;
+                    method = EAP.FAST;
+                    authorid = AUTH_IDS.CISCO; break;
                 case DCEapType.DC_IgxTLS:
-                    method = 13;
-                    authorid = 32; break;
+                    method = EAP.TLS;
+                    authorid = AUTH_IDS.IGX; break;
                 case DCEapType.DC_IgxTTLS:
-                    method = 21;
-                    authorid = 32; break;
+                    method = EAP.TTLS;
+                    authorid = AUTH_IDS.IGX; break;
                 case DCEapType.DC_IgxPeap:
-                    method = 25;
-                    authorid = 32; break;
+                    method = EAP.PEAP;
+                    authorid = AUTH_IDS.IGX; break;
             }
 
             // Returns the display name of the first entry whose method and author id match, or ""
@@ -928,21 +928,21 @@ namespace DCAppUI
                             int authorId = (int)Convert.ToDecimal(tempEapList[(i + 2)]);
 
                             //TLS
-                            if (eapMethod == 13 && authorId == 0)
+                            if (eapMethod == EAP.TLS && authorId == AUTH_IDS.MSFT)
                                 tempeapName = String.Copy("Microsoft: Smart Card or other certificate");
-                            else if (eapMethod == 25 && authorId == 0)
+                            else if (eapMethod == EAP.PEAP && authorId == AUTH_IDS.MSFT)
                                 tempeapName = String.Copy("Microsoft: Protected EAP (PEAP)");
 
                             // Only these (method, author id) pairs are offered. Other entries from
                             // the service are skipped, and their slots are not consumed.
-                            if ((eapMethod == 13 && authorId == 0) ||
-                                (eapMethod == 25 && authorId == 0) ||
-                                (eapMethod == 17 && authorId == 9) ||
-                                (eapMethod == 25 && authorId == 9) ||
-                                (eapMethod == 43 && authorId == 9) ||
-                                (eapMethod == 13 && authorId == 32) ||
-                                (eapMethod == 21 && authorId == 32) ||
-                                (eapMethod == 25 && authorId == 32))
+                            if ((eapMethod == EAP.TLS && authorId == AUTH_IDS.MSFT) ||
+                                (eapMethod == EAP.PEAP && authorId == AUTH_IDS.MSFT) ||
+                                (eapMethod == EAP.LEAP && authorId == AUTH_IDS.CISCO) ||
+                                (eapMethod == EAP.PEAP && authorId == AUTH_IDS.CISCO) ||
+                                (eapMethod == EAP.FAST && authorId == AUTH_IDS.CISCO) ||
+                                (eapMethod == EAP.TLS && authorId == AUTH_IDS.IGX) ||
+                                (eapMethod == EAP.TTLS && authorId == AUTH_IDS.IGX) ||
+                                (eapMethod == EAP.PEAP && authorId == AUTH_IDS.IGX))
                             {
                                 enterpriseCB.Items.Add(tempeapName);
                                 eapMethodInWcu[index] = String.Copy(tempeapName);
@@ -1046,23 +1046,23 @@ namespace DCAppUI
             switch (eap)
             {
                 case DCEapType.DC_CiscoLeap:
-                    method = 17;
-                    authorid = 9; ; break;
+                    method = EAP.LEAP;
+                    authorid = AUTH_IDS.CISCO; ; break;
                 case DCEapType.DC_CiscoPeapGTC:
-                    method = 25;
-                    authorid = 9; break;
+                    method = EAP.PEAP;
+                    authorid = AUTH_IDS.CISCO; break;
                 case DCEapType.DC_CiscoFast:
-                    method = 43;
-                    authorid = 9; break;
+                    method = EAP.FAST;
+                    authorid = AUTH_IDS.CISCO; break;
                 case DCEapType.DC_IgxTLS:
-                    method = 13;
-                    authorid = 32; break;
+                    method = EAP.TLS;
+                    authorid = AUTH_IDS.IGX; break;
                 case DCEapType.DC_IgxTTLS:
-                    method = 21;
-                    authorid = 32; break;
+                    method = EAP.TTLS;
+                    authorid = AUTH_IDS.IGX; break;
                 case DCEapType.DC_IgxPeap:
-                    method = 25;
-                    authorid = 32; break;
+                    method = EAP.PEAP;
+                    authorid = AUTH_IDS.IGX; break;
             }
             string peaptype = "eapPeap";
             if (eap == DCEapType.DC_CiscoFast)
@@ -1312,31 +1312,31 @@ namespace DCAppUI
                             prof.eap = eap;
                     int eapMethod = (int)Convert.ToDecimal(eapMethodInWcu[(index + 1)]);
                     int authorId = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
-                    if (eapMethod == 17 && authorId == 9)
+                    if (eapMethod == EAP.LEAP && authorId == AUTH_IDS.CISCO)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoLeap);
                     }
-                    else if (eapMethod == 25 && authorId == 9)
+                    else if (eapMethod == EAP.PEAP && authorId == AUTH_IDS.CISCO)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoPeapGTC);
                     }
-                    else if (eapMethod == 43 && authorId == 9)
+                    else if (eapMethod == EAP.FAST && authorId == AUTH_IDS.CISCO)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_CiscoFast);
                     }
-                    else if (eapMethod == 13 && authorId == 32)
+                    else if (eapMethod == EAP.TLS && authorId == AUTH_IDS.IGX)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxTLS);
                     }
-                    else if (eapMethod == 21 && authorId == 32)
+                    else if (eapMethod == EAP.TTLS && authorId == AUTH_IDS.IGX)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxTTLS);
                     }
-                    else if (eapMethod == 25 && authorId == 32)
+                    else if (eapMethod == EAP.PEAP && authorId == AUTH_IDS.IGX)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
-                    else if (eapMethod == 26 && authorId == 32)
+                    else if (eapMethod == EAP.MSCHAPv2 && authorId == AUTH_IDS.IGX)
                     {
                         Eapxml = ConstructEapXml(DCEapType.DC_IgxPeap);
                     }
