@@ -207,9 +207,9 @@ namespace DCAppUI
             }
             else
             {
-                DCNetwork data1 = (DCNetwork)ListItem.Tag;
-                data1.signal.ToString();
-                if (data1.signal.strength != data.signal.strength)
+                DCNetwork shownData = (DCNetwork)ListItem.Tag;
+                shownData.signal.ToString();
+                if (shownData.signal.strength != data.signal.strength)
                 {
                     item.SubItems.Clear();
                 }
@@ -562,8 +562,8 @@ namespace DCAppUI
         {
             ListViewItem itemSelected = GetCurrentSelectedItem();
             if (itemSelected == null || itemSelected.Tag == null) return;
-            DCNetwork pro = (DCNetwork)itemSelected.Tag;
-            using (FrmNetworkProperty frm = new FrmNetworkProperty(pro))
+            DCNetwork network = (DCNetwork)itemSelected.Tag;
+            using (FrmNetworkProperty frm = new FrmNetworkProperty(network))
                 frm.ShowDialog();
         }
 
@@ -582,8 +582,8 @@ namespace DCAppUI
         }
 
         /// <summary>
-        /// An existing profile needs an admin and confirmation in the profile dialog; cancelling
-        /// there aborts the connect. Without a profile, the connect goes straight ahead.
+        /// A new profile needs an admin and confirmation in the profile dialog; cancelling there
+        /// aborts the connect. With a stored profile, the connect goes straight ahead.
         /// </summary>
         private void NetworkConnect()
         {
@@ -594,12 +594,12 @@ namespace DCAppUI
             
 
             DCNetwork network = (DCNetwork)itemSelected.Tag;
-            bool bProfileExist = false;
-            DCProfile pro = Api.ConnectGetProfile(network, out bProfileExist);
+            bool bNewProfile = false;
+            DCProfile pro = Api.ConnectGetProfile(network, out bNewProfile);
             if (pro == null)
                 return;
 
-            if (bProfileExist)
+            if (bNewProfile)
             {
                 if (LoginForm.admin)
                 {
@@ -694,8 +694,7 @@ namespace DCAppUI
         private void popup(object sender, EventArgs e)
         {
             ToolStripMenuItem item = (ToolStripMenuItem)sender;
-            string mmss = item.Text;
-            HandleAction(mmss);
+            HandleAction(item.Text);
             this.Invalidate();
         }
 
@@ -730,9 +729,9 @@ namespace DCAppUI
             {
                 ListViewItem item = GetCurrentSelectedItem();
 
-                bool isImageIndex = false;
+                bool isConnectedRow = false;
                 if (item != null && item.ImageIndex == 1)
-                    isImageIndex = true;
+                    isConnectedRow = true;
 
                 bool profileExisting = false;
                 if (item != null)
@@ -757,7 +756,7 @@ namespace DCAppUI
                         {
                             // Connect is disabled on the connected row, and Disconnect on any
                             // other row.
-                            if (isImageIndex && i == IND_CONNECT || !isImageIndex && i == IND_DISCONNECT)
+                            if (isConnectedRow && i == IND_CONNECT || !isConnectedRow && i == IND_DISCONNECT)
                             {
                                 menuItem.Enabled = false;
                             }
@@ -837,11 +836,11 @@ namespace DCAppUI
             int sChannel = Api.currentChannel;
             if (itemSelected != null)
             {
-                DCNetwork connTmp = (DCNetwork)itemSelected.Tag;
+                DCNetwork network = (DCNetwork)itemSelected.Tag;
 
-                string sMySSID = connTmp.ssid.ssidStr;
-                string sMyBSSID = DCUIHelper.DCBytesToBSSIDString(connTmp.bssid);
-                if (sSSID.Equals(sMySSID) && sBSSID.Equals(sMyBSSID) && sChannel == connTmp.channel)
+                string sMySSID = network.ssid.ssidStr;
+                string sMyBSSID = DCUIHelper.DCBytesToBSSIDString(network.bssid);
+                if (sSSID.Equals(sMySSID) && sBSSID.Equals(sMyBSSID) && sChannel == network.channel)
                 {
                     DialogResult res = MessageBox.Show(DcError._strWarnDisconnect,
                         DcError._strWarnTitle, MessageBoxButtons.OKCancel);
