@@ -90,9 +90,9 @@ namespace DCAppUI
 
         private void reset_btn_Click(object sender, EventArgs e)
         {
-            ResetForm F = new ResetForm();
+            ResetForm resetForm = new ResetForm();
             this.Hide();
-            F.ShowDialog();
+            resetForm.ShowDialog();
             this.Show();
         }
 

@@ -37,10 +37,9 @@ namespace DCAppUI
             _bColor = this.FlatAppearance.BorderColor;
             this.FlatAppearance.BorderSize = 1;
             this.FlatAppearance.BorderColor = Color.Gray;
-            FontStyle fontStyle1 = System.Drawing.FontStyle.Underline;
             
             // A new Font is built because a Font's style cannot be changed in place.
-            this.Font = new Font(this.Font, fontStyle1);
+            this.Font = new Font(this.Font, FontStyle.Underline);
             // The cursor in use is saved before switching to the hand so leaving restores it, not
             // always the arrow.
             saved = this.Cursor;
