@@ -375,8 +375,7 @@ namespace Pritebex.ObviZo
                 }
                 else
                 {
-                    ValueType tmpValue = default(Guid);
-                    return ((Guid)tmpValue);
+                    return (Guid.Empty);
                 }
             }
         } 
@@ -427,9 +426,7 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                String tmpSSID = m_pAdapter.GetCurrentSsid();
-
-                return (tmpSSID);
+                return (m_pAdapter.GetCurrentSsid());
             }
         }
 
@@ -441,21 +438,19 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                String tmpBSSID = null;
+                String bssid = null;
                 int index;
-                byte[] tmpByteArray = null;
-                tmpBSSID = null;
+                byte[] bssidBytes = null;
 
-                tmpByteArray = m_pAdapter.GetCurrentBssid();
-                tmpBSSID = "";
-                tmpBSSID = String.Format("{0:x2}", tmpByteArray[0]);
+                bssidBytes = m_pAdapter.GetCurrentBssid();
+                bssid = String.Format("{0:x2}", bssidBytes[0]);
 
                 for (index = 1; index < 6; index++)
                 {
-                    tmpBSSID += String.Format("-{0:x2}", tmpByteArray[index]);
+                    bssid += String.Format("-{0:x2}", bssidBytes[index]);
                 }
 
-                return (tmpBSSID);
+                return (bssid);
             }
         }
 
@@ -501,10 +496,7 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                uint tmpCurChannel = (uint)0;
-                tmpCurChannel = m_pAdapter.GetCurrentChannel();
-
-                return (tmpCurChannel);
+                return (m_pAdapter.GetCurrentChannel());
             }
         }
 
@@ -563,24 +555,24 @@ namespace Pritebex.ObviZo
         {
             get
             {
-                uint ret = (uint)m_pAdapter.GetPowerSetting();
+                _WLAN_POWER_SETTING setting = m_pAdapter.GetPowerSetting();
 
                 DCPowerSetting state = DCPowerSetting.DC_Power_Saving_Unknown;
 
-                switch (ret)
+                switch (setting)
                 {
-                    case (int)_WLAN_POWER_SETTING.wlan_power_setting_no_saving:
+                    case _WLAN_POWER_SETTING.wlan_power_setting_no_saving:
                         {
                             state = DCPowerSetting.DC_Power_Saving_None;
                             break;
                         }
-                    case (int)_WLAN_POWER_SETTING.wlan_power_setting_low_saving:
+                    case _WLAN_POWER_SETTING.wlan_power_setting_low_saving:
                         {
                             state = DCPowerSetting.DC_Power_Saving_Low;
                             break;
                         }
-                    case (int)_WLAN_POWER_SETTING.wlan_power_setting_medium_saving:
-                    case (int)_WLAN_POWER_SETTING.wlan_power_setting_maximum_saving:
+                    case _WLAN_POWER_SETTING.wlan_power_setting_medium_saving:
+                    case _WLAN_POWER_SETTING.wlan_power_setting_maximum_saving:
                         {
                             state = DCPowerSetting.DC_Power_Saving_High;
                             break;
@@ -633,7 +625,7 @@ namespace Pritebex.ObviZo
         public void SetSoftwareRadioState(uint phyId, DCRadioState state)
         {
             bool isEnable;
-            isEnable = (state == DCRadioState.DC_Radio_On) ? true : false;
+            isEnable = (state == DCRadioState.DC_Radio_On);
 
             uint ret = m_pAdapter.EnableSoftRadio(phyId, isEnable);
             if (ret != 0)
@@ -649,8 +641,7 @@ namespace Pritebex.ObviZo
                 throw new DCException("Cannot open adapter interface");
             }
 
-            string curProfile = m_pAdapter.GetCurrentProfileName();
-            return (curProfile);
+            return (m_pAdapter.GetCurrentProfileName());
         }
 
         public void CreateProfile(DCProfile profile)
@@ -671,29 +662,22 @@ namespace Pritebex.ObviZo
 
         public DCProfile GetProfile(string profileName)
         {
-            DCProfile myProfile = null;
-            myProfile = null;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            myProfile = m_pAdapter.GetProfile(profileName);
-            return (myProfile);
+            return (m_pAdapter.GetProfile(profileName));
         }
 
         public DCProfile GetProfileInfo(string profileName)
         {
-            DCProfile myProfile = null;
-            myProfile = null;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            myProfile = m_pAdapter.GetProfileInfo(profileName);
-
-            return (myProfile);
+            return (m_pAdapter.GetProfileInfo(profileName));
         }
 
         /// <summary>
@@ -701,27 +685,21 @@ namespace Pritebex.ObviZo
         /// </summary>
         public uint Saveprofile(DCProfile name, string eapXml)
         {
-            uint ret = 0;
-            ret = 0;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            ret = m_pAdapter.SaveProfileInfo(name, eapXml);
-            return (ret);
+            return (m_pAdapter.SaveProfileInfo(name, eapXml));
         }
         public DCHostProfile GetFirstHostProfile()
         {
-            DCHostProfile myProfile = null;
-            myProfile = null;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            myProfile = m_pAdapter.GetHostProfile();
-            return (myProfile);
+            return (m_pAdapter.GetHostProfile());
         }
 
         /// <summary>
@@ -753,9 +731,6 @@ namespace Pritebex.ObviZo
         /// </summary>
         public string EAPConfigUI(string profileName, string eapType, IntPtr ptrOfHWnd)
         {
-            String r = null;
-
-            uint ret = 0;
             unsafe
             {
                 HWND__* HWND = (HWND__*)ptrOfHWnd.ToPointer();
@@ -764,17 +739,12 @@ namespace Pritebex.ObviZo
                     throw new DCException("Cannot open adapter interface");
                 }
 
-                r = m_pAdapter.EapConfigUI(profileName, eapType, HWND);
-                String tmp = r;
-                return tmp;
+                return (m_pAdapter.EapConfigUI(profileName, eapType, HWND));
             }
         }
 
         public string EAPConfigUItemp(string profileName, string eapType, IntPtr ptrOfHWnd)
         {
-            String r = null;
-
-            uint ret = 0;
             unsafe
             {
                 HWND__* HWND = (HWND__*)ptrOfHWnd.ToPointer();
@@ -783,28 +753,18 @@ namespace Pritebex.ObviZo
                     throw new DCException("Cannot open adapter interface");
                 }
 
-                r = m_pAdapter.EapConfigUItemp(profileName, eapType, HWND);
-                String tmp = r;
-                return tmp;
+                return (m_pAdapter.EapConfigUItemp(profileName, eapType, HWND));
             }
         }
 
         public string getEAPConfigXML(string profileName)
         {
-
-            String r = null;
-
-            uint ret = 0;
-
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            r = m_pAdapter.getEapConfigXML(profileName);
-            String tmp = r;
-            return tmp;
-
+            return (m_pAdapter.getEapConfigXML(profileName));
         }
 
         public void DeleteProfile(string profileName)
@@ -854,16 +814,12 @@ namespace Pritebex.ObviZo
 
         public string ExportProfile(string profileName)
         {
-            string xmlString = null;
-            xmlString = null;
-
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            xmlString = m_pAdapter.ExportProfile(profileName);
-            return (xmlString);
+            return (m_pAdapter.ExportProfile(profileName));
         }
 
         /// <summary>
@@ -872,47 +828,37 @@ namespace Pritebex.ObviZo
         /// </summary>
         public uint igxAdhocPeerCount()
         {
-            uint ret = m_pAdapter.getAdhocPeersCount();
-            return (ret);
+            return (m_pAdapter.getAdhocPeersCount());
         }
 
         public uint SetDebugLevel(int logLevel, int logType)
         {
-            uint ret = m_pAdapter.SetDebugLevel(logLevel, logType);
-            return (ret);
+            return (m_pAdapter.SetDebugLevel(logLevel, logType));
         }
 
         public uint igxOKCEapAuthState()
         {
-            uint ret = m_pAdapter.getOKCEapAuth();
-            return (ret);
+            return (m_pAdapter.getOKCEapAuth());
         }
 
         public string getEapUserPassword(string pname)
         {
-            string ret = null;
-            ret = m_pAdapter.getEapUserPassword(pname);
-            return (ret);
+            return (m_pAdapter.getEapUserPassword(pname));
         }
 
         public string getEapUserName(string pname)
         {
-            string ret = null;
-            ret = m_pAdapter.getEapUserName(pname);
-            return (ret);
+            return (m_pAdapter.getEapUserName(pname));
         }
 
         public uint honGetConnectStatus()
         {
-            uint ret = m_pAdapter.getConnectStatus();
-            return (ret);
+            return (m_pAdapter.getConnectStatus());
         }
 
         public uint seteapuserdata(string profileName, string xml, string pass)
         {
-            uint ret = 0;
-            ret = m_pAdapter.seteapuserdata(profileName, xml, pass);
-            return (ret);
+            return (m_pAdapter.seteapuserdata(profileName, xml, pass));
         }
 
         /// <summary>
@@ -959,15 +905,12 @@ namespace Pritebex.ObviZo
         /// </summary>
         public DCNetwork[] GetNetworkList()
         {
-            DCNetwork[] tmpNetworkList = null;
-            tmpNetworkList = null;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            tmpNetworkList = m_pAdapter.GetBSSScanList();
-            return (tmpNetworkList);
+            return (m_pAdapter.GetBSSScanList());
         }
 
         public void Disconnect(DCDevice device)
@@ -986,7 +929,7 @@ namespace Pritebex.ObviZo
                 throw new DCException("Cannot open adapter interface");
             }
 
-            res = (uint)m_pAdapter.DisconnectNetwork();
+            res = m_pAdapter.DisconnectNetwork();
             if (0 != res)
             {
                 throw (new DCException(new StringWlanError(res)));
@@ -999,8 +942,6 @@ namespace Pritebex.ObviZo
         /// </summary>
         public void ScanNetwork()
         {
-            uint res = 0;
-
             if (m_pAdapter.GetSoftwareRadio(0 /* Always the first radio */) == _DOT11_RADIO_STATE.dot11_radio_state_off)
             {
                 return; // not allowed....
@@ -1011,7 +952,7 @@ namespace Pritebex.ObviZo
                 throw new DCException("Cannot open adapter interface");
             }
 
-            res = (uint)m_pAdapter.Scan();
+            m_pAdapter.Scan();
         }
 
         public void StartWPSPushButtonMode()
@@ -1042,18 +983,12 @@ namespace Pritebex.ObviZo
 
         public String[] ShowEAPArray()
         {
-            String[] strArray = null;
-            uint ret = 0;
-
-            strArray = null;
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            strArray = m_pAdapter.DisplayAllEAP();
-
-            return (strArray);
+            return (m_pAdapter.DisplayAllEAP());
         }
     }
 
