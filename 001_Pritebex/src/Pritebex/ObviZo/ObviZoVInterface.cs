@@ -683,14 +683,14 @@ namespace Pritebex.ObviZo
         /// <summary>
         /// Returns the native code instead of throwing; 0 means success.
         /// </summary>
-        public uint Saveprofile(DCProfile name, string eapXml)
+        public uint Saveprofile(DCProfile profile, string eapXml)
         {
             if (m_pAdapter == null)
             {
                 throw new DCException("Cannot open adapter interface");
             }
 
-            return (m_pAdapter.SaveProfileInfo(name, eapXml));
+            return (m_pAdapter.SaveProfileInfo(profile, eapXml));
         }
         public DCHostProfile GetFirstHostProfile()
         {
@@ -710,14 +710,14 @@ namespace Pritebex.ObviZo
             uint ret = 0;
             unsafe
             {
-                HWND__* tmpPHWND = (HWND__*)ptrOfHWND.ToPointer();
+                HWND__* hWnd = (HWND__*)ptrOfHWND.ToPointer();
 
                 if (m_pAdapter == null)
                 {
                     throw new DCException("Cannot open adapter interface");
                 }
 
-                ret = m_pAdapter.EditProfileUI(profileName, tmpPHWND);
+                ret = m_pAdapter.EditProfileUI(profileName, hWnd);
                 if (0 != ret)
                 {
                     throw (new DCException(new StringWlanError(ret)));
@@ -743,7 +743,7 @@ namespace Pritebex.ObviZo
             }
         }
 
-        public string EAPConfigUItemp(string profileName, string eapType, IntPtr ptrOfHWnd)
+        public string EAPConfigUItemp(string eapXml, string eapType, IntPtr ptrOfHWnd)
         {
             unsafe
             {
@@ -753,7 +753,7 @@ namespace Pritebex.ObviZo
                     throw new DCException("Cannot open adapter interface");
                 }
 
-                return (m_pAdapter.EapConfigUItemp(profileName, eapType, HWND));
+                return (m_pAdapter.EapConfigUItemp(eapXml, eapType, HWND));
             }
         }
 
@@ -841,14 +841,14 @@ namespace Pritebex.ObviZo
             return (m_pAdapter.getOKCEapAuth());
         }
 
-        public string getEapUserPassword(string pname)
+        public string getEapUserPassword(string profileName)
         {
-            return (m_pAdapter.getEapUserPassword(pname));
+            return (m_pAdapter.getEapUserPassword(profileName));
         }
 
-        public string getEapUserName(string pname)
+        public string getEapUserName(string profileName)
         {
-            return (m_pAdapter.getEapUserName(pname));
+            return (m_pAdapter.getEapUserName(profileName));
         }
 
         public uint honGetConnectStatus()
@@ -856,9 +856,9 @@ namespace Pritebex.ObviZo
             return (m_pAdapter.getConnectStatus());
         }
 
-        public uint seteapuserdata(string profileName, string xml, string pass)
+        public uint seteapuserdata(string profileName, string userName, string password)
         {
-            return (m_pAdapter.seteapuserdata(profileName, xml, pass));
+            return (m_pAdapter.seteapuserdata(profileName, userName, password));
         }
 
         /// <summary>
