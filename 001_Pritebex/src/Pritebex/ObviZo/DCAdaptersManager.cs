@@ -10,7 +10,7 @@ namespace Pritebex.ObviZo
         /// <summary>
         /// Each read enumerates the adapters again and returns a new array.
         /// </summary>
-        public DCAdapter[] m_adapters { get { DCAdapter[] adapters = FindAllSupportedAdapters(); return adapters; } }
+        public DCAdapter[] m_adapters { get { return FindAllSupportedAdapters(); } }
         private System.ComponentModel.Container components = null;
         /// <summary>
         /// Unlike the parameterless constructor, this one does not register for WLAN events, so

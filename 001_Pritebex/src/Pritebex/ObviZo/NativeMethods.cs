@@ -235,7 +235,6 @@ internal class NativeWifi: IDisposable
     {
         UInt32 i;
 
-        DCEventArgs tmpE = new DCEventArgs(e, desc);
         m_mut.WaitOne();
         for (i = 0; i < m_numOfAdapters; i++)
         {
@@ -266,7 +265,6 @@ internal class NativeWifi: IDisposable
     public static void ReScanNetworks(Guid intf)
     {
         UInt32 i;
-        UInt32 ret = 0;
 
         m_mut.WaitOne();
         for (i = 0; i < m_numOfAdapters; i++)

@@ -430,8 +430,7 @@ namespace Pritebex.ObviZo
             get
             {
                 // Reading this always gives 0, and a set leaves nothing stored.
-                uint pin = 0;
-                return pin;
+                return 0;
             }
             set { ; }
         }
