@@ -457,12 +457,12 @@ namespace Pritebex.ObviZo
 
         public static byte[] MacToBytes(byte* mac)
         {
-            byte[] tmp = new byte[6];
+            byte[] bytes = new byte[6];
             for (int i = 0; i < 6; i++)
             {
-                tmp[i] = mac[i];
+                bytes[i] = mac[i];
             }
-            return (tmp);
+            return (bytes);
         }
 
         /// <summary>
