@@ -59,7 +59,7 @@ namespace RaltaRel
 			profile.ssid = this.SSIDConfig[0].SSID[0].name;
 			if ( this.connectionModeFieldSpecified )
 			{
-				profile.autoConnect = this.connectionMode == WLANProfileConnectionMode.auto ? true : false;
+				profile.autoConnect = this.connectionMode == WLANProfileConnectionMode.auto;
 			}
 	
 			profile.enableBroadcast = this.SSIDConfig[0].nonBroadcast;
@@ -185,7 +185,7 @@ namespace RaltaRel
 
 		if ( ( this.IHV.OUIHeader.OUI != null && this.IHV.OUIHeader.type != null ) &&
              this.IHV.OUIHeader.OUI[0] == 0x00 && this.IHV.OUIHeader.OUI[1] == 0x03 && 
-			(this.IHV.OUIHeader.OUI[2] == (byte)0x7F) && this.IHV.OUIHeader.type[0] == 0x00 && 
+			(this.IHV.OUIHeader.OUI[2] == 0x7F) && this.IHV.OUIHeader.type[0] == 0x00 && 
 			(this.IHV.security != null))
 		{
 			IHVXml = this.IHV.security.InnerXml;
@@ -339,7 +339,7 @@ namespace RaltaRel
 
 		Pritebex.ObviZo.DCEapType dcEapType =  Pritebex.ObviZo.DCEapType.DC_EapUnknown;
 
-		int type = (int) this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.Type;
+		int type = this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.Type;
 		int id = (int) this.MSM.security.OneX.EAPConfig.EapHostConfig.EapMethod.AuthorId;
 
 		switch ( type )
