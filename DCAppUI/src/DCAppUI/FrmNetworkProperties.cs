@@ -617,7 +617,7 @@ namespace DCAppUI
             ssidValLbl.Text = profile.ssid;
             netTypeValLbl.Text = DCUIHelper.GetStringNetworkType(profile.networkType);
             netAvailValLbl.Text = DCUIHelper.GetStringUserType(profile.userType);
-            nonBroadcastCB.Checked = profile.enableBroadcast;
+            nonBroadcastCB.Checked = profile.nonBroadcast;
             autoCB.Checked = profile.autoConnect;
             AthConnCB.Checked = profile.athConnEnabled;
             // "Connect to a more preferred network" is only offered when auto connect is on. Its
@@ -1123,7 +1123,7 @@ namespace DCAppUI
             prof.ssid = ssidValLbl.Text;
             prof.profileName = nameValLbl.Text;
             prof.networkType = globalprofile.networkType;
-            prof.enableBroadcast = nonBroadcastCB.Checked;
+            prof.nonBroadcast = nonBroadcastCB.Checked;
             prof.keyIndex = "0";
 
             prof.autoSwitch = preferredCB.Checked;

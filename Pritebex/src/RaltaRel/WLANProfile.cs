@@ -62,7 +62,7 @@ namespace RaltaRel
 				profile.autoConnect = this.connectionMode == WLANProfileConnectionMode.auto;
 			}
 	
-			profile.enableBroadcast = this.SSIDConfig[0].nonBroadcast;
+			profile.nonBroadcast = this.SSIDConfig[0].nonBroadcast;
 			profile.authentication = this.GetDCAuthentication();
 			profile.encryption = this.GetDCEncryption();
 			profile.networkType = this.GetNetworkType();
@@ -86,8 +86,8 @@ namespace RaltaRel
 			const bool AUTOCONNECT = true;
 
 			this.name				= value.profileName;
-			this.SSIDConfig[0].nonBroadcastSpecified = value.enableBroadcast;
-			this.SSIDConfig[0].nonBroadcast = value.enableBroadcast;
+			this.SSIDConfig[0].nonBroadcastSpecified = value.nonBroadcast;
+			this.SSIDConfig[0].nonBroadcast = value.nonBroadcast;
 			this.SSIDConfig[0].SSID[0].name = value.ssid;
 
 

@@ -72,7 +72,7 @@ namespace DCAppUI.DalriRo
             xmlStr = String.Format(strAuto,
                 System.Security.SecurityElement.Escape(profile.profileName),
                 System.Security.SecurityElement.Escape(profile.ssid),
-                (profile.enableBroadcast ? "true" : "false"),
+                (profile.nonBroadcast ? "true" : "false"),
                 (profile.networkType == DCNetworkType.DC_AdHoc ? "IBSS" : "ESS"),
                 (profile.autoConnect ? "auto" : "manual"),
                 (profile.autoSwitch ? "true" : "false"),

@@ -18,7 +18,7 @@ namespace Pritebex.ObviZo
         public string ssid;
         public bool autoConnect;
         public bool autoSwitch;
-        public bool enableBroadcast;    // true when the SSID is not broadcast (nonBroadcast)
+        public bool nonBroadcast;       // true when the SSID is not broadcast
         public DCNetworkType networkType;
         public DCAuthMethod authentication;
         public DCEncryptionMethod encryption;
