@@ -551,7 +551,7 @@ namespace DCAppUI
             }
         }
 
-        public string GetEapMethodIndex(DCEapType eaptype)
+        public string GetEapMethodName(DCEapType eaptype)
         {
             string eapmethod = "";
             int method = 0;
@@ -1308,7 +1308,7 @@ namespace DCAppUI
                     string method = eapMethodInWcu[index];
                     // The method chosen is the one the profile names (SetEapType writes prof.eap).
                     foreach (DCEapType eap in Enum.GetValues(typeof(DCEapType)))
-                        if (GetEapMethodIndex(eap) == method)
+                        if (GetEapMethodName(eap) == method)
                             prof.eap = eap;
                     int eapMethod = (int)Convert.ToDecimal(eapMethodInWcu[(index + 1)]);
                     int authorId = (int)Convert.ToDecimal(eapMethodInWcu[(index + 2)]);
@@ -1355,7 +1355,7 @@ namespace DCAppUI
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodName(DCEapType.DC_PeapMSChap))
                             {
                                 _topParent.Api.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
@@ -1383,7 +1383,7 @@ namespace DCAppUI
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodName(DCEapType.DC_PeapMSChap))
                             {
                                 _newProfileParent.Api.saveeapuserdata(prof.profileName, user, pswd);
                                 return;
@@ -1407,7 +1407,7 @@ namespace DCAppUI
                     {
                         if (user != null && user != "")
                         {
-                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodIndex(DCEapType.DC_PeapMSChap))
+                            if (enterpriseCB.SelectedItem.ToString() == GetEapMethodName(DCEapType.DC_PeapMSChap))
                             {
                                 _apiParent.saveeapuserdata(prof.profileName, user, pswd);
                                 return;

@@ -443,7 +443,7 @@ namespace DCAppUI.DalriRo
 
                 // Only PEAP and TLS restore the authentication mode and stored credentials. Other
                 // EAP types keep the mode section disabled by Assigned().
-                if (eaptype == _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) || eaptype == _parent.GetEapMethodIndex(DCEapType.DC_TLS))
+                if (eaptype == _parent.GetEapMethodName(DCEapType.DC_PeapMSChap) || eaptype == _parent.GetEapMethodName(DCEapType.DC_TLS))
                 {
                     Specify_Auth_Mode_checkBox1.Checked = true;
                     // SelectedValue matches the keys from authmode_KeyValuePairs, so authMode must
@@ -551,7 +551,7 @@ namespace DCAppUI.DalriRo
             Authentication_mode_comboBox1.SelectedIndex = 0;
             // For EAP types other than PEAP and TLS, and without a parent to name them, the
             // authentication mode, save and delete controls are disabled and cleared.
-            if (_parent == null || (eaptype != _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap) && eaptype != _parent.GetEapMethodIndex(DCEapType.DC_TLS)))
+            if (_parent == null || (eaptype != _parent.GetEapMethodName(DCEapType.DC_PeapMSChap) && eaptype != _parent.GetEapMethodName(DCEapType.DC_TLS)))
             {
                 Specify_Auth_Mode_checkBox1.Checked = false;
                 Specify_Auth_Mode_checkBox1.Enabled = false;
@@ -749,7 +749,7 @@ namespace DCAppUI.DalriRo
         {
             // Index 2 is "user" in the bound list. Saving credentials is offered only for that
             // mode under PEAP.
-            if (Authentication_mode_comboBox1.SelectedIndex == 2 && (eaptype == _parent.GetEapMethodIndex(DCEapType.DC_PeapMSChap)))
+            if (Authentication_mode_comboBox1.SelectedIndex == 2 && (eaptype == _parent.GetEapMethodName(DCEapType.DC_PeapMSChap)))
             {
                 save_credential_Button.Enabled = true;
 
