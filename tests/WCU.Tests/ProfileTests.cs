@@ -43,7 +43,7 @@ namespace WCU.Tests
             DCProfile p = _api.GetProfile("Office");
             int stage = 0;
 
-            // The profile list's Properties: DCApiHelper.EditProfile1 shows the dialog again
+            // The profile list's Properties: DCApiHelper.ShowProfileProperties shows the dialog again
             // while it closes with Retry.
             Drive(delegate
             {
@@ -55,7 +55,7 @@ namespace WCU.Tests
                 Ctl<TextBox>(f, "passwordValTB").Text = stage == 0 ? "short" : "office-key-2";
                 Click(Ctl<Button>(f, "okBtn"));
                 return ++stage == 2;
-            }, delegate { _api.EditProfile1(ref p); });
+            }, delegate { _api.ShowProfileProperties(ref p); });
 
             Assert.Contains("atleast 8 characters", _message);
             Assert.Contains("<keyMaterial>office-key-2</keyMaterial>", Exported("Office"));

@@ -993,7 +993,7 @@ namespace DCAppUI
         /// is shown again for as long as it closes with Retry, and the reference is then dropped so
         /// the next call builds a fresh window.
         /// </summary>
-        public  void EditProfile1(ref DCProfile profile)
+        public  void ShowProfileProperties(ref DCProfile profile)
         {
 
             if ((this.frmNetworkProperties == null) || (this.frmNetworkProperties.IsDisposed))

@@ -795,7 +795,7 @@ namespace DCAppUI.ACUVista
                 return;
             }
 
-            this.Api.EditProfile1(ref profile);
+            this.Api.ShowProfileProperties(ref profile);
             this.RefreshProfileList(true);
         }
 
