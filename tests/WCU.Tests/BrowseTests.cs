@@ -194,14 +194,7 @@ namespace WCU.Tests
             _acu.Dock = DockStyle.Fill;
             _host.Controls.Add(_acu);
             _host.Show();
-            // formMain hands the adapter's events to the view on the UI thread.
-            Form host = _host;
-            UserCntlAcuMain acu = _acu;
-            _main.Api.AddEventhandler(delegate(object s, DCEventArgs e)
-            {
-                if (!host.IsDisposed)
-                    host.BeginInvoke(new APIEvent(acu.APIEventHandler), s, e);
-            });
+            _main.Api.AddEventhandler(StandInState.ToView(_host, _acu));
             // As after a disconnect in the list: the view does not auto-connect on its own.
             _acu.setManualDisconnectFlag(true);
             Application.DoEvents();

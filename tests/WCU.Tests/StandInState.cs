@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using DCAppUI.ACUVista;
+using Pritebex.ObviZo;
 
 namespace WCU.Tests
 {
@@ -43,6 +45,30 @@ namespace WCU.Tests
                 Directory.Move(from, to);
             else if (File.Exists(from))
                 File.Move(from, to);
+        }
+
+        /// <summary>
+        /// Hands the adapter's events to the view on the window's thread, as formMain does. The
+        /// test closes the window while events still come: one that finds the window gone is
+        /// dropped (an exception here would abandon the adapters' mutex), and so is one that runs
+        /// after the view is gone (it would restart the disposed status panel's timer).
+        /// </summary>
+        public static DCEventHandler ToView(Form host, UserCntlAcuMain view)
+        {
+            return delegate(object s, DCEventArgs e)
+            {
+                try
+                {
+                    host.BeginInvoke(new MethodInvoker(delegate
+                    {
+                        if (!view.IsDisposed)
+                            view.APIEventHandler(s, e);
+                    }));
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            };
         }
 
         /// <summary>Runs the message loop until done holds or ms milliseconds have passed.</summary>

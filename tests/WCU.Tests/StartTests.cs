@@ -374,6 +374,8 @@ namespace WCU.Tests
         private static void Release(formMain main)
         {
             typeof(formMain).GetField("_currentMode", Any).SetValue(main, DCMode.None);
+            // Events handed to the window before this run while its views are still there.
+            Application.DoEvents();
             // Closing the window stops the Station view's XML drop folder watch; so does this.
             if (main._acuMain != null && !main.IsDisposed)
                 main._acuMain.DiposeXmlResource();
