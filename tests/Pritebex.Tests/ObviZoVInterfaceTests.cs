@@ -161,9 +161,9 @@ namespace Pritebex.Tests
             wlan.ApplyProfile("Office");
             wlan.Disconnect();
 
-            Assert.True(WlanStandIn.WaitFor(() => seen(DCEventType.DC_Event_Disconnected)));
-            Assert.True(seen(DCEventType.DC_Event_Scan_Complete));
-            Assert.True(seen(DCEventType.DC_Event_Connection_Start));
+            // An earlier test's events may still come first, so each kind is waited for.
+            Assert.True(WlanStandIn.WaitFor(() => seen(DCEventType.DC_Event_Scan_Complete) && seen(DCEventType.DC_Event_Connection_Start)
+                && seen(DCEventType.DC_Event_Connection_Complete) && seen(DCEventType.DC_Event_Disconnected)));
             lock (events)
             {
                 Assert.Equal("Office", events.Find(e => e.type == DCEventType.DC_Event_Connection_Complete).description);
